@@ -1,0 +1,23 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class Basics : MonoBehaviour
+{
+    public Transform cubeA;
+    public Transform cubeB;
+
+    // Use this for initialization
+    void Start()
+    {
+        DOTween.Init(false, true, LogBehaviour.ErrorsOnly);
+
+        // Tween a Transform
+        cubeA.DOMove(new Vector3(-2, 2, 0), 1)
+            .SetRelative()
+            .SetLoops(-1, LoopType.Yoyo);
+        // Tween any other generic property
+        DOTween.To(() => cubeB.position, x => cubeB.position = x, new Vector3(-2, 2, 0), 1)
+            .SetRelative()
+            .SetLoops(-1, LoopType.Yoyo);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CrossPromotionRewardObject
+{
+	public int standarPrize;
+	public int premiumPrize;
+	public int idReward;
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+#if (SUPPORT_REMOTE_SERVER || UNITY_EDITOR || DEBUG && (UNITY_IPHONE || UNITY_ANDROID || UNITY_WP8))
+using System.Net.Sockets;
+#endif
+
+namespace FlyingWormConsole3
+{
+	public class ConsoleProRemoteServer 
+		: MonoBehaviour
+	{
+		public bool useNATPunch;
+		public int port = 51000;
+
+		public void Awake()
+		{
+			Debug.Log("Console Pro Remote Server is disabled in release mode, please use a Development build or define DEBUG to use it");
+		}
+	}
+}

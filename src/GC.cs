@@ -1,0 +1,7 @@
+public class GC {
+
+    public static GameController I() {
+        return Singleton<GameController>.I;
+    }
+
+}

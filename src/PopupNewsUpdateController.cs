@@ -1,0 +1,77 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class PopupNewsUpdateController : GenericPanelController
+{
+    public GameObject globalBadge;
+    public Image imageNewProducts;
+
+	public override void OnEnable()
+	{
+		// Kept hidden and not clickable until the banner image is loaded, then faded in.
+		gameObject.GetComponent<CanvasGroup>().alpha = 0;
+		gameObject.GetComponent<CanvasGroup>().interactable = false;
+		currentLayer = this;
+		StartCoroutine(LoadPopup());
+	}
+
+	public IEnumerator LoadPopup()
+	{
+		// Language index 0 loads the "es" banner URL; every other language loads the "en" one.
+		if (Singleton<LocalizationController>.I.GetCurrentLang() == 0)
+		{
+			yield return StartCoroutine(LoadImageAsync(GC.I().imageBannerNewsURLes));
+		}else{
+			yield return StartCoroutine(LoadImageAsync(GC.I().imageBannerNewsURLen));
+		}
+
+		gameObject.GetComponent<CanvasGroup> ().alpha = 0;
+		gameObject.transform.SetAsLastSibling ();				
+		gameObject.GetComponent<CanvasGroup> ().DOFade (1, 0.2f).SetEase(Ease.OutSine);
+		gameObject.GetComponent<CanvasGroup>().interactable = true;
+
+	}
+
+    public override void ClosePanel()
+    {
+        // Saves when the banner was closed so it is not shown again too soon; GC.I().Save() runs
+        // after the base close so this stamp is written.
+        GC.I().dateTimeBannerAdvertised = DateTime.Now.ToString();
+		Debug.Log("Banner closed the day: " + GC.I().dateTimeBannerAdvertised);
+        Singleton<ProductController>.I.FillNewProducts();
+
+        globalBadge.GetComponent<NotificationBadgeController>().UpdateBadge();
+
+		base.ClosePanel();
+		GC.I().Save();
+    }
+
+	private IEnumerator LoadImageAsync(string URL)
+    {
+        WWW www = new WWW(URL);
+
+        yield return www;
+
+
+
+        Texture2D tex = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, true);
+        www.LoadImageIntoTexture(tex);
+        tex.filterMode = FilterMode.Trilinear;
+        tex.anisoLevel = 8;
+
+
+        imageNewProducts.sprite = Sprite.Create(www.texture,
+        new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+
+    }
+
+
+    
+    
+
+
+}

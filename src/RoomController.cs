@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+
+public abstract class RoomController : MonoBehaviour
+{
+    public ROOM locationRoom;
+
+    public List<GameObject> decorationObjects;
+
+    public abstract void CleanRoom();
+
+    public virtual void LoadRoomWithDecoration()
+    {
+        // The room is cleared first so decorationObjects holds only the items loaded in this pass.
+        CleanRoom();
+        foreach (DecorationObject item in Singleton<ProductController>.I.productsDecoration.FindAll((DecorationObject x) => x.locationRoom == locationRoom.ToString()))
+        {
+            // Only decorations the player owns and has equipped for this room are shown. Each one
+            // is found by its type name among this room's child objects.
+            if (Singleton<PlayerController>.I.boughtDecoration.Find((BoughtDecorationObject x) => x.id == item.id && x.Equipped() == true) != null)
+            {
+                GameObject gameObject = base.gameObject.FindObject(item.type);
+                gameObject.GetComponent<DecorationObjectController>().Load(item);
+                decorationObjects.Add(gameObject);
+            }
+        }
+    }
+}
