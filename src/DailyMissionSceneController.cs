@@ -140,7 +140,7 @@ public class DailyMissionSceneController : GenericSceneController
              minigameIcon.sprite = Resources.Load<Sprite>("Sprites/MiniGames/Icons/"+Singleton<MinigameDataController>.I.minigames.Find(x => x.id == Singleton<DailyMissionController>.I.currentMission.idMinigame).imageName);
                           
          }
-         else if (Singleton<DailyMissionController>.I.currentMission.type == DAILY_MISSION_TYPE.MINIGAME_SCORE )
+         else if (Singleton<DailyMissionController>.I.currentMission.type == DAILY_MISSION_TYPE.MINIGAME_HIGH_SCORE )
          {
              
              foodMissionTypeContainer.SetActive(false);

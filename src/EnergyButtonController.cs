@@ -64,7 +64,7 @@ public class EnergyButtonController : MonoBehaviour
 
     private void PurchaseEnergy()
     {
-        if (CashTransactionsController.I.BuyPotion(ProductController.I.productsPotions.Find(x => x.id == 1), true, false) == MSG_CODE.SUCCESS)
+        if (CashTransactionsController.I.BuyPotion(ProductController.I.productsPotions.Find(x => x.id == 1), true, false) == PURCHASE_RESULT.SUCCESS)
         {
             SoundManager.I.PlaySound(AudioController.I.sfxUIBuyItem);
             OnConfirmPurchase();

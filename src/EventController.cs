@@ -6,7 +6,7 @@ public class EventController : Singleton<EventController> {
     
     private Dictionary<string, UnityEvent> eventDictionary = new Dictionary<string, UnityEvent>();
 
-    public void StartListening(string eventName, UnityAction listener, bool alsoStopOlderListeners) {
+    public void StartListening(string eventName, UnityAction listener, bool alsoStopOlderListeners = true) {
         if (alsoStopOlderListeners) {
             StopListening(eventName, listener);
         }

@@ -176,7 +176,7 @@ public class ExteriorSceneController : GenericSceneController
 		PressCloseButton();
 		// Only the plant and harvest states respond; in any other state the press does nothing
 		// after closing the shop.
-		if (_gardenController.currentGarden.state == GardenController.GARDEN_STATE.READY_TO_PLANT)
+		if (_gardenController.currentGarden.state == (int)GardenController.GARDEN_STATE.EMPTY)
 		{
 			ModalTooltip modalTooltip = ModalTooltip.CreateI(target);
 			modalTooltip.Show(20, true);
@@ -199,7 +199,7 @@ public class ExteriorSceneController : GenericSceneController
 
 			modalTooltip.NewChoice(modalInformation);
 		}
-		else if (_gardenController.currentGarden.state == GardenController.GARDEN_STATE.HARVEST)
+		else if (_gardenController.currentGarden.state == (int)GardenController.GARDEN_STATE.FULL)
 		{
 			_gardenController.PressCollectGardenButton();
 		}

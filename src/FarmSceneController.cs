@@ -20,6 +20,9 @@ public class FarmSceneController : GenericSceneController
     public float maxSlimesMovementDistance = 80f;
     public float slimesMovementSpeed = 15f;
 
+    /// <summary>
+    /// This is the farm that SpawnMonsterController reads for its spawn time and capacity.
+    /// </summary>
     public FarmObject currentFarm;
     public bool[] rewardsCollected;
     public List<Price> pricesRewards;
@@ -46,6 +49,20 @@ public class FarmSceneController : GenericSceneController
 
     public Color colorBar1;
     public Color colorBar2;
+
+    private Vector3 screenBounds;
+
+    // moves the camera from one farm to other and adds extra information
+    public MoveCameraController moveCameraController;
+
+    public Text coinText;
+    public Text gemsText;
+
+    //AREA BOARD
+    public SpriteRenderer boardArea01;
+    public SpriteRenderer boardArea02;
+    public SpriteRenderer boardArea03;
+    public SpriteRenderer boardArea04;
 
     protected override void Awake()
     {
@@ -115,7 +132,7 @@ public class FarmSceneController : GenericSceneController
     /// <summary>
     /// With no farm bought, the first farm product is used as the default.
     /// </summary>
-    private FarmObject GetCurrentFarm()
+    public FarmObject GetCurrentFarm()
     {
         if (Singleton<PlayerController>.I.boughtFarms.Count == 0)
         {

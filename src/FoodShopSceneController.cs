@@ -170,7 +170,7 @@ public class FoodShopSceneController : GenericSceneController {
     public void BuyFood(FoodElementController foodElement)
     {
         if (Singleton<CashTransactionsController>.I.BuyFood(foodElement.foodObject, true) ==
-            CashTransactionsController.CheckResult.APROVED)
+            PURCHASE_RESULT.SUCCESS)
         {
             Singleton<SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUIBuyItem);
             ConfirmBuyFood(foodElement);

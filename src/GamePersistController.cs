@@ -1615,7 +1615,6 @@ public class GamePersistController : MonoBehaviour
 			}
 		}		
 	
-		playerController.roomsDirtData.Add(dirtRoomData);
 	}
 
 	public static void LoadDailyMission(DateTime missionStartDate, int missionType, int missionStatus, int idMinigame, int idFood, int currentValue, int valueToReach, int day)

@@ -51,6 +51,7 @@ public class GardenController : MonoBehaviour
     Sequence gardenFullButtonAnimation;
 
     public Sequence gardenEmptyButtonAnimation;
+    public enum GARDEN_STATE { EMPTY = 0, PLANTED, FULL } // kept as int in BoughtGardenObject.state
     public GARDEN_STATE currentGardenState;
 
     //Debug info help ;D

@@ -699,7 +699,7 @@ public class MainSceneController : MonoBehaviour
 		}
 		UIContainerEditMode.SetActive(true);
 		UIContainerEditMode.FindObject("DecorationShopSelector").SetActive(false);
-		GameObject[] decorationObjects = GetCurrentRoom().decorationObjects;
+		List<GameObject> decorationObjects = GetCurrentRoom().decorationObjects;
 		foreach (GameObject decorationObject in decorationObjects)
 		{
 			decorationObject.GetComponent<DecorationObjectController>().ShowToggleSelector();
@@ -719,7 +719,7 @@ public class MainSceneController : MonoBehaviour
 			hiddenObject.SetActive(true);
 		}
 		UIContainerEditMode.SetActive(false);
-		GameObject[] decorationObjects = GetCurrentRoom().decorationObjects;
+		List<GameObject> decorationObjects = GetCurrentRoom().decorationObjects;
 		foreach (GameObject decorationObject in decorationObjects)
 		{
 			decorationObject.GetComponent<DecorationObjectController>().HideToggleSelector();

@@ -417,7 +417,7 @@ public class ModalTooltip : MonoBehaviour
     /// "ForcedModalCanvas". For example, with 1080x1920: top if y &gt;= 960 or forceTop is set;
     /// left if x &lt; -270; center if |x| &lt;= 270; otherwise right.
     /// </summary>
-    public static ModalTooltip CreateI(GameObject targetGameObject, bool forceTop){
+    public static ModalTooltip CreateI(GameObject targetGameObject, bool forceTop = false){
 
 		//Determine canvas size
 		float canvasHeight = GameObject.Find("ForcedModalCanvas").GetComponent<CanvasScaler>().referenceResolution.y;

@@ -192,7 +192,7 @@ public class MonsterBehaviour : MonoBehaviour {
     /// <summary>
     /// Sorting orders 2 and 1 put the outer sprite above its inner image.
     /// </summary>
-    public void CreateMonster(int id, int area, string nameKey, string imageName, bool loadingFarm)
+    public void CreateMonster(int id, int area, string nameKey, string imageName, bool loadingFarm = false)
     {
         this.id = id;
         this.area = area;

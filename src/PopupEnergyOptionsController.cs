@@ -53,9 +53,9 @@ public class PopupEnergyOptionsController : GenericPanelController
 
 	public void OnPurchaseEnergy()
 	{
-        TRANSACTION_RESPONSE respPurchase = CashTransactionsController.I.BuyPotion(ProductController.I.productsPotions.Find(x => x.id == 1), true, false);
+        PURCHASE_RESULT respPurchase = CashTransactionsController.I.BuyPotion(ProductController.I.productsPotions.Find(x => x.id == 1), true, false);
 
-        if(respPurchase == TRANSACTION_RESPONSE.SUCCESS)
+        if(respPurchase == PURCHASE_RESULT.SUCCESS)
         {
             SoundManager.I.PlaySound(AudioController.I.sfxUIBuyItem);
             OnConfirmPurchase();

@@ -13,7 +13,7 @@ public class PopupWithTutorialController : GenericPanelController
     /// <summary>
     /// Opens a popup that shows an instance of the given tutorial prefab, centred inside fatherGO.
     /// </summary>
-    public static PopupWithTutorialController Create(string titleText, string infoText, GameObject tutorialInfo, bool playSound)
+    public static PopupWithTutorialController Create(string titleText, string infoText, GameObject tutorialInfo, bool playSound = true)
     {
         GameObject popup = Instantiate(Resources.Load("Prefabs/PopupWithTutorial")) as GameObject;
         PopupWithTutorialController popupTutorial = popup.GetComponent<PopupWithTutorialController>();

@@ -9,7 +9,7 @@ public class Price {
     private const int coinsChkValue = 643;
     private const int diamondsChkValue = 904;
 
-    public Price(int coins, int diamonds) {
+    public Price(int coins, int diamonds = 0) {
         Coins = coins;
         Diamonds = diamonds;
     }

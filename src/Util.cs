@@ -103,7 +103,7 @@ public class Util : MonoBehaviour
         }
     }
 
-    public static Color GetColorByRGBColor(int r, int g, int b, int a)
+    public static Color GetColorByRGBColor(int r, int g, int b, int a = 255)
     {
         var color = new Color((float)r / 255f, (float)g / 255f, (float)b / 255f, (float)a / 255f);
         return color;

@@ -1,0 +1,7 @@
+public class BoughtFoodObject : BoughtConsumableObject
+{
+	public override ProductObject GetProductObject()
+	{
+		return Singleton<ProductController>.I.productsFood.Find(x => x.id == id);
+	}
+}

@@ -1,0 +1,5 @@
+public class CoinsObject : ProductObject
+{
+	public Price rewardCoins;
+	public int plusPercentage;
+}

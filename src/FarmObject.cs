@@ -1,0 +1,6 @@
+public class FarmObject : ProductObject
+{
+	public float timeSpawn;
+	public int capacity;
+	public bool byDefault;
+}

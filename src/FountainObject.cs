@@ -1,0 +1,5 @@
+public class FountainObject : ProductObject
+{
+	public int likesRequired;
+	public bool byDefault;
+}

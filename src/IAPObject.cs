@@ -1,0 +1,5 @@
+public class IAPObject : ProductObject
+{
+	public string providerName;
+	public bool isConsumable;
+}

@@ -1,0 +1,4 @@
+public class PotionObject : ProductObject
+{
+	public string descriptionKey;
+}

@@ -1,0 +1,7 @@
+public class Sticker
+{
+	public int id;
+	public STICKER_QUALITY quality;
+	public string nameKey;
+	public string imageName;
+}

@@ -1,0 +1,26 @@
+/// <summary>
+/// Why coins or diamonds moved. Saved as int with each CashTransaction and sent to the server by
+/// name.
+/// </summary>
+public enum TRANSACTION_TYPE
+{
+	FOOD = 0,
+	POTION,
+	CLOTHES,
+	DECORATION,
+	FARM,
+	GARDEN,
+	STICKERS_PACK,
+	COINS_BY_DIAMONDS,
+	IAP_DIAMONDS,
+	PAY_COINS_WITH_DIAMONDS,
+	UNLOCK_PRODUCT,
+	CONTINUE_MINIGAME,
+	GENERIC_REWARD,
+	DAILY_MISSION_REWARD,
+	ROULETTE_REWARD,
+	RATE_GAME_REWARD,
+	INITIAL_PACK_REWARD,
+	PUSH_ENGADGEMENT_PRIZE,
+	CROSS_PROMOTION
+}

@@ -1,0 +1,47 @@
+// Stand-in for EasyMobile's InAppPurchasing: a store that answers unpaid; every purchase fails and nothing is owned.
+using System;
+using UnityEngine.Purchasing;
+
+namespace EasyMobile
+{
+	public static class InAppPurchasing
+	{
+		public static event Action<IAPProduct> PurchaseCompleted;
+		public static event Action<IAPProduct, PurchaseFailureReason> PurchaseFailed;
+
+		// The store is there, so the game goes on to ask it; it just never takes a payment.
+		public static bool IsInitialized()
+		{
+			return true;
+		}
+
+		public static IAPProduct GetProduct(string productName)
+		{
+			return new IAPProduct(productName);
+		}
+
+		// No payment is made: the purchase fails as declined.
+		public static void Purchase(string productName)
+		{
+			if (PurchaseFailed != null) PurchaseFailed(GetProduct(productName), PurchaseFailureReason.PaymentDeclined);
+		}
+
+		// Nothing was ever bought, so there is nothing to restore.
+		public static void CheckPurchases()
+		{
+		}
+
+		// No store answers, so there is no price to show.
+		public static ProductMetadata GetProductLocalizedData(string productName)
+		{
+			return new ProductMetadata(string.Empty, productName, string.Empty, string.Empty, 0m);
+		}
+
+		// For tests only: raises PurchaseCompleted for the product, as a store would after a payment.
+		// Nothing in the game or the host calls it.
+		public static void SimulatePurchaseCompletedForTest(IAPProduct product)
+		{
+			if (PurchaseCompleted != null) PurchaseCompleted(product);
+		}
+	}
+}

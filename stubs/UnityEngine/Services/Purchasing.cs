@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.Purchasing's failure reasons and store product metadata.
+namespace UnityEngine.Purchasing
+{
+	public enum PurchaseFailureReason
+	{
+		PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
+	}
+
+	public class ProductMetadata
+	{
+		public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
+		{
+			localizedPriceString = priceString;
+			localizedTitle = title;
+			localizedDescription = description;
+			isoCurrencyCode = currencyCode;
+			this.localizedPrice = localizedPrice;
+		}
+
+		public string localizedPriceString { get; private set; }
+		public string localizedTitle { get; private set; }
+		public string localizedDescription { get; private set; }
+		public string isoCurrencyCode { get; private set; }
+		public decimal localizedPrice { get; private set; }
+	}
+}
