@@ -11,7 +11,7 @@ namespace DG.Tweening
 		public static float defaultEaseOvershootOrAmplitude = 1.70158f;
 
 		static readonly List<Tween> running = new List<Tween>();
-		static readonly List<Tween> starting = new List<Tween>();   // made this frame: first moved next frame
+		static readonly List<Tween> starting = new List<Tween>();   // made in (or after) the current frame: first moved in the next one
 		static bool hooked;
 
 		internal static void Register(Tween t)
@@ -21,12 +21,17 @@ namespace DG.Tweening
 				hooked = true;
 				EngineHost.FrameTick += Tick;
 			}
+			t.createdFrame = Time.frameCount;
 			starting.Add(t);
 		}
 
-		// One frame: each running top-level tween moves on by the frame's time (unscaled where asked).
+		// One frame: each running top-level tween moves on by the frame's time (unscaled where asked), so a
+		// tween made at game time T with duration d ends in the frame whose time is T + d.
 		static void Tick()
 		{
+			foreach (Tween t in starting)
+				if (t.createdFrame != Time.frameCount && t.active && !t.nested) running.Add(t);
+			starting.RemoveAll(t => t.createdFrame != Time.frameCount || !t.active || t.nested);
 			float dt = Time.deltaTime;
 			float udt = Time.unscaledDeltaTime;
 			for (int i = 0; i < running.Count; i++)
@@ -45,14 +50,11 @@ namespace DG.Tweening
 				catch (Exception e)
 				{
 					t.active = false;
-					Debug.LogError(e.ToString());
+					Debug.LogException(e);
 				}
 				if (t.completed) t.active = false;
 			}
 			running.RemoveAll(t => !t.active || t.nested);
-			foreach (Tween t in starting)
-				if (t.active && !t.nested) running.Add(t);
-			starting.Clear();
 		}
 
 		// The top-level tweens still alive, running or about to start.

@@ -22,6 +22,7 @@ namespace DG.Tweening
 		internal int outerIncrement;          // loops already run by an Incremental parent sequence
 		internal double position = -1;        // time on its own timeline; -1 before its first move
 		internal int moveCount;
+		internal int createdFrame;
 
 		// The length of one loop.
 		internal abstract double LoopDuration { get; }

@@ -1,5 +1,4 @@
-// Stand-in for SimpleJSON's lazy node: what a missing key or index reads as; it reads as null/0/false, and
-// writing through it creates the object (string key) or array (int index) in its parent.
+// Stand-in for SimpleJSON's lazy node: a missing key or index reads as it (null/0/false); writing through it creates the object or array in its parent.
 namespace SimpleJSON
 {
 	internal class JSONLazyCreator : JSONNode

@@ -64,7 +64,7 @@ namespace Spine
 
 		// Moves every track on by delta seconds. Each time an entry ends (a looping one: ends a loop) it
 		// raises Complete, and the next queued entry, if any, takes over.
-		public void Update(float delta)
+		internal void Update(float delta)
 		{
 			foreach (Track t in new List<Track>(tracks.Values))
 			{

@@ -8,22 +8,10 @@ namespace Spine.Unity
 		public bool loop;
 		public float timeScale = 1f;
 
-		[System.NonSerialized] Spine.AnimationState animationState;
-		[System.NonSerialized] SkeletonAnimation stateOwner;
+		// Kept outside the component's fields, so a copy made by Instantiate gets its own.
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<SkeletonAnimation, Spine.AnimationState> states = new System.Runtime.CompilerServices.ConditionalWeakTable<SkeletonAnimation, Spine.AnimationState>();
 
-		// Made on first use; a copy made by Instantiate gets its own.
-		public Spine.AnimationState AnimationState
-		{
-			get
-			{
-				if (animationState == null || stateOwner != this)
-				{
-					animationState = new Spine.AnimationState();
-					stateOwner = this;
-				}
-				return animationState;
-			}
-		}
+		public Spine.AnimationState AnimationState { get { return states.GetValue(this, k => new Spine.AnimationState()); } }
 
 		public Spine.AnimationState state { get { return AnimationState; } }
 

@@ -5,24 +5,13 @@ namespace Spine.Unity
 {
 	public class SkeletonGraphic : MonoBehaviour
 	{
-		[System.NonSerialized] Spine.AnimationState animationState;
-		[System.NonSerialized] Spine.Skeleton skeleton;
-		[System.NonSerialized] SkeletonGraphic stateOwner;
+		// Kept outside the component's fields, so a copy made by Instantiate gets its own.
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<SkeletonGraphic, Spine.AnimationState> states = new System.Runtime.CompilerServices.ConditionalWeakTable<SkeletonGraphic, Spine.AnimationState>();
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<SkeletonGraphic, Spine.Skeleton> skeletons = new System.Runtime.CompilerServices.ConditionalWeakTable<SkeletonGraphic, Spine.Skeleton>();
 
-		// Made on first use; a copy made by Instantiate gets its own.
-		void Ensure()
-		{
-			if (animationState == null || stateOwner != this)
-			{
-				animationState = new Spine.AnimationState();
-				skeleton = new Spine.Skeleton();
-				stateOwner = this;
-			}
-		}
+		public Spine.AnimationState AnimationState { get { return states.GetValue(this, k => new Spine.AnimationState()); } }
 
-		public Spine.AnimationState AnimationState { get { Ensure(); return animationState; } }
-
-		public Spine.Skeleton Skeleton { get { Ensure(); return skeleton; } }
+		public Spine.Skeleton Skeleton { get { return skeletons.GetValue(this, k => new Spine.Skeleton()); } }
 
 		void Update()
 		{

@@ -1,18 +1,18 @@
 // Stand-in for UnityEngine.UI graphics: Graphic, MaskableGraphic, Image and Text.
 namespace UnityEngine.UI
 {
-	public class Graphic : MonoBehaviour
+	public abstract class Graphic : MonoBehaviour
 	{
 		Material mat;
 
 		public Color color { get; set; } = Color.white;
 
 		// Like Unity, a graphic without its own material answers a shared default one.
-		public virtual Material material { get { return mat ?? (defaultMaterial ??= new Material((Material)null)); } set { mat = value; } }
+		public virtual Material material { get { return mat ?? (defaultMaterial ??= new Material()); } set { mat = value; } }
 		static Material defaultMaterial;
 	}
 
-	public class MaskableGraphic : Graphic { }
+	public abstract class MaskableGraphic : Graphic { }
 
 	public class Image : MaskableGraphic
 	{

@@ -15,6 +15,13 @@ namespace UnityEngine.UI
 
 		public SpriteState spriteState { get; set; }
 
+		Graphic target;
+
+		// Like Unity, a selectable without a target graphic takes its object's own graphic.
+		public Graphic targetGraphic { get { return target != null ? target : (target = GetComponent<Graphic>()); } set { target = value; } }
+
+		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+
 		public virtual void Select() { EventSystem.current.SetSelectedGameObject(gameObject); }
 	}
 
