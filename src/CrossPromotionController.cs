@@ -86,7 +86,7 @@ public class CrossPromotionController : Singleton<CrossPromotionController> {
 
 	public IEnumerator DownloadBanner(){
 
-		if(Singleton<LocalizationController>.I.GetCurrentLang() == LANGUAGE.Spanish){
+		if(Singleton<LocalizationController>.I.GetCurrentLang() == LocalizationController.LANGUAGE.ES){
 			yield return StartCoroutine(LoadImageAsync(crossAdsUrl+"/images/es/"+currentPromotion.bannerImageName));
 		}else{
 			yield return StartCoroutine(LoadImageAsync(crossAdsUrl+"/images/en/"+currentPromotion.bannerImageName));

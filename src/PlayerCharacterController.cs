@@ -422,7 +422,7 @@ public class PlayerCharacterController : MonoBehaviour
                         m_MaxSpeed = initialSpeed;
 
                         // End Minigame
-                        runMiniGameManager.EndMiniGame(GAMEOVER_REASON.FAIL);
+                        runMiniGameManager.EndMiniGame(MiniGameManager.GAMEOVER_REASON.FAIL);
                         // Returning skips the landing switch, which would otherwise put the state
                         // back to isRunning.
                         return;
@@ -504,7 +504,7 @@ public class PlayerCharacterController : MonoBehaviour
                 m_MaxSpeed = initialSpeed;
 
                 // End Minigame
-                runMiniGameManager.EndMiniGame(GAMEOVER_REASON.FAIL);
+                runMiniGameManager.EndMiniGame(MiniGameManager.GAMEOVER_REASON.FAIL);
                 return;
             }
 

@@ -139,7 +139,7 @@ public class PlayerStackMiniGameController : MonoBehaviour
         killedSequence.AppendInterval(0.1f);
         killedSequence.OnComplete(() => {
             Destroy(pieceKilledUs);
-            _stackMiniGameManager.EndMiniGame(GAMEOVER_REASON.FAIL);
+            _stackMiniGameManager.EndMiniGame(MiniGameManager.GAMEOVER_REASON.FAIL);
             int col_ = col;
             // The player is placed on top of the stack in the column of the hit, using that
             // column's height as the row.

@@ -53,4 +53,11 @@ public class StackMiniGameManager : MiniGameManager
         base.ContinueMiniGame ();
 
     }
+
+    public override void QuitMiniGame ()
+    {
+        // Counts a finished game before the base class ends it, as Run and Traffic do.
+        minigameStatus.gamesPlayed++;
+        base.QuitMiniGame ();
+    }
 }

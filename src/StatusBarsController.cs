@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The bar of the pet's needs: each bar is filled as far as its need is, and the light and energy
+/// buttons that the bedroom shows sit on it.
+/// </summary>
+public class StatusBarsController : MonoBehaviour
+{
+	public Button buttonLight;
+	public Button buttonEnergy;
+
+	public Image hungerBar;
+	public Image happinessBar;
+	public Image energyBar;
+	public Image hygieneBar;
+
+	void Update()
+	{
+		PlayerController.Status status = Singleton<PlayerController>.I.status;
+		hungerBar.fillAmount = (float)status.Hunger / PlayerController.Status.MAX_VALUE;
+		happinessBar.fillAmount = (float)status.Happiness / PlayerController.Status.MAX_VALUE;
+		energyBar.fillAmount = (float)status.Energy / PlayerController.Status.MAX_VALUE;
+		hygieneBar.fillAmount = (float)status.Hygiene / PlayerController.Status.MAX_VALUE;
+	}
+}
