@@ -15,6 +15,12 @@ public class ButtonShopController : MonoBehaviour
 	public GameObject buttonFood;
 	public GameObject buttonPotions;
 
+	// The menu starts closed.
+	void Awake()
+	{
+		shopMenu.SetActive(false);
+	}
+
 	public void PressShopButton()
 	{
 		Singleton<SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUIButtonClick);

@@ -15,6 +15,13 @@ public class StatusBarsController : MonoBehaviour
 	public Image energyBar;
 	public Image hygieneBar;
 
+	// The light and energy buttons show only while the bedroom is loaded; BedroomController shows them.
+	void Awake()
+	{
+		buttonLight.gameObject.SetActive(false);
+		buttonEnergy.gameObject.SetActive(false);
+	}
+
 	void Update()
 	{
 		PlayerController.Status status = Singleton<PlayerController>.I.status;

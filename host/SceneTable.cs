@@ -1,0 +1,442 @@
+// Stand-in for the game's scene files: for each scene the code loads and whose code is in the files, its root objects, the scene's components from src and the references the Inspector would set.
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+// Every root is a placeholder, so a component added to it gets a blank child for each object field it
+// leaves empty, named after the field (DESIGN.md). The builders below only place those children, set
+// what starts hidden, wire the buttons to the methods the Inspector would call, and set the few
+// references that must be one particular object.
+public static class SceneTable
+{
+	public static void RegisterAll()
+	{
+		EngineHost.RegisterScene("LoadingScene", LoadingScene);
+		EngineHost.RegisterScene("MainScene", MainScene);
+		EngineHost.RegisterScene("ExteriorScene", ExteriorScene);
+		EngineHost.RegisterScene("FarmScene", FarmScene);
+		EngineHost.RegisterScene("FoodShopScene", FoodShopScene);
+		EngineHost.RegisterScene("AlbumScene", AlbumScene);
+		EngineHost.RegisterScene("DailyMissionScene", DailyMissionScene);
+		EngineHost.RegisterScene("StackMiniGameScene", StackMiniGameScene);
+		EngineHost.RegisterScene("RunMiniGameScene", RunMiniGameScene);
+		EngineHost.RegisterScene("TrafficMiniGameScene", TrafficMiniGameScene);
+	}
+
+	static GameObject Root(string name) { return EngineHost.NewPlaceholder(name); }
+
+	static GameObject Child(GameObject parent, string name) { return EngineHost.NewPlaceholder(name, parent.transform); }
+
+	static T Root<T>(string name) where T : Component { return Root(name).AddComponent<T>(); }
+
+	static T Child<T>(GameObject parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
+
+	static void Put(Component c, GameObject parent) { Put(c.gameObject, parent); }
+
+	static void Put(GameObject go, GameObject parent) { go.transform.SetParent(parent == null ? null : parent.transform, false); }
+
+	static void Hide(Component c) { c.gameObject.SetActive(false); }
+
+	static Button Button(GameObject parent, string name, UnityAction onClick) { return Wire(Child(parent, name), onClick); }
+
+	static Button Wire(Component c, UnityAction onClick) { return Wire(c.gameObject, onClick); }
+
+	static Button Wire(GameObject go, UnityAction onClick)
+	{
+		Button b = go.GetComponent<Button>();
+		b.onClick.AddListener(onClick);
+		return b;
+	}
+
+	static GameObject Canvas(string name)
+	{
+		GameObject canvas = Root(name);
+		canvas.AddComponent<Canvas>();
+		return canvas;
+	}
+
+	static Camera MainCamera()
+	{
+		GameObject camera = Root("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 0, -10);
+		return camera.AddComponent<Camera>();
+	}
+
+	// The canvases every scene's popups are put on, last so that they draw on top; returns ModalCanvas.
+	static GameObject Popups()
+	{
+		GameObject modal = Canvas("ModalCanvas");
+		Canvas("ForcedModalCanvas").AddComponent<CanvasScaler>();
+		return modal;
+	}
+
+	// The scene's coins and diamonds, which reward popups fly their cash to.
+	static void CashBar(GameObject parent)
+	{
+		Child<CashBarController>(parent, "CashBar");
+	}
+
+	// A product selector's buttons (the decorations' and the exterior's).
+	static void WireSelector(ProductShopSelectorController s)
+	{
+		Wire(s.buttonBuy, s.BuyProduct);
+		Wire(s.buttonEquip, s.Equip);
+		Wire(s.buttonUnequip, s.Unequip);
+		Wire(s.buttonLock, s.UnlockObject);
+		Wire(s.expMultiplierIndicator, s.OpenExpMultiplierInfoPanel);
+		Button(s.gameObject, "ButtonNext", s.NextElement);
+		Button(s.gameObject, "ButtonPrevious", s.PreviousElement);
+		Hide(s.popupExpMultiplierInfo);
+	}
+
+	static void LoadingScene()
+	{
+		MainCamera();
+		LoadingSceneController c = Root<LoadingSceneController>("LoadingSceneController");
+		// The intro: its animation, then the adopt popup (faded in by the code) with the nick input.
+		GameObject intro = c.introCanvas;
+		intro.SetActive(false);
+		Put(c.popupIntro, intro);
+		Put(c.popupAdopt, intro);
+		c.popupAdopt.SetActive(false);
+		c.popupAdopt.GetComponent<CanvasGroup>().alpha = 0;
+		Put(c.popupAnimation, c.popupAdopt);
+		Hide(c.popupAnimation);
+		Put(c.textInput, c.popupAdopt);
+		Put(c.errorLabel, c.popupAdopt);
+		c.errorLabel.text = "INVALID NICK: 3 TO 15 CHARACTERS, WITH NO STRANGE CHARACTERS.";
+		c.errorLabel.color = new Color(1, 0, 0, 0);
+		Put(c.setNickButton, c.popupAdopt);
+		Wire(c.setNickButton, c.SetNickButtonPressed);
+		// The loading screen: the logo, the bar and the dots.
+		c.loadingCanvas.SetActive(false);
+		Put(c.mimitosLogo2, c.loadingCanvas);
+		Put(c.progressBar, c.loadingCanvas);
+		Put(c.dotsText, c.loadingCanvas);
+		c.blackFront.color = new Color(0, 0, 0, 0);
+		Popups();
+	}
+
+	static void MainScene()
+	{
+		MainCamera();
+		GameObject canvas = Canvas("MainCanvas");
+		Child(canvas, "Rooms");
+		MainSceneController c = Root<MainSceneController>("MainSceneController");
+
+		// The pet: the controller on the container, its look on the child made for its field.
+		c.CharacterContainer.AddComponent<CharacterController>();
+		Put(c.CharacterContainer, canvas);
+
+		StatusBarsController status = Child<StatusBarsController>(canvas, "StatusBar");
+		Hide(status.buttonLight);
+		Child(status.buttonLight.gameObject, "LightIcon");
+		Hide(status.buttonEnergy);
+		Wire(status.buttonEnergy, status.buttonEnergy.gameObject.AddComponent<EnergyButtonController>().OnButtonPressed);
+		CashBar(canvas);
+
+		// The menu, hidden in the edit mode: rooms, the other scenes, and the shop button with its menu.
+		GameObject menu = Child(canvas, "Menu");
+		menu.tag = "MainMenuHiddeableElements";
+		Button(menu, "ButtonKitchen", c.GotoKitchen);
+		Button dinningroom = Button(menu, "ButtonDinningRoom", c.GotoDinningRoom);
+		Button bedroom = Button(menu, "ButtonBedroom", c.GotoBedroom);
+		Button bathroom = Button(menu, "ButtonBathroom", c.GotoBathroom);
+		Button exterior = Button(menu, "ButtonExterior", c.PressExteriorButton);
+		Put(c.badgeExterior, exterior.gameObject);
+		Button minigames = Button(menu, "ButtonMinigames", c.PressMinigamesButton);
+		Button dailyMission = Button(menu, "ButtonDailyMission", c.PressDailyMisionButton);
+		Button album = Button(menu, "ButtonAlbum", c.PressAlbumSceneButton);
+		Button account = Button(menu, "ButtonPlayerAccount", c.PressPlayerAccountButton);
+		Button(menu, "ButtonInitialPack", c.PressInitialPackButton);
+		Put(c.blogButton, menu);
+		Wire(c.blogButton, c.PressBlogButton);
+		Put(c.dailyRankingResultButton, menu);
+		Wire(c.dailyRankingResultButton, c.PressDailyRankingResultButton);
+		Put(c.stickersPackFreeContainer, menu);
+		Wire(c.stickersPackFreeContainer, c.ClaimFreeStickerPack);
+		Child(c.stickersPackFreeContainer, "TooltipRef");
+		ButtonShopController shop = c.buttonShopController;
+		Put(shop, menu);
+		Wire(shop, shop.PressShopButton);
+		shop.shopMenu.SetActive(false);
+		Put(shop.buttonClothes, shop.shopMenu);
+		Put(shop.buttonFood, shop.shopMenu);
+		Wire(shop.buttonFood, c.PressFoodShopButton);
+		Put(shop.buttonPotions, shop.shopMenu);
+		Button(shop.shopMenu, "ButtonDecorations", c.SetRoomInEditMode);
+		// During the dining-room tutorial the other scenes hide and the other rooms and the shop wait.
+		c.elementsToHideInDinningRoomTutorial = new[] { exterior.gameObject, minigames.gameObject, dailyMission.gameObject, album.gameObject, account.gameObject, c.blogButton };
+		c.elementsToDisableInDinningRoomTutorial = new[] { dinningroom, bedroom, bathroom, shop.GetComponent<Button>() };
+
+		// The edit mode: the decoration selector and the way out.
+		GameObject edit = c.UIContainerEditMode;
+		Put(edit, canvas);
+		edit.SetActive(false);
+		DecorationShopSelectorController selector = Child<DecorationShopSelectorController>(edit, "DecorationShopSelector");
+		WireSelector(selector);
+		Button(edit, "ButtonQuitEditMode", c.QuitEditMode);
+
+		// Shown by the tutorial, the news and the tutorial's end.
+		Hide(c.hungerIndicador);
+		Hide(c.repairIndicador);
+		c.blackBg.color = new Color(0, 0, 0, 0);
+		Hide(c.blackBg);
+		Root<RewardAnimatorController>("RewardAnimator");
+		Canvas("BubblesCanvas");
+		Canvas("FoamCanvas");
+		GameObject modal = Popups();
+		c.popupNewsUpdate.AddComponent<PopupNewsUpdateController>();
+		Put(c.popupNewsUpdate, modal);
+		c.popupNewsUpdate.SetActive(false);
+		PopupCrossPromotionController cross = c.crossPromotionPopup;
+		Put(cross, modal);
+		Wire(cross.donwloadButton, cross.DownloadGame);
+		Button(cross.gameObject, "ButtonClose", cross.HidePanel);
+		Hide(cross);
+	}
+
+	static void ExteriorScene()
+	{
+		MainCamera();
+		ExteriorSceneController c = Root<ExteriorSceneController>("ExteriorSceneController");
+		c.gameObject.AddComponent<GardenController>();
+		// The pet, for the first visit's tour (its Spine animation on a child of the container).
+		Child<SkeletonAnimation>(c.CharacterContainer, "Character");
+		c.cashBar.AddComponent<CashBarController>();
+		Wire(c.shopButton, c.PressShopButton);
+		Wire(c.closebutton, c.PressCloseButton);
+		Wire(c.backHouseButton, c.PressHouseButton);
+		Wire(c.houseButton, c.PressHouseButton);
+		Wire(c.gardenButton, () => c.PressGardenButton(c.gardenButton.gameObject));
+		Wire(c.farmButton, () => c.PressFarmButton(c.farmButton.gameObject));
+		// The shop: a slot for each exterior decoration type, opening the selector.
+		ExteriorShopSelectorController selector = c.shopSelector.AddComponent<ExteriorShopSelectorController>();
+		WireSelector(selector);
+		foreach (string type in new[] { "House", "Fence", "Grass" })
+		{
+			ExteriorShopSlotController slot = Child<ExteriorShopSlotController>(c.allButtons, "Slot" + type);
+			slot.type = type;
+			slot.selector = selector;
+			Child(slot.gameObject, "Icon");
+			Wire(slot, slot.SelectForEdit);
+			c.slotControllers.Add(slot);
+		}
+		Root<RewardAnimatorController>("RewardAnimator");
+		Popups();
+	}
+
+	static void FarmScene()
+	{
+		MainCamera();
+		FarmSceneController c = Root<FarmSceneController>("FarmSceneController");
+		c.gameObject.AddComponent<SpawnMonsterController>();
+		FarmSelectorController selector = Root<FarmSelectorController>("FarmSelector");
+		Wire(selector.previousButton, selector.ChangePreviousFarm);
+		Wire(selector.nextButton, selector.ChangeNextFarm);
+		// The four pens; their insides are found by name.
+		selector.farmContainers = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			selector.farmContainers[i] = Child(c.FarmContainersGO, "Farm" + (i + 1));
+		}
+		// A prize button for each kind of slime in the catalogue, in its order.
+		for (int i = 0; i < Singleton<FarmController>.I.monsters.Count; i++)
+		{
+			GameObject prize = Child(c.monsterPrizesContainer, "MonsterPrize" + (i + 1));
+			Wire(prize, () => c.AssignCurrentButton(prize)).onClick.AddListener(c.CheckIfDiscovered);
+		}
+		Wire(c.X2Button, c.ButtonX2SpawnTimePressed);
+		Button(Canvas("FarmCanvas"), "ButtonBack", c.GoBack);
+		Root<RewardAnimatorController>("RewardAnimator");
+		Popups();
+	}
+
+	static void FoodShopScene()
+	{
+		MainCamera();
+		GameObject canvas = Canvas("MainCanvas");
+		FoodShopSceneController c = Root<FoodShopSceneController>("FoodShopSceneController");
+		// Three shelves of three products; a product's button buys it.
+		for (int s = 0; s < 3; s++)
+		{
+			FoodShelfController shelf = Child<FoodShelfController>(canvas, "Shelf" + (s + 1));
+			c.shelves.Add(shelf);
+			for (int i = 0; i < 3; i++)
+			{
+				FoodElementController food = Child<FoodElementController>(shelf.gameObject, "Food" + (3 * s + i + 1));
+				food.foodShelf = shelf;
+				Wire(food, () => c.BuyFood(food));
+				c.food.Add(food);
+			}
+		}
+		Button back = Button(canvas, "ButtonBack", c.GoBack);
+		Button next = Button(canvas, "ButtonNextSection", c.NextSection);
+		Button previous = Button(canvas, "ButtonPreviousSection", c.PreviousSection);
+		Button potions = Button(canvas, "ButtonPotions", c.SwitchPotions);
+		c.elementsToHideInTutorial = new[] { back.gameObject, next.gameObject, previous.gameObject, potions.gameObject };
+		c.character.SetActive(false);
+		Child(canvas, "ShoppingCartContainer");
+		CashBar(canvas);
+		Popups();
+	}
+
+	static void AlbumScene()
+	{
+		MainCamera();
+		AlbumSceneController c = Root<AlbumSceneController>("AlbumSceneController");
+		Button(c.gameObject, "ButtonBack", c.GoBack);
+		Button(c.gameObject, "ButtonStickersPacksShop", c.ShowStickersPacksShop);
+		Button(c.StickersPacksShop.gameObject, "ButtonClose", c.StickersPacksShop.HidePanel);
+		Hide(c.StickersPacksShop);
+		CashBar(c.gameObject);
+		Popups();
+	}
+
+	static void DailyMissionScene()
+	{
+		MainCamera();
+		DailyMissionSceneController c = Root<DailyMissionSceneController>("DailyMissionSceneController");
+		// The five day cards; a card's claim button collects the day's reward.
+		for (int day = 1; day <= 5; day++)
+		{
+			DailyMissionDayController card = Child<DailyMissionDayController>(c.gameObject, "Day" + day);
+			Wire(card.claimButton, c.CollectReward);
+			c.dailyMissionDayControllers.Add(card);
+		}
+		Wire(c.minigameMissionTypeContainer, c.OpenMinigame);
+		Wire(c.foodMissionTypeContainer, c.OpenFoodShop);
+		Button(c.gameObject, "ButtonBack", c.GoBack);
+		CashBar(c.gameObject);
+		Root<RewardAnimatorController>("RewardAnimator");
+		Popups();
+	}
+
+	// A minigame's common parts: its timer bar and the pause button.
+	static void MinigameUI(GameObject canvas, MiniGameManager manager)
+	{
+		Child<TimerMiniGameController>(canvas, "Timer");
+		Button(canvas, "ButtonPause", manager.PauseMinigame);
+	}
+
+	static void StackMiniGameScene()
+	{
+		Camera camera = MainCamera();
+		GameObject canvas = Canvas("MainCanvas");
+		StackMiniGameManager manager = Root<StackMiniGameManager>("StackMiniGameManager");
+		StackBoardGameController board = Root<StackBoardGameController>("StackBoard");
+		// The board's own children are the spawn points, one above each column.
+		Put(board.stackPositionsObject, null);
+		Object.DestroyImmediate(board.cameraTransform.gameObject);
+		board.cameraTransform = camera.transform;
+		for (int col = 0; col < board.numCols; col++)
+		{
+			Child(board.gameObject, "Spawn" + (col + 1)).transform.localPosition = new Vector3(100 * col, 1200, 0);
+		}
+		// The cells: a row for each level (and one more), a cell for each column.
+		for (int row = 0; row <= board.numRows; row++)
+		{
+			GameObject r = Child(board.stackPositionsObject, "Row" + (row + 1));
+			r.transform.localPosition = new Vector3(0, 100 * row, 0);
+			for (int col = 0; col < board.numCols; col++)
+			{
+				Child(r, "Cell" + (col + 1)).transform.localPosition = new Vector3(100 * col, 0, 0);
+			}
+		}
+		PlayerStackMiniGameController player = Root<PlayerStackMiniGameController>("PlayerStack");
+		Root<StackDestructor>("StackDestructor");
+		Root("ReadyToDelete");
+		Child(canvas, "IcoStar");
+		Button(canvas, "ButtonLeft", player.MovePlayerLeft);
+		Button(canvas, "ButtonRight", player.MovePlayerRight);
+		Button(canvas, "ButtonUp", board.MovePlayerUp);
+		MinigameUI(canvas, manager);
+		Popups();
+	}
+
+	static void RunMiniGameScene()
+	{
+		MainCamera();
+		GameObject canvas = Canvas("MainCanvas");
+		RunMiniGameManager manager = Root<RunMiniGameManager>("RunMiniGameManager");
+		RunBoardGameController board = Root<RunBoardGameController>("RunBoard");
+		// The prefabs the board pools, kept out of play under an inactive holder.
+		GameObject prefabs = Root("RunPrefabs");
+		prefabs.SetActive(false);
+		board.platformsTypeA = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			board.platformsTypeA[i] = Child(prefabs, "Platform" + (i + 1));
+			board.platformsTypeA[i].tag = "minigame.run.platform";
+			board.platformsTypeA[i].AddComponent<BoxCollider2D>();
+		}
+		board.bushes = new[] { Child(prefabs, "Bush1"), Child(prefabs, "Bush2") };
+		foreach (GameObject bush in board.bushes)
+		{
+			bush.tag = "minigame.run.parallax";
+		}
+		Put(board.runCoin, prefabs);
+		board.runCoin.tag = "minigame.run.coin";
+		Put(board.rocket, prefabs);
+		board.rocket.tag = "minigame.run.rocket";
+		GameObject initial = Root("Initial Platform");
+		initial.tag = "minigame.run.platform";
+		initial.AddComponent<BoxCollider2D>();
+		// The runner: its points and distance label, the board's reference to it.
+		GameObject runner = Root("PlayerCharacter");
+		GameObject respawn = Child(runner, "respawnPlayerCharacterPoint");
+		GameObject flying = Child(runner, "flyingYAxisPoint");
+		flying.transform.localPosition = new Vector3(20, 0, 0);
+		runner.AddComponent<Rigidbody2D>();
+		runner.AddComponent<BoxCollider2D>();
+		PlayerCharacterController player = runner.AddComponent<PlayerCharacterController>();
+		Put(respawn, null);
+		Put(flying, null);
+		Put(player.distanceTraveledText, canvas);
+		Object.DestroyImmediate(board.goPlayerCharacter);
+		board.goPlayerCharacter = player.gameObject;
+		ParallaxBackgrounds parallax = Root<ParallaxBackgrounds>("ParallaxBackgrounds");
+		parallax.backgrounds = new Transform[3];
+		for (int i = 0; i < 3; i++)
+		{
+			parallax.backgrounds[i] = Child(parallax.gameObject, "Background" + (i + 1)).transform;
+			parallax.backgrounds[i].localPosition = new Vector3(20 * i, 0, 0);
+		}
+		Button(canvas, "TutorialPad", player.Tutorial);
+		MinigameUI(canvas, manager);
+		Popups();
+	}
+
+	static void TrafficMiniGameScene()
+	{
+		MainCamera();
+		GameObject canvas = Canvas("MainCanvas");
+		TrafficMiniGameManager manager = Root<TrafficMiniGameManager>("TrafficMiniGameManager");
+		TrafficBoardGameController board = Root<TrafficBoardGameController>("TrafficBoard");
+		Put(board.boardParent, canvas);
+		Put(board.tilesParent, board.boardParent.gameObject);
+		// The lane prefabs: 0 and 4 to 11 grass by its neighbours, 1 river, 2 road, 3 train.
+		GameObject prefabs = Root("TrafficPrefabs");
+		prefabs.SetActive(false);
+		GameObject[] tiles = new GameObject[12];
+		for (int i = 0; i < tiles.Length; i++)
+		{
+			tiles[i] = Child(prefabs, "Tile" + i);
+			tiles[i].tag = "minigame.traffic.tile";
+			tiles[i].AddComponent<BoxCollider2D>();
+			tiles[i].AddComponent<TileDestroyer>();
+			if (i >= 1 && i <= 3)
+			{
+				tiles[i].AddComponent<TrafficSpawner>();
+			}
+		}
+		typeof(TrafficBoardGameController).GetField("tilesTerrainPrefabs", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(board, tiles);
+		Put(board.player, board.boardParent.gameObject);
+		board.player.tag = "Player";
+		Root("TileDestroyer").transform.position = new Vector3(0, -1200, 0);
+		MinigameUI(canvas, manager);
+		Popups();
+	}
+}
