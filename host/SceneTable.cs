@@ -1,4 +1,5 @@
 // Stand-in for the game's scene files: for each scene the code loads and whose code is in the files, its root objects, the scene's components from src and the references the Inspector would set.
+using System.Linq;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;
@@ -22,6 +23,11 @@ public static class SceneTable
 		EngineHost.RegisterScene("StackMiniGameScene", StackMiniGameScene);
 		EngineHost.RegisterScene("RunMiniGameScene", RunMiniGameScene);
 		EngineHost.RegisterScene("TrafficMiniGameScene", TrafficMiniGameScene);
+		EngineHost.RegisterPrefab("Prefabs/Rooms/DinningroomContainer", DinningroomContainer);
+		EngineHost.RegisterPrefab("Prefabs/Rooms/KitchenContainer", KitchenContainer);
+		EngineHost.RegisterPrefab("Prefabs/Rooms/BathroomContainer", BathroomContainer);
+		EngineHost.RegisterPrefab("Prefabs/Rooms/BedroomContainer", BedroomContainer);
+		EngineHost.RegisterPrefab("Prefabs/SpeechBubble", SpeechBubble);
 	}
 
 	static GameObject Root(string name) { return EngineHost.NewPlaceholder(name); }
@@ -73,9 +79,17 @@ public static class SceneTable
 	}
 
 	// The scene's coins and diamonds, which reward popups fly their cash to.
-	static void CashBar(GameObject parent)
+	static CashBarController CashBar(GameObject parent)
 	{
-		Child<CashBarController>(parent, "CashBar");
+		return Child<CashBarController>(parent, "CashBar");
+	}
+
+	// The flying-cash animation of reward popups, towards the scene's cash bar.
+	static void RewardAnimator(CashBarController cashBar)
+	{
+		RewardAnimatorController animator = Root<RewardAnimatorController>("RewardAnimator");
+		Object.DestroyImmediate(animator.cashBarController.gameObject);
+		animator.cashBarController = cashBar;
 	}
 
 	// A product selector's buttons (the decorations' and the exterior's).
@@ -135,7 +149,7 @@ public static class SceneTable
 		Child(status.buttonLight.gameObject, "LightIcon");
 		Hide(status.buttonEnergy);
 		Wire(status.buttonEnergy, status.buttonEnergy.gameObject.AddComponent<EnergyButtonController>().OnButtonPressed);
-		CashBar(canvas);
+		CashBarController cashBar = CashBar(canvas);
 
 		// The menu, hidden in the edit mode: rooms, the other scenes, and the shop button with its menu.
 		GameObject menu = Child(canvas, "Menu");
@@ -161,6 +175,7 @@ public static class SceneTable
 		ButtonShopController shop = c.buttonShopController;
 		Put(shop, menu);
 		Wire(shop, shop.PressShopButton);
+		Put(shop.badge.valueText, shop.badge.badgeObject);
 		shop.shopMenu.SetActive(false);
 		Put(shop.buttonClothes, shop.shopMenu);
 		Put(shop.buttonFood, shop.shopMenu);
@@ -184,7 +199,7 @@ public static class SceneTable
 		Hide(c.repairIndicador);
 		c.blackBg.color = new Color(0, 0, 0, 0);
 		Hide(c.blackBg);
-		Root<RewardAnimatorController>("RewardAnimator");
+		RewardAnimator(cashBar);
 		Canvas("BubblesCanvas");
 		Canvas("FoamCanvas");
 		GameObject modal = Popups();
@@ -205,7 +220,7 @@ public static class SceneTable
 		c.gameObject.AddComponent<GardenController>();
 		// The pet, for the first visit's tour (its Spine animation on a child of the container).
 		Child<SkeletonAnimation>(c.CharacterContainer, "Character");
-		c.cashBar.AddComponent<CashBarController>();
+		CashBarController cashBar = c.cashBar.AddComponent<CashBarController>();
 		Wire(c.shopButton, c.PressShopButton);
 		Wire(c.closebutton, c.PressCloseButton);
 		Wire(c.backHouseButton, c.PressHouseButton);
@@ -224,7 +239,7 @@ public static class SceneTable
 			Wire(slot, slot.SelectForEdit);
 			c.slotControllers.Add(slot);
 		}
-		Root<RewardAnimatorController>("RewardAnimator");
+		RewardAnimator(cashBar);
 		Popups();
 	}
 
@@ -249,8 +264,9 @@ public static class SceneTable
 			Wire(prize, () => c.AssignCurrentButton(prize)).onClick.AddListener(c.CheckIfDiscovered);
 		}
 		Wire(c.X2Button, c.ButtonX2SpawnTimePressed);
-		Button(Canvas("FarmCanvas"), "ButtonBack", c.GoBack);
-		Root<RewardAnimatorController>("RewardAnimator");
+		GameObject canvas = Canvas("FarmCanvas");
+		Button(canvas, "ButtonBack", c.GoBack);
+		RewardAnimator(CashBar(canvas));
 		Popups();
 	}
 
@@ -309,8 +325,7 @@ public static class SceneTable
 		Wire(c.minigameMissionTypeContainer, c.OpenMinigame);
 		Wire(c.foodMissionTypeContainer, c.OpenFoodShop);
 		Button(c.gameObject, "ButtonBack", c.GoBack);
-		CashBar(c.gameObject);
-		Root<RewardAnimatorController>("RewardAnimator");
+		RewardAnimator(CashBar(c.gameObject));
 		Popups();
 	}
 
@@ -438,5 +453,67 @@ public static class SceneTable
 		Root("TileDestroyer").transform.position = new Vector3(0, -1200, 0);
 		MinigameUI(canvas, manager);
 		Popups();
+	}
+
+	// A room: its controller, and a tappable object for each decoration type the catalogue has for the
+	// room (found by type name), each with its edit-mode selector.
+	static T Room<T>(GameObject template, ROOM room) where T : RoomController
+	{
+		T controller = template.AddComponent<T>();
+		controller.locationRoom = room;
+		foreach (string type in Singleton<ProductController>.I.productsDecoration.Where(x => x.locationRoom == room.ToString()).Select(x => x.type).Distinct())
+		{
+			DecorationObjectController decoration = Child<DecorationObjectController>(template, type);
+			Child(decoration.selector.gameObject, "Background");
+			Child(decoration.selector.gameObject, "Icon");
+			Wire(decoration.selector, decoration.SelectForEdit);
+			Hide(decoration.selector);
+		}
+		return controller;
+	}
+
+	static void DinningroomContainer(GameObject template)
+	{
+		DinningroomController room = Room<DinningroomController>(template, ROOM.DINNINGROOM);
+		Put(room.giftAnimation, Button(template, "ButtonGift", room.ShowRoulettePopup).gameObject);
+	}
+
+	static void KitchenContainer(GameObject template)
+	{
+		KitchenController room = Room<KitchenController>(template, ROOM.KITCHEN);
+		// The table: three plates and the arrows that page the food and potions owned.
+		ConsumablesTableController table = room.platesContainer.AddComponent<ConsumablesTableController>();
+		for (int i = 0; i < 3; i++)
+		{
+			table.consumablePlates.Add(Child<ConsumablePlateElement>(room.platesContainer, "Plate" + (i + 1)));
+		}
+		Wire(table.leftArrow, table.MovePrevious);
+		Wire(table.rightArrow, table.MoveNext);
+		Wire(table.buttonBuyFood, room.PressFoodShopButton);
+		Hide(table.buttonBuyFood.transform);
+		Wire(room.foodShopButton, room.PressFoodShopButton);
+		Hide(room.foodShopButton);
+		Hide(room.shopIndicator);
+	}
+
+	static void BathroomContainer(GameObject template)
+	{
+		Room<BathroomController>(template, ROOM.BATHROOM);
+	}
+
+	static void BedroomContainer(GameObject template)
+	{
+		Room<BedroomController>(template, ROOM.BEDROOM);
+		Child(template, "BedRear");
+		Child(template, "QuiltRear");
+		Child(template, "NightBackground").GetComponent<Image>().color = new Color(0, 0, 0, 0);
+	}
+
+	// The pet's speech bubble: a tap on it closes it.
+	static void SpeechBubble(GameObject template)
+	{
+		SpeechBubbleController bubble = template.AddComponent<SpeechBubbleController>();
+		Put(bubble.text, bubble.bubble);
+		Wire(bubble, bubble.SpeechBubbleTouched);
 	}
 }

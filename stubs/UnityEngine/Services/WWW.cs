@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW and WWWForm: a real HTTP request through one shared HttpClient (which honours http_proxy), run in the background from construction.
+// Stand-in for UnityEngine.WWW and WWWForm: a real HTTP request through one shared HttpClient (which honours http_proxy), completed during construction (the host runs game time ahead of the clock, so a request must not race the game's own time-outs).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -45,7 +45,7 @@ namespace UnityEngine
 					}
 					else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
 				}
-			Task.Run(() => Fetch(request));
+			Fetch(request).GetAwaiter().GetResult();
 		}
 
 		async Task Fetch(HttpRequestMessage request)
