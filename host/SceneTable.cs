@@ -1,14 +1,14 @@
-// Stand-in for the game's scene files: for each scene the code loads and whose code is in the files, its root objects, the scene's components from src and the references the Inspector would set.
+// Stand-in for the game's scene files and the prefabs they need: for each scene the code loads and whose code is in the files, its root objects, the scene's components from src and the references the Inspector would set.
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-// Every root is a placeholder, so a component added to it gets a blank child for each object field it
-// leaves empty, named after the field (DESIGN.md). The builders below only place those children, set
-// what starts hidden, wire the buttons to the methods the Inspector would call, and set the few
-// references that must be one particular object.
+// Every root (and every prefab) is a placeholder, so a component added to it gets a blank child for each
+// object field it leaves empty, named after the field (DESIGN.md). The builders below only place those
+// children, set what starts hidden, wire the buttons to the methods the Inspector would call, and set the
+// few references that must be one particular object.
 public static class SceneTable
 {
 	public static void RegisterAll()
@@ -28,6 +28,10 @@ public static class SceneTable
 		EngineHost.RegisterPrefab("Prefabs/Rooms/BathroomContainer", BathroomContainer);
 		EngineHost.RegisterPrefab("Prefabs/Rooms/BedroomContainer", BedroomContainer);
 		EngineHost.RegisterPrefab("Prefabs/SpeechBubble", SpeechBubble);
+		foreach (string panel in new[] { "ModalPanel", "ModalPanelTall", "ModalPanelScroll" })
+		{
+			EngineHost.RegisterPrefab("Prefabs/" + panel, ModalPanelPrefab);
+		}
 	}
 
 	static GameObject Root(string name) { return EngineHost.NewPlaceholder(name); }
@@ -44,6 +48,19 @@ public static class SceneTable
 
 	static void Hide(Component c) { c.gameObject.SetActive(false); }
 
+	// For a field the placeholder filled with a blank child: drops the blank and returns the scene's object.
+	static T Replace<T>(T blank, T real) where T : Component
+	{
+		Object.DestroyImmediate(blank.gameObject);
+		return real;
+	}
+
+	static GameObject Replace(GameObject blank, GameObject real)
+	{
+		Object.DestroyImmediate(blank);
+		return real;
+	}
+
 	static Button Button(GameObject parent, string name, UnityAction onClick) { return Wire(Child(parent, name), onClick); }
 
 	static Button Wire(Component c, UnityAction onClick) { return Wire(c.gameObject, onClick); }
@@ -53,6 +70,12 @@ public static class SceneTable
 		Button b = go.GetComponent<Button>();
 		b.onClick.AddListener(onClick);
 		return b;
+	}
+
+	// A private field the Inspector sets ([SerializeField]).
+	static void Inspector(object component, string field, object value)
+	{
+		component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(component, value);
 	}
 
 	static GameObject Canvas(string name)
@@ -88,8 +111,7 @@ public static class SceneTable
 	static void RewardAnimator(CashBarController cashBar)
 	{
 		RewardAnimatorController animator = Root<RewardAnimatorController>("RewardAnimator");
-		Object.DestroyImmediate(animator.cashBarController.gameObject);
-		animator.cashBarController = cashBar;
+		animator.cashBarController = Replace(animator.cashBarController, cashBar);
 	}
 
 	// A product selector's buttons (the decorations' and the exterior's).
@@ -217,7 +239,7 @@ public static class SceneTable
 	{
 		MainCamera();
 		ExteriorSceneController c = Root<ExteriorSceneController>("ExteriorSceneController");
-		c.gameObject.AddComponent<GardenController>();
+		c.gameObject.AddComponent<GardenController>().debugGardensInfo = false;
 		// The pet, for the first visit's tour (its Spine animation on a child of the container).
 		Child<SkeletonAnimation>(c.CharacterContainer, "Character");
 		CashBarController cashBar = c.cashBar.AddComponent<CashBarController>();
@@ -234,7 +256,7 @@ public static class SceneTable
 		{
 			ExteriorShopSlotController slot = Child<ExteriorShopSlotController>(c.allButtons, "Slot" + type);
 			slot.type = type;
-			slot.selector = selector;
+			slot.selector = Replace(slot.selector, selector);
 			Child(slot.gameObject, "Icon");
 			Wire(slot, slot.SelectForEdit);
 			c.slotControllers.Add(slot);
@@ -283,7 +305,7 @@ public static class SceneTable
 			for (int i = 0; i < 3; i++)
 			{
 				FoodElementController food = Child<FoodElementController>(shelf.gameObject, "Food" + (3 * s + i + 1));
-				food.foodShelf = shelf;
+				food.foodShelf = Replace(food.foodShelf, shelf);
 				Wire(food, () => c.BuyFood(food));
 				c.food.Add(food);
 			}
@@ -344,8 +366,7 @@ public static class SceneTable
 		StackBoardGameController board = Root<StackBoardGameController>("StackBoard");
 		// The board's own children are the spawn points, one above each column.
 		Put(board.stackPositionsObject, null);
-		Object.DestroyImmediate(board.cameraTransform.gameObject);
-		board.cameraTransform = camera.transform;
+		board.cameraTransform = Replace(board.cameraTransform, camera.transform);
 		for (int col = 0; col < board.numCols; col++)
 		{
 			Child(board.gameObject, "Spawn" + (col + 1)).transform.localPosition = new Vector3(100 * col, 1200, 0);
@@ -371,6 +392,17 @@ public static class SceneTable
 		Popups();
 	}
 
+	// A Run platform of that many blocks: its light, border and body sprites (the body's size is its size).
+	static GameObject Platform(GameObject platform, int blocks)
+	{
+		platform.tag = "minigame.run.platform";
+		platform.AddComponent<BoxCollider2D>();
+		Child<SpriteRenderer>(platform, "Light");
+		Child<SpriteRenderer>(platform, "Border");
+		Child<SpriteRenderer>(platform, "Body").size = new Vector2(blocks, 1);
+		return platform;
+	}
+
 	static void RunMiniGameScene()
 	{
 		MainCamera();
@@ -383,9 +415,7 @@ public static class SceneTable
 		board.platformsTypeA = new GameObject[5];
 		for (int i = 0; i < 5; i++)
 		{
-			board.platformsTypeA[i] = Child(prefabs, "Platform" + (i + 1));
-			board.platformsTypeA[i].tag = "minigame.run.platform";
-			board.platformsTypeA[i].AddComponent<BoxCollider2D>();
+			board.platformsTypeA[i] = Platform(Child(prefabs, "Platform" + (i + 1)), i + 1);
 		}
 		board.bushes = new[] { Child(prefabs, "Bush1"), Child(prefabs, "Bush2") };
 		foreach (GameObject bush in board.bushes)
@@ -396,22 +426,22 @@ public static class SceneTable
 		board.runCoin.tag = "minigame.run.coin";
 		Put(board.rocket, prefabs);
 		board.rocket.tag = "minigame.run.rocket";
-		GameObject initial = Root("Initial Platform");
-		initial.tag = "minigame.run.platform";
-		initial.AddComponent<BoxCollider2D>();
+		Platform(Root("Initial Platform"), 5);
 		// The runner: its points and distance label, the board's reference to it.
 		GameObject runner = Root("PlayerCharacter");
 		GameObject respawn = Child(runner, "respawnPlayerCharacterPoint");
 		GameObject flying = Child(runner, "flyingYAxisPoint");
 		flying.transform.localPosition = new Vector3(20, 0, 0);
+		// Its running collider, and its flying one (on while it flies with a rocket).
 		runner.AddComponent<Rigidbody2D>();
 		runner.AddComponent<BoxCollider2D>();
+		Child<BoxCollider2D>(runner, "FlyingCollider");
 		PlayerCharacterController player = runner.AddComponent<PlayerCharacterController>();
 		Put(respawn, null);
 		Put(flying, null);
 		Put(player.distanceTraveledText, canvas);
-		Object.DestroyImmediate(board.goPlayerCharacter);
-		board.goPlayerCharacter = player.gameObject;
+		board.goPlayerCharacter = Replace(board.goPlayerCharacter, runner);
+		manager.playerCharacterController = Replace(manager.playerCharacterController, player);
 		ParallaxBackgrounds parallax = Root<ParallaxBackgrounds>("ParallaxBackgrounds");
 		parallax.backgrounds = new Transform[3];
 		for (int i = 0; i < 3; i++)
@@ -447,7 +477,12 @@ public static class SceneTable
 				tiles[i].AddComponent<TrafficSpawner>();
 			}
 		}
-		typeof(TrafficBoardGameController).GetField("tilesTerrainPrefabs", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(board, tiles);
+		Inspector(board, "tilesTerrainPrefabs", tiles);
+		// Four grass lanes to start on; the board scrolls a lane in two seconds at first, up to a lane a second.
+		Inspector(board, "initialGrassCount", 4);
+		Inspector(board, "initialBoardSpeed", 50f);
+		Inspector(board, "boardSpeedPerTile", 1f);
+		Inspector(board, "maxBoardSpeed", 100f);
 		Put(board.player, board.boardParent.gameObject);
 		board.player.tag = "Player";
 		Root("TileDestroyer").transform.position = new Vector3(0, -1200, 0);
@@ -515,5 +550,18 @@ public static class SceneTable
 		SpeechBubbleController bubble = template.AddComponent<SpeechBubbleController>();
 		Put(bubble.text, bubble.bubble);
 		Wire(bubble, bubble.SpeechBubbleTouched);
+	}
+
+	// The game's dialog: each button's label and icon are on the button.
+	static void ModalPanelPrefab(GameObject template)
+	{
+		ModalPanel panel = template.AddComponent<ModalPanel>();
+		Put(panel.button1Text, panel.button1.gameObject);
+		Put(panel.button1Icon, panel.button1.gameObject);
+		Put(panel.button2Text, panel.button2.gameObject);
+		Put(panel.button2Icon, panel.button2.gameObject);
+		Put(panel.button3Text, panel.button3.gameObject);
+		Put(panel.button3Icon, panel.button3.gameObject);
+		Put(panel.placeholderText, panel.inputField.gameObject);
 	}
 }

@@ -79,6 +79,8 @@ namespace UnityEngine
 		{
 			if (v == null) return null;
 			if (map.TryGetValue(v, out object mapped)) return mapped;
+			// A listener on an object of the copy is re-pointed at the copy, as Unity does for one set in the Inspector.
+			if (v is Delegate d && d.Target != null && map.TryGetValue(d.Target, out object target)) return Delegate.CreateDelegate(d.GetType(), target, d.Method);
 			if (v is Object || v is string || v is Delegate || v.GetType().IsValueType) return v;
 			if (v is Array a)
 			{

@@ -41,6 +41,7 @@ namespace UnityEngine
 					if (f.GetValue(c) != null) continue;
 					Type ft = f.FieldType;
 					object v = null;
+					if (ft.IsArray && ft.GetArrayRank() > 1) continue;   // Unity serializes no multidimensional array
 					if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
 					else if (typeof(Object).IsAssignableFrom(ft) && ft != typeof(Object)) v = ForField(c.gameObject, f.Name, ft);
