@@ -8,49 +8,26 @@ using Xunit;
 // first start, through the host's own scene table and the server stand-in.
 public class HostFirstStartTests : IDisposable
 {
-	readonly string dataDir = Path.Combine(Path.GetTempPath(), "slimepet-firststart-" + Guid.NewGuid().ToString("N"));
-	readonly string oldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-
-	public HostFirstStartTests()
-	{
-		TestGameServer.Start();
-		Directory.CreateDirectory(dataDir);
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-		EngineHost.Reset();
-		SceneTable.RegisterAll();
-	}
+	readonly GameSession session = new GameSession();
 
 	public void Dispose()
 	{
-		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		EngineHost.Reset();
-		Directory.Delete(dataDir, true);
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldDataDir);
+		session.Dispose();
 	}
 
-	// Runs frames until the condition holds, at most for that much game time.
 	static void RunUntil(Func<bool> condition, float seconds)
 	{
-		for (float t = 0; t < seconds && !condition(); t += EngineHost.FixedStep)
-		{
-			EngineHost.Frame();
-		}
-		Assert.True(condition());
+		GameSession.RunUntil(condition, seconds);
 	}
 
-	// Starts the program and plays the intro to the adopt popup; returns the scene's controller.
 	static LoadingSceneController StartToAdoptPopup()
 	{
-		EngineHost.LoadFirstScene("LoadingScene");
-		LoadingSceneController loading = UnityEngine.Object.FindObjectOfType<LoadingSceneController>();
-		RunUntil(() => loading.popupAdopt.activeInHierarchy && loading.setNickButton.interactable, 30);
-		return loading;
+		return GameSession.StartToAdoptPopup();
 	}
 
 	static void SetNick(LoadingSceneController loading, string nick)
 	{
-		loading.textInput.text = nick;
-		loading.setNickButton.onClick.Invoke();
+		GameSession.SetNick(loading, nick);
 	}
 
 	[Fact]
