@@ -16,10 +16,10 @@ public class InfoTooltipFountainController : MonoBehaviour
     public GameObject markerObject;
 
     bool onHidding = false;
-    bool isTop;
-    bool isLeft;
-    bool isCenter;
-    bool isRight;
+    protected bool isTop;
+    protected bool isLeft;
+    protected bool isCenter;
+    protected bool isRight;
 
     public UnityEngine.Events.UnityAction callback;
     public GameObject targetGameObject;
