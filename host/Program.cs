@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -95,12 +96,15 @@ public static class Program
 		return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 	}
 
-	// A NAME is a path from a root, an object's name, or the end of a path.
+	// A NAME is a path from a root, an object's name, or the end of a path; NAME#N is the Nth object it finds
+	// (of clones that share a name).
 	static GameObject Find(string name)
 	{
+		int hash = name.LastIndexOf('#'), n = 1;
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash); else n = 1;
 		List<GameObject> all = Active();
-		return all.FirstOrDefault(g => PathOf(g) == name) ?? all.FirstOrDefault(g => g.name == name)
-			?? all.FirstOrDefault(g => PathOf(g).EndsWith("/" + name)) ?? throw new ArgumentException("no active object " + name);
+		return all.Where(g => PathOf(g) == name).Concat(all.Where(g => g.name == name)).Concat(all.Where(g => PathOf(g).EndsWith("/" + name)))
+			.Distinct().Skip(n - 1).FirstOrDefault() ?? throw new ArgumentException("no active object " + name + (n > 1 ? "#" + n : ""));
 	}
 
 	// GetComponents never adds a component, not even on a placeholder.
@@ -132,6 +136,12 @@ public static class Program
 			return;
 		}
 		if (text != null && Shown(text)) Console.WriteLine("  " + PathOf(go) + ": " + Line(text.text));
+		// A picture the code chose (a sprite it loaded, a Spine animation it plays), by its name; a filled
+		// bar with how full it is. A transparent image is not seen.
+		Image img = Get<Image>(go);
+		Sprite sprite = img != null && img.enabled && img.color.a > 0 ? img.sprite : Get<SpriteRenderer>(go) is SpriteRenderer r && r.enabled ? r.sprite : null;
+		string picture = sprite != null ? sprite.name + (img != null && img.fillAmount < 1 ? " " + Mathf.RoundToInt(img.fillAmount * 100) + "%" : "") : Get<Spine.Unity.SkeletonAnimation>(go)?.AnimationName;
+		if (!string.IsNullOrEmpty(picture)) Console.WriteLine("  " + PathOf(go) + " (" + picture + ")");
 		foreach (Transform child in go.transform) Show(child.gameObject);
 	}
 
@@ -204,14 +214,30 @@ public static class Program
 			if (c != null) return c;
 		}
 		PropertyInfo instance = type.GetProperty("I", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
-		return instance?.GetValue(null) ?? throw new ArgumentException("no active " + type.Name);
+		// Else a hidden one of the scene (a popup that a caller opens).
+		return instance?.GetValue(null) ?? EngineHost.Roots.ToArray().SelectMany(r => r.GetComponentsInChildren(type, true)).FirstOrDefault()
+			?? throw new ArgumentException("no " + type.Name);
 	}
 
 	static object Convert(string s, Type type)
 	{
 		if (type == typeof(string)) return s;
 		if (type.IsEnum) return Enum.Parse(type, s, true);
+		if (typeof(Delegate).IsAssignableFrom(type)) return Callback(s, type);
 		return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+	}
+
+	// A callback argument (a UnityAction of any arity): when called, it prints its word and what it got.
+	static Delegate Callback(string word, Type type)
+	{
+		ParameterExpression[] ps = type.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+		Expression args = Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object))));
+		return Expression.Lambda(type, Expression.Call(typeof(Program).GetMethod(nameof(Report), BindingFlags.NonPublic | BindingFlags.Static), Expression.Constant(word), args), ps).Compile();
+	}
+
+	static void Report(string word, object[] args)
+	{
+		Console.WriteLine(word + (args.Length == 0 ? "" : " " + string.Join(" ", args.Select(Describe))));
 	}
 
 	static string Describe(object o)

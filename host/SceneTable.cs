@@ -9,7 +9,7 @@ using UnityEngine.UI;
 // object field it leaves empty, named after the field (DESIGN.md). The builders below only place those
 // children, set what starts hidden, wire the buttons to the methods the Inspector would call, and set the
 // few references that must be one particular object.
-public static class SceneTable
+public static partial class SceneTable
 {
 	public static void RegisterAll()
 	{
@@ -20,6 +20,7 @@ public static class SceneTable
 		EngineHost.RegisterScene("FoodShopScene", FoodShopScene);
 		EngineHost.RegisterScene("AlbumScene", AlbumScene);
 		EngineHost.RegisterScene("DailyMissionScene", DailyMissionScene);
+		EngineHost.RegisterScene("MinigamesScene", MinigamesScene);
 		EngineHost.RegisterScene("StackMiniGameScene", StackMiniGameScene);
 		EngineHost.RegisterScene("RunMiniGameScene", RunMiniGameScene);
 		EngineHost.RegisterScene("TrafficMiniGameScene", TrafficMiniGameScene);
@@ -28,10 +29,24 @@ public static class SceneTable
 		EngineHost.RegisterPrefab("Prefabs/Rooms/BathroomContainer", BathroomContainer);
 		EngineHost.RegisterPrefab("Prefabs/Rooms/BedroomContainer", BedroomContainer);
 		EngineHost.RegisterPrefab("Prefabs/SpeechBubble", SpeechBubble);
+		EngineHost.RegisterPrefab("Prefabs/PopupRepairDecoration", t => { PopupRepairDecorationController p = t.AddComponent<PopupRepairDecorationController>(); Button(t, "ButtonBuy", p.BuyProduct); Button(t, "ButtonClose", p.HidePanel); });
+		EngineHost.RegisterPrefab("Prefabs/PopupStickersPackReward", PopupStickersPackReward);
+		EngineHost.RegisterPrefab("Prefabs/PopupGlobalTrophiesReward", PopupGlobalTrophiesReward);
+		EngineHost.RegisterPrefab("Prefabs/PopupDailyRankingsResults", PopupDailyRankingsResults);
+		EngineHost.RegisterPrefab("Prefabs/MiniGames/_PopupContinueMiniGame", PopupContinueMiniGame);
+		EngineHost.RegisterPrefab("Prefabs/MiniGames/PopupMinigamesPause", PopupMinigamesPause);
+		EngineHost.RegisterPrefab("Prefabs/MiniGames/Stack/StackPieces/stackMinigameBarrel", StackPiece);
+		EngineHost.RegisterPrefab("Prefabs/MiniGames/Stack/StackPieces/stackMinigameBox", StackPiece);
+		RegisterShopPrefabs();
+		RegisterPetCarePrefabs();
+		RegisterExteriorPrefabs();
 		foreach (string panel in new[] { "ModalPanel", "ModalPanelTall", "ModalPanelScroll" })
 		{
 			EngineHost.RegisterPrefab("Prefabs/" + panel, ModalPanelPrefab);
 		}
+		EngineHost.RegisterPrefab("Prefabs/ModalTooltipTop", ModalTooltipPrefab);
+		EngineHost.RegisterPrefab("Prefabs/ModalTooltipBottom", ModalTooltipPrefab);
+		RegisterOnlinePrefabs();
 	}
 
 	static GameObject Root(string name) { return EngineHost.NewPlaceholder(name); }
@@ -122,8 +137,14 @@ public static class SceneTable
 		Wire(s.buttonUnequip, s.Unequip);
 		Wire(s.buttonLock, s.UnlockObject);
 		Wire(s.expMultiplierIndicator, s.OpenExpMultiplierInfoPanel);
+		// The price shows on the buy button, the level to reach on the lock, the bonus on its badge.
+		Put(s.labelPrice, s.buttonBuy.gameObject);
+		Put(s.iconCash, s.buttonBuy.gameObject);
+		Put(s.labelLevelToUnlock, s.buttonLock);
+		Put(s.expMultiplierLabel, s.expMultiplierIndicator.gameObject);
 		Button(s.gameObject, "ButtonNext", s.NextElement);
 		Button(s.gameObject, "ButtonPrevious", s.PreviousElement);
+		Button(s.popupExpMultiplierInfo.gameObject, "ButtonClose", () => s.popupExpMultiplierInfo.gameObject.SetActive(false));
 		Hide(s.popupExpMultiplierInfo);
 	}
 
@@ -162,8 +183,10 @@ public static class SceneTable
 		Child(canvas, "Rooms");
 		MainSceneController c = Root<MainSceneController>("MainSceneController");
 
-		// The pet: the controller on the container, its look on the child made for its field.
+		// The pet: the controller on the container, its look on the child made for its field; a plate's
+		// food dragged onto its trigger is eaten.
 		c.CharacterContainer.AddComponent<CharacterController>();
+		c.CharacterContainer.AddComponent<BoxCollider2D>().isTrigger = true;
 		Put(c.CharacterContainer, canvas);
 
 		StatusBarsController status = Child<StatusBarsController>(canvas, "StatusBar");
@@ -189,6 +212,9 @@ public static class SceneTable
 		Button(menu, "ButtonInitialPack", c.PressInitialPackButton);
 		Put(c.blogButton, menu);
 		Wire(c.blogButton, c.PressBlogButton);
+		NotificationBadgeController blogBadge = c.blogButton.AddComponent<NotificationBadgeController>();
+		blogBadge.valueType = NotificationBadgeController.VALUE_TYPE.BLOG;
+		Put(blogBadge.valueText, blogBadge.badgeObject);
 		Put(c.dailyRankingResultButton, menu);
 		Wire(c.dailyRankingResultButton, c.PressDailyRankingResultButton);
 		Put(c.stickersPackFreeContainer, menu);
@@ -198,11 +224,15 @@ public static class SceneTable
 		Put(shop, menu);
 		Wire(shop, shop.PressShopButton);
 		Put(shop.badge.valueText, shop.badge.badgeObject);
+		// The shop's menu opens beside its button.
+		Put(shop.shopMenu, menu);
 		shop.shopMenu.SetActive(false);
 		Put(shop.buttonClothes, shop.shopMenu);
 		Put(shop.buttonFood, shop.shopMenu);
 		Wire(shop.buttonFood, c.PressFoodShopButton);
 		Put(shop.buttonPotions, shop.shopMenu);
+		Wire(shop.buttonPotions, () => Singleton<SceneLoader>.I.Load("PotionsShopScene"));
+		ClothesShop(canvas, shop);
 		Button(shop.shopMenu, "ButtonDecorations", c.SetRoomInEditMode);
 		// During the dining-room tutorial the other scenes hide and the other rooms and the shop wait.
 		c.elementsToHideInDinningRoomTutorial = new[] { exterior.gameObject, minigames.gameObject, dailyMission.gameObject, album.gameObject, account.gameObject, c.blogButton };
@@ -225,7 +255,8 @@ public static class SceneTable
 		Canvas("BubblesCanvas");
 		Canvas("FoamCanvas");
 		GameObject modal = Popups();
-		c.popupNewsUpdate.AddComponent<PopupNewsUpdateController>();
+		PopupNewsUpdateController news = c.popupNewsUpdate.AddComponent<PopupNewsUpdateController>();
+		Button(c.popupNewsUpdate, "ButtonClose", news.HidePanel);
 		Put(c.popupNewsUpdate, modal);
 		c.popupNewsUpdate.SetActive(false);
 		PopupCrossPromotionController cross = c.crossPromotionPopup;
@@ -233,18 +264,24 @@ public static class SceneTable
 		Wire(cross.donwloadButton, cross.DownloadGame);
 		Button(cross.gameObject, "ButtonClose", cross.HidePanel);
 		Hide(cross);
+		PetCare(c, canvas, status, modal);
 	}
 
 	static void ExteriorScene()
 	{
 		MainCamera();
 		ExteriorSceneController c = Root<ExteriorSceneController>("ExteriorSceneController");
-		c.gameObject.AddComponent<GardenController>().debugGardensInfo = false;
+		GardenController garden = c.gameObject.AddComponent<GardenController>();
+		garden.debugGardensInfo = false;
+		// The garden button's picture, its shine and the point the time-left tooltip goes to are on the button.
+		Put(garden.gardenButtonImage, garden.gardenButton.gameObject);
 		// The pet, for the first visit's tour (its Spine animation on a child of the container).
 		Child<SkeletonAnimation>(c.CharacterContainer, "Character");
 		CashBarController cashBar = c.cashBar.AddComponent<CashBarController>();
 		Wire(c.shopButton, c.PressShopButton);
 		Wire(c.closebutton, c.PressCloseButton);
+		// The shop's close button is one of its buttons: closing the shop hides them all.
+		Put(c.closebutton, c.allButtons);
 		Wire(c.backHouseButton, c.PressHouseButton);
 		Wire(c.houseButton, c.PressHouseButton);
 		Wire(c.gardenButton, () => c.PressGardenButton(c.gardenButton.gameObject));
@@ -261,6 +298,7 @@ public static class SceneTable
 			Wire(slot, slot.SelectForEdit);
 			c.slotControllers.Add(slot);
 		}
+		SocialButton();
 		RewardAnimator(cashBar);
 		Popups();
 	}
@@ -269,16 +307,10 @@ public static class SceneTable
 	{
 		MainCamera();
 		FarmSceneController c = Root<FarmSceneController>("FarmSceneController");
-		c.gameObject.AddComponent<SpawnMonsterController>();
 		FarmSelectorController selector = Root<FarmSelectorController>("FarmSelector");
 		Wire(selector.previousButton, selector.ChangePreviousFarm);
 		Wire(selector.nextButton, selector.ChangeNextFarm);
-		// The four pens; their insides are found by name.
-		selector.farmContainers = new GameObject[4];
-		for (int i = 0; i < 4; i++)
-		{
-			selector.farmContainers[i] = Child(c.FarmContainersGO, "Farm" + (i + 1));
-		}
+		FarmPens(c, selector);
 		// A prize button for each kind of slime in the catalogue, in its order.
 		for (int i = 0; i < Singleton<FarmController>.I.monsters.Count; i++)
 		{
@@ -297,15 +329,15 @@ public static class SceneTable
 		MainCamera();
 		GameObject canvas = Canvas("MainCanvas");
 		FoodShopSceneController c = Root<FoodShopSceneController>("FoodShopSceneController");
-		// Three shelves of three products; a product's button buys it.
+		// Three shelves of three products; a product's button buys it, its labels (foodShelf) show its
+		// xp, hunger and level.
 		for (int s = 0; s < 3; s++)
 		{
-			FoodShelfController shelf = Child<FoodShelfController>(canvas, "Shelf" + (s + 1));
-			c.shelves.Add(shelf);
+			GameObject shelf = Child(canvas, "Shelf" + (s + 1));
 			for (int i = 0; i < 3; i++)
 			{
-				FoodElementController food = Child<FoodElementController>(shelf.gameObject, "Food" + (3 * s + i + 1));
-				food.foodShelf = Replace(food.foodShelf, shelf);
+				FoodElementController food = Child<FoodElementController>(shelf, "Food" + (3 * s + i + 1));
+				c.shelves.Add(food.foodShelf);
 				Wire(food, () => c.BuyFood(food));
 				c.food.Add(food);
 			}
@@ -351,11 +383,55 @@ public static class SceneTable
 		Popups();
 	}
 
-	// A minigame's common parts: its timer bar and the pause button.
+	static void MinigamesScene()
+	{
+		MainCamera();
+		MinigamesSceneController c = Root<MinigamesSceneController>("MinigamesSceneController");
+		// The icon the scene copies for each minigame; a tap on it opens the minigame.
+		MinigameIconObjectController icon = c.minigameIconTemplate;
+		Put(icon.requiredLevel, icon.levelBadge);
+		Wire(icon, icon.OpenMinigame);
+		Hide(icon);
+		Button(c.gameObject, "ButtonBack", c.GoBack);
+		CashBar(c.gameObject);
+		Popups();
+	}
+
+	// A minigame's common parts: the score beside the star icon the points fly to, and the pause button.
 	static void MinigameUI(GameObject canvas, MiniGameManager manager)
 	{
-		Child<TimerMiniGameController>(canvas, "Timer");
+		Put(manager.scoreText, Child(canvas, "IcoStar"));
 		Button(canvas, "ButtonPause", manager.PauseMinigame);
+	}
+
+	// The offer after a fail or a timeout: pay diamonds or watch a video to go on, or give up.
+	static void PopupContinueMiniGame(GameObject template)
+	{
+		PopupContinueMiniGameController p = template.AddComponent<PopupContinueMiniGameController>();
+		Wire(p.payButtonGO, p.OnContinuePayingClick);
+		Put(p.priceLabel, p.payButtonGO);
+		Wire(p.watchButtonGO, p.OnContinueWatchingVideoClick);
+		Wire(p.gameOverButtonGO, p.GameOver);
+	}
+
+	static void PopupMinigamesPause(GameObject template)
+	{
+		PopupMinigamesPauseController p = template.AddComponent<PopupMinigamesPauseController>();
+		Button(template, "ButtonContinue", p.Continue);
+		Button(template, "ButtonRestart", p.Restart);
+		Button(template, "ButtonExit", p.Exit);
+	}
+
+	// A falling Stack piece, and the star on it that the code shows or hides.
+	static void StackPiece(GameObject template)
+	{
+		template.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/MiniGames/Stack/" + template.name);
+		template.AddComponent<BoxCollider2D>().isTrigger = true;
+		template.AddComponent<StackPieceBehaviour>();
+		GameObject star = Child(template, "Star");
+		star.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/MiniGames/Stack/star");
+		star.AddComponent<BoxCollider2D>().isTrigger = true;
+		star.AddComponent<StackCoinBehaviour>();
 	}
 
 	static void StackMiniGameScene()
@@ -384,7 +460,6 @@ public static class SceneTable
 		PlayerStackMiniGameController player = Root<PlayerStackMiniGameController>("PlayerStack");
 		Root<StackDestructor>("StackDestructor");
 		Root("ReadyToDelete");
-		Child(canvas, "IcoStar");
 		Button(canvas, "ButtonLeft", player.MovePlayerLeft);
 		Button(canvas, "ButtonRight", player.MovePlayerRight);
 		Button(canvas, "ButtonUp", board.MovePlayerUp);
@@ -450,6 +525,7 @@ public static class SceneTable
 			parallax.backgrounds[i].localPosition = new Vector3(20 * i, 0, 0);
 		}
 		Button(canvas, "TutorialPad", player.Tutorial);
+		Child<TimerMiniGameController>(canvas, "Timer");
 		MinigameUI(canvas, manager);
 		Popups();
 	}
@@ -462,6 +538,7 @@ public static class SceneTable
 		TrafficBoardGameController board = Root<TrafficBoardGameController>("TrafficBoard");
 		Put(board.boardParent, canvas);
 		Put(board.tilesParent, board.boardParent.gameObject);
+		board.tilesParent.gameObject.AddComponent<LaneLayout>();
 		// The lane prefabs: 0 and 4 to 11 grass by its neighbours, 1 river, 2 road, 3 train.
 		GameObject prefabs = Root("TrafficPrefabs");
 		prefabs.SetActive(false);
@@ -474,7 +551,13 @@ public static class SceneTable
 			tiles[i].AddComponent<TileDestroyer>();
 			if (i >= 1 && i <= 3)
 			{
-				tiles[i].AddComponent<TrafficSpawner>();
+				// What crosses the lane: logs, cars (which honk at the player) or trains.
+				GameObject crossing = tiles[i].AddComponent<TrafficSpawner>().spawnPrefab;
+				crossing.name = new[] { "Log", "Car", "Train" }[i - 1];
+				crossing.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/MiniGames/Traffic/" + crossing.name);
+				crossing.AddComponent<BoxCollider2D>();
+				if (i == 2) crossing.AddComponent<TrafficCarBehavior>();
+				crossing.SetActive(false);
 			}
 		}
 		Inspector(board, "tilesTerrainPrefabs", tiles);
@@ -485,6 +568,8 @@ public static class SceneTable
 		Inspector(board, "maxBoardSpeed", 100f);
 		Put(board.player, board.boardParent.gameObject);
 		board.player.tag = "Player";
+		board.player.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+		board.player.gameObject.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/MiniGames/Traffic/Cat");
 		Root("TileDestroyer").transform.position = new Vector3(0, -1200, 0);
 		MinigameUI(canvas, manager);
 		Popups();
@@ -533,7 +618,7 @@ public static class SceneTable
 
 	static void BathroomContainer(GameObject template)
 	{
-		Room<BathroomController>(template, ROOM.BATHROOM);
+		Shower(Room<BathroomController>(template, ROOM.BATHROOM).showerController);
 	}
 
 	static void BedroomContainer(GameObject template)
@@ -541,7 +626,9 @@ public static class SceneTable
 		Room<BedroomController>(template, ROOM.BEDROOM);
 		Child(template, "BedRear");
 		Child(template, "QuiltRear");
-		Child(template, "NightBackground").GetComponent<Image>().color = new Color(0, 0, 0, 0);
+		Image night = Child(template, "NightBackground").GetComponent<Image>();
+		night.sprite = Art("NightBackground");
+		night.color = new Color(0, 0, 0, 0);
 	}
 
 	// The pet's speech bubble: a tap on it closes it.
@@ -550,6 +637,30 @@ public static class SceneTable
 		SpeechBubbleController bubble = template.AddComponent<SpeechBubbleController>();
 		Put(bubble.text, bubble.bubble);
 		Wire(bubble, bubble.SpeechBubbleTouched);
+	}
+
+	static void PopupStickersPackReward(GameObject template)
+	{
+		PopupStickersPackRewardController p = template.AddComponent<PopupStickersPackRewardController>();
+		Wire(p.claimButton, p.ClaimReward);
+	}
+
+	static void PopupGlobalTrophiesReward(GameObject template)
+	{
+		PopupGlobalTrophiesRewardController p = template.AddComponent<PopupGlobalTrophiesRewardController>();
+		Wire(p.claimButton, p.ClaimReward);
+	}
+
+	// Yesterday's results: a row (copied from the hidden template row) for each minigame, and the way out.
+	static void PopupDailyRankingsResults(GameObject template)
+	{
+		PopupDailyRankingResultsController p = template.AddComponent<PopupDailyRankingResultsController>();
+		Put(p.resultElement, p.resultContainer);
+		foreach (string name in new[] { "LabelPosition", "LabelScoreValue", "LabelTrophiesValue", "MinigameIcon" })
+		{
+			Child(p.resultElement, name);
+		}
+		Button(template, "ButtonClose", p.HidePanel);
 	}
 
 	// The game's dialog: each button's label and icon are on the button.
@@ -563,5 +674,15 @@ public static class SceneTable
 		Put(panel.button3Text, panel.button3.gameObject);
 		Put(panel.button3Icon, panel.button3.gameObject);
 		Put(panel.placeholderText, panel.inputField.gameObject);
+	}
+
+	// The game's tooltip with two choices: each button's label and icon are on the button.
+	static void ModalTooltipPrefab(GameObject template)
+	{
+		ModalTooltip tooltip = template.AddComponent<ModalTooltip>();
+		Put(tooltip.button1Text, tooltip.button1.gameObject);
+		Put(tooltip.button1Icon, tooltip.button1.gameObject);
+		Put(tooltip.button2Text, tooltip.button2.gameObject);
+		Put(tooltip.button2Icon, tooltip.button2.gameObject);
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The pet in the house: it goes to sleep and wakes up, drinks potions and gets cleaned, keeping
+/// The pet in the house: it goes to sleep and wakes up, eats, drinks potions and gets cleaned, keeping
 /// PlayerController.status in step; its look is left to its CharacterAnimationController.
 /// </summary>
 public class CharacterController : MonoBehaviour
@@ -48,6 +48,49 @@ public class CharacterController : MonoBehaviour
 		potion.currentQuantity--;
 		Singleton<PlayerController>.I.status.Energy = PlayerController.Status.MAX_VALUE;
 		characterAnimationController.SetAnimationByName("drink_potion", false, .2f);
+		GC.I().Save();
+	}
+
+	/// <summary>
+	/// A plate's consumable dragged onto the pet: a food is eaten, a potion drunk.
+	/// </summary>
+	void OnTriggerEnter2D(Collider2D other)
+	{
+		ConsumablePlateElement plate = other.GetComponent<ConsumablePlateElement>();
+		if (plate == null || plate.consumableObject == null || plate.consumableObject.currentQuantity == 0)
+		{
+			return;
+		}
+		if (plate.consumableObject is BoughtFoodObject)
+		{
+			Eat((BoughtFoodObject)plate.consumableObject);
+		}
+		else
+		{
+			TakePotion((BoughtPotionObject)plate.consumableObject);
+		}
+		FindObjectOfType<ConsumablesTableController>().Refresh();
+	}
+
+	/// <summary>
+	/// The pet eats one of the stock: its hunger value fills the pet, it counts for a daily
+	/// mission to eat that food, and the tutorial's eating step is done.
+	/// </summary>
+	public void Eat(BoughtFoodObject food)
+	{
+		food.currentQuantity--;
+		Singleton<PlayerController>.I.status.Hunger += ((FoodObject)food.GetProductObject()).hunger;
+		DailyMissionObject mission = Singleton<DailyMissionController>.I.currentMission;
+		if (mission.type == DAILY_MISSION_TYPE.EAT_FOOD && mission.idFood == food.id)
+		{
+			Singleton<DailyMissionController>.I.RefreshMissionEatFood(1);
+		}
+		characterAnimationController.SetAnimationByName("eat", false, .2f);
+		if (TUT.IsActive() && TUT.Current() == GameController.TUTORIAL_STEP.STEP_008_EAT)
+		{
+			GC.I().currentTutorialStep = GameController.TUTORIAL_STEP.STEP_009_MIMITOS_SAYS_A;
+			FindObjectOfType<MainSceneController>().TutorialNextStep();
+		}
 		GC.I().Save();
 	}
 

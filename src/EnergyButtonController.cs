@@ -39,9 +39,8 @@ public class EnergyButtonController : MonoBehaviour
             {
                 this.buyEnergyPotionBadge.SetActive(true);
                 this.useEnergyPotionBadge.SetActive(false);
-                // Reached also when no bought entry exists, and then boughtEnergyPotions is null
-                // here.
-                this.diamondsAmount.text = boughtEnergyPotions.GetProductObject().price.Diamonds.ToString();
+                // Reached also when no bought entry exists, so the price comes from the catalogue.
+                this.diamondsAmount.text = ProductController.I.GetPotionObjectById(1).price.Diamonds.ToString();
             }
         }
         else

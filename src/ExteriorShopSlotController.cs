@@ -28,9 +28,9 @@ public class ExteriorShopSlotController : MonoBehaviour
 		}
 		else
 		{
-			// With nothing of this type equipped, the first non-default decoration by
-			// levelRequired is picked, without filtering by type.
-			currentDecorationObject = Singleton<ProductController>.I.productsDecoration.OrderBy(x => x.levelRequired).Where(x => x.byDefault == false).FirstOrDefault();
+			// With nothing of this type equipped, the first non-default decoration of this type by
+			// levelRequired is picked.
+			currentDecorationObject = Singleton<ProductController>.I.productsDecoration.OrderBy(x => x.levelRequired).Where(x => x.byDefault == false && x.type == type).FirstOrDefault();
 		}
 	}
 

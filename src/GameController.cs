@@ -585,8 +585,10 @@ public class GameController : Singleton<GameController>
                 }
 
                 // Replays pet life from lastDate up to now. It runs only for a registered player,
-                // meaning id > 0.
+                // meaning id > 0. The stamp moves to now, so the pause handler of the same resume
+                // does not replay the time away again.
                 Singleton<LifeCycleController>.I.ForwardFromSaveDate(lastDate, false);
+                lastDate = DateTime.Now;
             }
         }
     }
@@ -636,8 +638,9 @@ public class GameController : Singleton<GameController>
                 }
 
                 // Replays pet life from lastDate for a registered player. It mirrors the focus
-                // path.
+                // path, moving the stamp to now for the focus handler.
                 Singleton<LifeCycleController>.I.ForwardFromSaveDate(lastDate, false);
+                lastDate = DateTime.Now;
             }
         }
     }

@@ -73,6 +73,7 @@ public class MainSceneController : MonoBehaviour
 			EasyMobile.GameServices.ManagedInit();
 		}
 		LoadMinigamesDailyRankingsResults();
+		LoadGlobalTrophiesPrize();
 		LoadBlogEntries();
 		LoadCurrenRoom();
 		// At most one of the comeback reward, news banner, cross-promotion banner or
@@ -219,7 +220,7 @@ public class MainSceneController : MonoBehaviour
 			PlayerController.PendingPrize pendingPrize = Singleton<PlayerController>.I.pendingPrizes.Find((PlayerController.PendingPrize x) => x.type == "SUBSCRIBERS_PRIZE");
 			if (pendingPrize != null)
 			{
-				Singleton<ServerController>.I.EarnGlobalTrophiesPrize(pendingPrize.id, delegate
+				Singleton<ServerController>.I.EarnSubscriptionPrize(pendingPrize.id, delegate
 				{
 					PopupStickersPackRewardController.CreateWithReward(Singleton<ProductController>.I.productsStickersPacks.Find((StickersPackObject x) => x.id == pendingPrize.stickersPackId), 1, GameObjectTranslator.i18n("Popup.StickersPackReward.Title"), delegate
 					{
@@ -479,6 +480,39 @@ public class MainSceneController : MonoBehaviour
 				Singleton<MinigameDataController>.I.dailyRankingResults.Add(dailyRankingResult);
 			}
 			dailyRankingResultButton.SetActive(Singleton<MinigameDataController>.I.dailyRankingResults != null && Singleton<MinigameDataController>.I.dailyRankingResults.Count != 0);
+		});
+	}
+
+	/// <summary>
+	/// The global trophies are counted by the server from the daily rankings. A prize tier reached
+	/// and not yet claimed becomes a pending prize, and the first one opens its popup to claim it.
+	/// </summary>
+	private void LoadGlobalTrophiesPrize()
+	{
+		Singleton<ServerController>.I.GetTrophies(delegate(string trophiesData)
+		{
+			Singleton<PlayerController>.I.status.globalTrophies = JSONNode.Parse(trophiesData)["globalTrophies"].AsInt;
+			Singleton<ServerController>.I.GetGlobalTrophiesPrize(delegate(string resultData)
+			{
+				foreach (JSONNode prizeNode in JSONNode.Parse(resultData).AsArray)
+				{
+					if (!Singleton<PlayerController>.I.pendingPrizes.Exists((PlayerController.PendingPrize x) => x.id == prizeNode["id"].AsInt))
+					{
+						PlayerController.PendingPrize pendingPrize = new PlayerController.PendingPrize();
+						pendingPrize.id = prizeNode["id"];
+						pendingPrize.diamondsPrize = prizeNode["diamondsPrize"];
+						pendingPrize.stickersPackId = prizeNode["stickersPackId"];
+						pendingPrize.stickersPackAmount = prizeNode["stickersPackAmount"];
+						pendingPrize.type = prizeNode["type"];
+						Singleton<PlayerController>.I.pendingPrizes.Add(pendingPrize);
+					}
+				}
+				PlayerController.PendingPrize prize = Singleton<PlayerController>.I.pendingPrizes.Find((PlayerController.PendingPrize x) => x.type == "GLOBAL_TROPHIES_PRIZE");
+				if (prize != null)
+				{
+					PopupGlobalTrophiesRewardController.Create(prize);
+				}
+			});
 		});
 	}
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using EazyTools.SoundManager;
 
 /// <summary>
@@ -26,6 +27,11 @@ public class MiniGameManager : MonoBehaviour
 	/// </summary>
 	public int pointValue = 1;
 
+	/// <summary>
+	/// The score of the game being played, beside the star icon the collected points fly to.
+	/// </summary>
+	public Text scoreText;
+
 	protected TimerMiniGameController miniGameTimerController;
 
 	MiniGameState currentMiniGameState = MiniGameState.Tutorial;
@@ -50,6 +56,14 @@ public class MiniGameManager : MonoBehaviour
 				status.id = minigame.id;
 				Singleton<PlayerController>.I.minigamesStatus.Add(status);
 			}
+		}
+	}
+
+	void Update()
+	{
+		if (minigameStatus != null)
+		{
+			scoreText.text = minigameStatus.GetCurrentScore().ToString();
 		}
 	}
 

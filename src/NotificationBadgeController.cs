@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A badge with the number of new products not seen yet: of one room's decoration, or of all the
-/// new products (ALL_NEWS). It hides its badge while there are none.
+/// new products (ALL_NEWS); or of the blog entries newer than the last one read (BLOG). It hides
+/// its badge while there are none.
 /// </summary>
 public class NotificationBadgeController : MonoBehaviour
 {
@@ -13,7 +14,8 @@ public class NotificationBadgeController : MonoBehaviour
 		NEWS_FOR_DINNINGROOM,
 		NEWS_FOR_BATHROOM,
 		NEWS_FOR_KITCHEN,
-		NEWS_FOR_BEDROOM
+		NEWS_FOR_BEDROOM,
+		BLOG
 	}
 
 	public VALUE_TYPE valueType;
@@ -42,6 +44,9 @@ public class NotificationBadgeController : MonoBehaviour
 				break;
 			case VALUE_TYPE.NEWS_FOR_BEDROOM:
 				count = CountNewDecoration(ROOM.BEDROOM);
+				break;
+			case VALUE_TYPE.BLOG:
+				count = Singleton<BlogController>.I.entries == null ? 0 : Singleton<BlogController>.I.entries.FindAll(x => x.id > GC.I().lastReadedBlogEntryId).Count;
 				break;
 			default:
 				count = GC.I().newDecorations.Count + GC.I().newClothes.Count + GC.I().newFood.Count;

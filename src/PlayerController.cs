@@ -154,7 +154,9 @@ public class PlayerController : Singleton<PlayerController>
 	public CharacterAnimationController characterAnimationController;
 
 	public string Nick { get; set; }
-	public int Coins { get; set; }
+	// A new player's coins: the tutorial has the player buy five foods and repair a decoration,
+	// which the served catalogue prices at up to 5 x 20 and 50 coins.
+	public int Coins { get; set; } = 150;
 	public int Diamonds { get; set; }
 	public int Exp { get; set; }
 

@@ -40,7 +40,7 @@ public class PopupNewsUpdateController : GenericPanelController
     {
         // Saves when the banner was closed so it is not shown again too soon; GC.I().Save() runs
         // after the base close so this stamp is written.
-        GC.I().dateTimeBannerAdvertised = DateTime.Now.ToString();
+        GC.I().dateTimeBannerAdvertised = DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 		Debug.Log("Banner closed the day: " + GC.I().dateTimeBannerAdvertised);
         Singleton<ProductController>.I.FillNewProducts();
 

@@ -31,6 +31,24 @@ public class GameSession : IDisposable
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", oldDataDir);
 	}
 
+	// The game started afresh on another device: a new data folder, the same server.
+	public void NewDevice()
+	{
+		string dir = Path.Combine(dataDir, "other-device");
+		Directory.CreateDirectory(dir);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		EngineHost.Reset();
+		DOTween.KillAll();
+	}
+
+	// Quits the program and starts it again on the same data folder: a fresh engine, the loading scene.
+	public static void Relaunch()
+	{
+		EngineHost.Reset();
+		DOTween.KillAll();
+		EngineHost.LoadFirstScene("LoadingScene");
+	}
+
 	// Runs frames until the condition holds, at most for that much game time.
 	public static void RunUntil(Func<bool> condition, float seconds)
 	{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -11,6 +12,9 @@ public static class TestGameServer
 	const string READY = "GameServer listening on ";
 
 	static Process server;
+
+	// The server's data folder (a player-ID.json file a player).
+	public static string DataDir;
 
 	// Call before the game's first request.
 	public static void Start()
@@ -25,14 +29,26 @@ public static class TestGameServer
 			UseShellExecute = false
 		};
 		info.Environment["GAME_SERVER_PORT"] = "0";
-		info.Environment["GAME_SERVER_DATA"] = Path.Combine(Path.GetTempPath(), "slimepet-server-" + Guid.NewGuid().ToString("N"));
+		info.Environment["GAME_SERVER_DATA"] = DataDir = Path.Combine(Path.GetTempPath(), "slimepet-server-" + Guid.NewGuid().ToString("N"));
 		server = Process.Start(info);
 		AppDomain.CurrentDomain.ProcessExit += (sender, e) => server.Kill(true);
 		string line;
 		while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith(READY))
 		{
 		}
-		int port = new Uri(line.Substring(READY.Length).Split(',')[0]).Port;
+		port = new Uri(line.Substring(READY.Length).Split(',')[0]).Port;
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+	}
+
+	static int port;
+
+	// The server's test-only call: sets a field of a player's record (the value is JSON, e.g. "true").
+	public static void SetRecord(string uid, string key, string value)
+	{
+		using (HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }))
+		{
+			FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { ["uid"] = uid, ["key"] = key, ["value"] = value });
+			client.PostAsync("http://127.0.0.1:" + port + "/test/record", form).Result.EnsureSuccessStatusCode();
+		}
 	}
 }

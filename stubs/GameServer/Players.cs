@@ -94,6 +94,7 @@ class Players
 		JsonObject r = catalogue.DeepClone().AsObject();
 		r.Remove("crossPromotions");
 		r.Remove("subscriptionPrize");
+		r.Remove("blogEntries");
 		// A 0 in the data file's settings stands for the next midnight (when the day's rankings and the subscriber prize change).
 		foreach (string key in new[] { "NEXT_DAILY_RANKINGS", "NEXT_SUBSCRIPTION_PRIZES" })
 			if (Int(r["settings"][key]) == 0) r["settings"][key] = NextMidnight;

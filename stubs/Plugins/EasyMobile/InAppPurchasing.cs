@@ -23,7 +23,7 @@ namespace EasyMobile
 		// No payment is made: the purchase fails as declined.
 		public static void Purchase(string productName)
 		{
-			if (PurchaseFailed != null) PurchaseFailed(GetProduct(productName), PurchaseFailureReason.PaymentDeclined);
+			Raise(PurchaseFailed, GetProduct(productName), PurchaseFailureReason.PaymentDeclined);
 		}
 
 		// Nothing was ever bought, so there is nothing to restore.
@@ -41,7 +41,18 @@ namespace EasyMobile
 		// Nothing in the game or the host calls it.
 		public static void SimulatePurchaseCompletedForTest(IAPProduct product)
 		{
-			if (PurchaseCompleted != null) PurchaseCompleted(product);
+			Raise(PurchaseCompleted, product);
+		}
+
+		// Each handler whose object is still alive: the engine's reset between tests forgets objects without the
+		// OnDisable that would have unsubscribed them.
+		static void Raise(Delegate handlers, params object[] args)
+		{
+			if (handlers == null) return;
+			foreach (Delegate handler in handlers.GetInvocationList())
+			{
+				if (!(handler.Target is UnityEngine.Object o) || o != null) handler.DynamicInvoke(args);
+			}
 		}
 	}
 }

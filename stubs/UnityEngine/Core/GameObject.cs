@@ -38,6 +38,9 @@ namespace UnityEngine
 			get { Transform p = rectTransform.parent; return activeSelfFlag && !destroyed && (p == null ? !asset : p.gameObject.activeInHierarchy); }
 		}
 
+		// Active within a prefab asset's own tree: what the child lookups of an asset go by, as in Unity.
+		bool activeInAsset { get { Transform p = rectTransform.parent; return activeSelfFlag && !destroyed && (p == null ? asset : p.gameObject.activeInAsset); } }
+
 		public void SetActive(bool value)
 		{
 			if (activeSelfFlag == value) return;
@@ -128,7 +131,7 @@ namespace UnityEngine
 
 		static void Collect(GameObject go, Type type, bool includeInactive, bool selfOnly, List<Component> found)
 		{
-			if (!selfOnly && !includeInactive && !go.activeInHierarchy) return;
+			if (!selfOnly && !includeInactive && !go.activeInHierarchy && !go.activeInAsset) return;
 			foreach (Component c in go.components) if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
 			if (selfOnly) return;
 			foreach (Transform child in go.transform.children) Collect(child.gameObject, type, includeInactive, false, found);

@@ -1,0 +1,207 @@
+using System;
+using System.Globalization;
+using SimpleJSON;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs: cloud save and restore, cross-promotion, news banner, comeback reward, social button and
+// country names, blog entries; rules: each banner once a day, the comeback window.
+public class OnlineTests : IDisposable
+{
+	readonly GameSession session = new GameSession();
+
+	public void Dispose()
+	{
+		session.Dispose();
+	}
+
+	static void RunUntil(Func<bool> condition, float seconds)
+	{
+		GameSession.RunUntil(condition, seconds);
+	}
+
+	static PlayerController Player { get { return Singleton<PlayerController>.I; } }
+
+	static MainSceneController House { get { return GameSession.Find<MainSceneController>(); } }
+
+	// The loading scene again, as a start of the program on this device does, up to the house.
+	static void Restart()
+	{
+		SceneManager.LoadScene("LoadingScene");
+		RunUntil(() => SceneManager.GetActiveScene().name == "MainScene" && House != null, 30);
+		EngineHost.Run(1);
+	}
+
+	static bool NewsShown()
+	{
+		GameObject news = House.popupNewsUpdate;
+		return news != null && news.activeInHierarchy && news.GetComponent<CanvasGroup>().alpha == 1;
+	}
+
+	static bool CrossPromotionShown()
+	{
+		PopupCrossPromotionController popup = House.crossPromotionPopup;
+		return popup != null && popup.gameObject.activeInHierarchy;
+	}
+
+	static void Click(GameObject parent, string child)
+	{
+		parent.transform.Find(child).GetComponent<Button>().onClick.Invoke();
+	}
+
+	// The reward popup the house opened, claimed with its button.
+	static void ClaimReward(string amount)
+	{
+		RunUntil(() => GameSession.Find<PopupRewardController>() != null, 2);
+		PopupRewardController popup = GameSession.Find<PopupRewardController>();
+		Assert.Equal(amount, popup.priceLabel.text);
+		popup.claimButton.onClick.Invoke();
+		RunUntil(() => GameSession.Find<PopupRewardController>() == null, 3);
+	}
+
+	[Fact]
+	public void APlayerSavedOnTheCloudComesBackOnAnotherDeviceAndIsFoundByCloudId()
+	{
+		GameSession.StartInHouse("Alpha");
+		string uid = Player.uid;
+		Player.googlePlayId = "cloud-" + uid; // what a signed-in game service would give
+		bool saved = false;
+		Singleton<CloudServicesController>.I.SaveGameOnCloud(() => saved = true, null);
+		RunUntil(() => saved, 2);
+
+		session.NewDevice();
+		GameSession.FirstStart("Beta");
+		Singleton<CloudServicesController>.I.LoadGameFromCloud(uid, null, null);
+		RunUntil(() => SceneManager.GetActiveScene().name == "MainScene" && House != null && Player.Nick == "Alpha", 30);
+		Assert.Equal(uid, Player.uid);
+
+		string found = null;
+		Singleton<ServerController>.I.SearchGameFromCloud(answer => found = answer);
+		RunUntil(() => found != null, 2);
+		Assert.Equal("Alpha", (string)JSONNode.Parse(found)["player"]["nick"]);
+	}
+
+	[Fact]
+	public void TheNewsBannerShowsOnEnteringAndOnceClosedNotAgainThatDay()
+	{
+		GameSession.StartInHouse("Gamma");
+		RunUntil(NewsShown, 2);
+
+		Click(House.popupNewsUpdate, "ButtonClose");
+		RunUntil(() => House.popupNewsUpdate == null, 2);
+		Restart();
+
+		Assert.False(NewsShown());
+	}
+
+	[Fact]
+	public void TheCrossPromotionBannerOpensTheStoreAndItsRewardIsCreditedOnALaterStart()
+	{
+		GameSession.StartInHouse("Delta");
+		RunUntil(NewsShown, 2);
+		Click(House.popupNewsUpdate, "ButtonClose");
+		RunUntil(() => House.popupNewsUpdate == null, 2);
+		Restart();
+		Assert.True(CrossPromotionShown());
+		int coins = Player.Coins, diamonds = Player.Diamonds;
+		string prize = House.crossPromotionPopup.rewardValue.text;
+
+		House.crossPromotionPopup.donwloadButton.GetComponent<Button>().onClick.Invoke();
+		Assert.Equal("market://details?id=com.example.othergame", Application.openedURLs[Application.openedURLs.Count - 1]);
+		RunUntil(() => GameSession.Find<ModalPanel>() != null, 2);
+		GameSession.Find<ModalPanel>().button1.onClick.Invoke();
+		Restart();
+
+		Assert.False(CrossPromotionShown());
+		ClaimReward(prize.TrimEnd('x'));
+		Assert.True(Player.Coins == coins + 200 || Player.Diamonds == diamonds + 5);
+		Singleton<CrossPromotionController>.I.DownloadPromotionsFromServer();
+		Assert.False(Singleton<CrossPromotionController>.I.ExistsReward());
+	}
+
+	[Fact]
+	public void EachBannerShowsAgainOnAnotherDay()
+	{
+		GameSession.StartInHouse("Epsilon");
+		string today = DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+		string yesterday = DateTime.Now.AddDays(-1).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+
+		GC.I().dateTimeBannerAdvertised = yesterday;
+		GC.I().Save();
+		Restart();
+		Assert.True(NewsShown());
+
+		GC.I().dateTimeBannerAdvertised = today;
+		GC.I().Save();
+		PlayerPrefs.SetString("lastCrossAdAdvertisedDate", yesterday);
+		Restart();
+		Assert.False(House.popupNewsUpdate.activeInHierarchy);
+		Assert.True(CrossPromotionShown());
+	}
+
+	[Fact]
+	public void AComebackAfterTenDaysPays3000Coins()
+	{
+		GameSession.StartInHouse("Zeta");
+		int coins = Player.Coins;
+		TestGameServer.SetRecord(Player.uid, "lastConnection", "\"" + DateTime.Now.AddDays(-10).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
+		Restart();
+
+		ClaimReward("3000");
+		Assert.Equal(coins + 3000, Player.Coins);
+	}
+
+	[Theory]
+	[InlineData(8, false)]
+	[InlineData(9, true)]
+	[InlineData(998, true)]
+	[InlineData(999, false)]
+	public void TheComebackRewardIsForAnAbsenceOf9To998Days(int days, bool paid)
+	{
+		GameSession.StartInHouse("Eta");
+		TestGameServer.SetRecord(Player.uid, "lastConnection", "\"" + DateTime.Now.AddDays(-days).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
+		Restart();
+
+		Assert.Equal(paid, GameSession.Find<PopupRewardController>() != null);
+	}
+
+	[Fact]
+	public void TheSocialButtonFoldsOutAndVisitOffersASearchAndCountriesAreNamedByCode()
+	{
+		GameSession.StartInHouse("Theta");
+		House.PressExteriorButton();
+		RunUntil(() => GameSession.Find<ButtonSocialController>() != null, 10);
+		ButtonSocialController social = GameSession.Find<ButtonSocialController>();
+		EngineHost.Run(1);
+
+		Click(social.gameObject, "ButtonSocial");
+		Assert.True(social.buttonsContainer.activeInHierarchy);
+		social.buttonVisit.GetComponent<Button>().onClick.Invoke();
+		ModalTooltip tooltip = GameSession.Find<ModalTooltip>();
+		Assert.Equal("BUSCAR", tooltip.button2Text.text);
+		tooltip.button2.onClick.Invoke();
+		Assert.Equal("BUSCAR JUGADOR", GameSession.Find<PopupSimpleInput>().titleText.text);
+		Assert.False(social.buttonsContainer.activeInHierarchy);
+
+		Assert.Equal("Spain", Singleton<CountryController>.I.GetCountryName("ES").Trim());
+		Assert.Equal("", Singleton<CountryController>.I.GetCountryName("zz"));
+	}
+
+	[Fact]
+	public void TheHouseFetchesTheBlogEntriesAndItsBadgeCountsTheUnreadOnes()
+	{
+		GameSession.StartInHouse("Iota");
+		NotificationBadgeController badge = House.blogButton.GetComponent<NotificationBadgeController>();
+		Assert.Equal(2, Singleton<BlogController>.I.entries.Count);
+		Assert.Equal("2", badge.valueText.text);
+
+		GC.I().lastReadedBlogEntryId = 1;
+		EngineHost.Frame();
+		Assert.Equal("1", badge.valueText.text);
+		GC.I().lastReadedBlogEntryId = 2;
+		EngineHost.Frame();
+		Assert.False(badge.badgeObject.activeSelf);
+	}
+}
