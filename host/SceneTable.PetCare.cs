@@ -20,6 +20,7 @@ public static partial class SceneTable
 		canvas.GetComponent<Canvas>().worldCamera = Camera.main;
 		canvas.transform.localScale = Vector3.one * (2 * Camera.main.orthographicSize / Screen.height);
 		Child<BoxCollider2D>(c.CharacterContainer, "FullBodyZone").size = new Vector2(300, 300);
+		c.CharacterContainer.GetComponent<CharacterController>().characterAnimationController.dirtyLook.AddComponent<Image>().sprite = Art("dirty");
 
 		foreach (Image bar in new[] { status.hungerBar, status.happinessBar, status.energyBar, status.hygieneBar })
 		{

@@ -59,6 +59,7 @@ public static partial class SceneTable
 			for (int i = 0; i < 30; i++)
 			{
 				Image icon = Child<Image>(stack, kind + "Icon" + i);
+				icon.sprite = Resources.Load<Sprite>("Sprites/Cash/" + kind.ToLower() + "Icon");
 				icon.color = new Color(1, 1, 1, 0);
 				Hide(icon);
 			}

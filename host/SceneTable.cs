@@ -389,7 +389,9 @@ public static partial class SceneTable
 		MinigamesSceneController c = Root<MinigamesSceneController>("MinigamesSceneController");
 		// The icon the scene copies for each minigame; a tap on it opens the minigame.
 		MinigameIconObjectController icon = c.minigameIconTemplate;
+		Child<Text>(icon.levelBadge, "Label").text = "Level";
 		Put(icon.requiredLevel, icon.levelBadge);
+		Child<Text>(icon.newBadge, "Label").text = "NEW";
 		Wire(icon, icon.OpenMinigame);
 		Hide(icon);
 		Button(c.gameObject, "ButtonBack", c.GoBack);
@@ -432,6 +434,8 @@ public static partial class SceneTable
 		star.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/MiniGames/Stack/star");
 		star.AddComponent<BoxCollider2D>().isTrigger = true;
 		star.AddComponent<StackCoinBehaviour>();
+		// A touched piece is told from a star by its components.
+		EngineHost.Strict(template);
 	}
 
 	static void StackMiniGameScene()
@@ -480,7 +484,8 @@ public static partial class SceneTable
 
 	static void RunMiniGameScene()
 	{
-		MainCamera();
+		// The camera's edges: a runner that falls behind or below them is out.
+		MainCamera().gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		GameObject canvas = Canvas("MainCanvas");
 		RunMiniGameManager manager = Root<RunMiniGameManager>("RunMiniGameManager");
 		RunBoardGameController board = Root<RunBoardGameController>("RunBoard");
@@ -501,6 +506,12 @@ public static partial class SceneTable
 		board.runCoin.tag = "minigame.run.coin";
 		Put(board.rocket, prefabs);
 		board.rocket.tag = "minigame.run.rocket";
+		// Coins and rockets are picked up on touch; their pictures show where they are.
+		foreach (GameObject pickup in new[] { board.runCoin, board.rocket })
+		{
+			pickup.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/MiniGames/Run/" + pickup.name);
+			pickup.AddComponent<CircleCollider2D>().isTrigger = true;
+		}
 		Platform(Root("Initial Platform"), 5);
 		// The runner: its points and distance label, the board's reference to it.
 		GameObject runner = Root("PlayerCharacter");

@@ -52,24 +52,16 @@ public class CharacterController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A plate's consumable dragged onto the pet: a food is eaten, a potion drunk.
+	/// A plate's food dragged onto the pet is eaten, and the table shows what is left.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other)
 	{
 		ConsumablePlateElement plate = other.GetComponent<ConsumablePlateElement>();
-		if (plate == null || plate.consumableObject == null || plate.consumableObject.currentQuantity == 0)
-		{
-			return;
-		}
-		if (plate.consumableObject is BoughtFoodObject)
+		if (plate != null && plate.consumableObject is BoughtFoodObject && plate.consumableObject.currentQuantity > 0)
 		{
 			Eat((BoughtFoodObject)plate.consumableObject);
+			FindObjectOfType<ConsumablesTableController>().Refresh();
 		}
-		else
-		{
-			TakePotion((BoughtPotionObject)plate.consumableObject);
-		}
-		FindObjectOfType<ConsumablesTableController>().Refresh();
 	}
 
 	/// <summary>

@@ -483,6 +483,10 @@ public class GameController : Singleton<GameController>
         {
             boughtData.exportedToServer = true;
         }
+        foreach (BoughtProductObject boughtData in Singleton<PlayerController>.I.boughtCoins.FindAll(x => (x.exportedToServer == false)))
+        {
+            boughtData.exportedToServer = true;
+        }
         foreach (BoughtProductObject boughtData in Singleton<PlayerController>.I.boughtIAP.FindAll(x => (x.exportedToServer == false)))
         {
             boughtData.exportedToServer = true;

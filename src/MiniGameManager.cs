@@ -205,19 +205,13 @@ public class MiniGameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each prize band pays the part of the score that falls in it at its own rate: with bands
-	/// 0-100 at 1 point a coin and 100-500 at 2, a score of 300 pays 100 + 100 = 200 coins.
+	/// The prize band that holds the score (scoreFrom to scoreTo, both included) pays the whole score
+	/// at its rate: with bands 0-20 at 2 points a coin and 21-100000 at 1, a score of 20 pays 10 coins
+	/// and a score of 30 pays 30.
 	/// </summary>
-	public static int GetCoinsForScore(MinigameObject minigame, int score)
+	static int GetCoinsForScore(MinigameObject minigame, int score)
 	{
-		float coins = 0;
-		foreach (MinigameObject.CoinPrize band in minigame.coinsPrizes)
-		{
-			if (score > band.scoreFrom)
-			{
-				coins += (Mathf.Min(score, band.scoreTo) - band.scoreFrom) / band.scoreForCoin;
-			}
-		}
-		return (int)coins;
+		MinigameObject.CoinPrize band = minigame.coinsPrizes.Find(x => score >= x.scoreFrom && score <= x.scoreTo);
+		return band == null ? 0 : (int)(score / band.scoreForCoin);
 	}
 }

@@ -36,9 +36,13 @@ public class PopupWithTutorialController : GenericPanelController
 
     public void PressButton()
     {
-        // Closing any tutorial popup clears the first-time farm flag and saves it.
-        GC.I().firstTimeFarm = false;
-        GC.I().Save();
+        // Closing the farm's tutorial popup (the one shown in the farm) clears the first-time farm
+        // flag and saves it; the garden's harvest popup leaves it.
+        if (FindObjectOfType<FarmSceneController>() != null)
+        {
+            GC.I().firstTimeFarm = false;
+            GC.I().Save();
+        }
         Singleton<SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUIButtonClick);
         ClosePanel();
     }

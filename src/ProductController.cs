@@ -101,5 +101,9 @@ public class ProductController : Singleton<ProductController>
 		{
 			gc.newFood.Add(food.id);
 		}
+		foreach (MinigameObject minigame in Singleton<MinigameDataController>.I.minigames.FindAll(x => x.isNew && !gc.newMinigames.Contains(x.id)))
+		{
+			gc.newMinigames.Add(minigame.id);
+		}
 	}
 }

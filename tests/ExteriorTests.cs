@@ -38,9 +38,11 @@ public class ExteriorTests : IDisposable
 
 	static void Click(GameObject go) { Click(go.transform); }
 
+	// The object once it is there and has started.
 	static T Opened<T>() where T : Component
 	{
 		RunUntil(() => Find<T>() != null, 3);
+		EngineHost.Frame();
 		return Find<T>();
 	}
 
@@ -52,9 +54,10 @@ public class ExteriorTests : IDisposable
 	}
 
 	// The first visit and its tour: each speech bubble tapped, then the exterior reloaded in normal mode.
-	static ExteriorSceneController Visit()
+	static ExteriorSceneController Visit() { return Tour(EnterExterior()); }
+
+	static ExteriorSceneController Tour(ExteriorSceneController first)
 	{
-		ExteriorSceneController first = EnterExterior();
 		for (int i = 0; i < 6; i++)
 		{
 			RunUntil(() => Bubble() != null, 2);
@@ -78,12 +81,24 @@ public class ExteriorTests : IDisposable
 		return Opened<FarmSceneController>();
 	}
 
+	// The garden's tooltip, Plant.
+	static GardenController Plant(ExteriorSceneController exterior)
+	{
+		Click(exterior.gardenButton);
+		Click(Find<ModalTooltip>().button1);
+		return exterior.GetComponent<GardenController>();
+	}
+
 	// A player who planted the garden and comes back after its collect time: the plant date moved back in the
 	// player's data by the crop's hours, then the exterior entered again from the house.
 	static GardenController FullGarden(ExteriorSceneController exterior)
 	{
-		Click(exterior.gardenButton);
-		Click(Find<ModalTooltip>().button1);
+		Plant(exterior);
+		return ComeBackLater(exterior);
+	}
+
+	static GardenController ComeBackLater(ExteriorSceneController exterior)
+	{
 		BoughtGardenObject garden = Player.boughtGardens.Find(x => x.equipped);
 		garden.initialPlantDate = garden.initialPlantDate.AddHours(-garden.GetProductObject().timeCollect);
 		Click(exterior.houseButton);
@@ -124,9 +139,10 @@ public class ExteriorTests : IDisposable
 		Assert.Equal(1, Player.boughtGardens.Single(x => x.equipped).id);
 		Assert.Equal(new[] { "fenceDefault", "grassDefault", "houseDefault" }, new[] { first.fenceImage, first.grassImage, first.houseImage }.Select(i => i.sprite.name).OrderBy(n => n));
 		Assert.Equal("farmLevel1", first.farmImage.sprite.name);
+		RunUntil(() => Bubble() != null, 1);
 		Assert.Equal(GameObjectTranslator.i18n("Tutorial.Exterior.001"), Bubble().text.text);
 
-		ExteriorSceneController exterior = Visit();
+		ExteriorSceneController exterior = Tour(first);
 		Assert.False(GC.I().firstTimeExterior);
 		Assert.False(exterior.CharacterContainer.activeSelf);
 		Assert.Null(Bubble());
@@ -148,7 +164,7 @@ public class ExteriorTests : IDisposable
 		Assert.Equal("fenceStone", exterior.fenceImage.sprite.name);
 
 		Click(selector.buttonBuy);
-		Assert.Equal(50, Player.Coins);
+		Assert.Equal(120, Player.Coins);
 		Assert.True(Player.boughtDecoration.Single(x => x.id == 19).equipped);
 		Click(selector.buttonUnequip);
 		Assert.Equal("fenceDefault", exterior.fenceImage.sprite.name);
@@ -182,15 +198,13 @@ public class ExteriorTests : IDisposable
 	public void APlantedGardenIsFullOnlyAfterItsCollectTime()
 	{
 		ExteriorSceneController exterior = Visit();
-		GardenController garden = exterior.GetComponent<GardenController>();
-		Click(exterior.gardenButton);
-		Click(Find<ModalTooltip>().button1);
+		GardenController garden = Plant(exterior);
 		EngineHost.Run(2);
 		Assert.Equal((int)GardenController.GARDEN_STATE.PLANTED, garden.currentGarden.state);
 		Assert.False(garden.gardenButton.gameObject.activeSelf);
 		Assert.Equal("GardenLevel1Medium", garden.gardenImage.sprite.name);
 
-		garden = FullGarden(exterior);
+		garden = ComeBackLater(exterior);
 		Assert.Equal((int)GardenController.GARDEN_STATE.FULL, garden.currentGarden.state);
 		Assert.True(garden.gardenButton.gameObject.activeSelf);
 		Assert.Equal("GardenLevel1Full", garden.gardenImage.sprite.name);
@@ -233,7 +247,7 @@ public class ExteriorTests : IDisposable
 		Click(Opened<PopupInfoGardenController>().upgradeButton);
 
 		Assert.Equal(2, Player.boughtGardens.Single(x => x.equipped).id);
-		Assert.Equal(50, Player.Coins);
+		Assert.Equal(110, Player.Coins);
 		Assert.Equal("GardenLevel2Empty", exterior.GetComponent<GardenController>().gardenImage.sprite.name);
 	}
 
@@ -333,7 +347,7 @@ public class ExteriorTests : IDisposable
 		Click(Opened<PopupInfoFarmController>().upgradeButton);
 
 		Assert.Equal(2, Player.boughtFarms.Single(x => x.equipped).id);
-		Assert.Equal(0, Player.Coins);
+		Assert.Equal(100, Player.Coins);
 		Assert.Equal("farmLevel2", exterior.farmImage.sprite.name);
 		Assert.Equal(15, EnterFarm(exterior).GetComponent<SpawnMonsterController>().capacity);
 	}

@@ -5,6 +5,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
+// Jobs: choose a minigame, play Stack, Run and Traffic, pause, continue or give up, and the end of a game,
+// from the house as the host drives them.
 public class MinigameTests : IDisposable
 {
 	readonly GameSession session = new GameSession();
@@ -16,9 +18,18 @@ public class MinigameTests : IDisposable
 
 	static T Find<T>() where T : UnityEngine.Object { return GameSession.Find<T>(); }
 
-	static void Click(string name) { GameObject.Find(name).GetComponent<Button>().onClick.Invoke(); EngineHost.Frame(); }
+	static MiniGameManager Manager { get { return Find<MiniGameManager>(); } }
 
-	static void InScene(string scene) { GameSession.RunUntil(() => SceneManager.GetActiveScene().name == scene && Find<Camera>() != null, 10); EngineHost.Frame(); }
+	// A click on the button of that object, or of the object so named, and a frame.
+	static void Click(GameObject go) { go.GetComponent<Button>().onClick.Invoke(); EngineHost.Frame(); }
+
+	static void Click(string name) { Click(GameObject.Find(name)); }
+
+	static void InScene(string scene)
+	{
+		GameSession.RunUntil(() => SceneManager.GetActiveScene().name == scene && Find<Camera>() != null, 10);
+		EngineHost.Frame();
+	}
 
 	// A returning player in the house opens the minigames scene from the menu, then the minigame of that icon.
 	static void Open(string icon, string scene)
@@ -30,20 +41,196 @@ public class MinigameTests : IDisposable
 		InScene(scene);
 	}
 
-	[Fact]
-	public void Debug()
+	// Traffic, started by the first move forward.
+	static TrafficPlayerController StartTraffic()
 	{
 		Open("minigameTraffic", "TrafficMiniGameScene");
-		TrafficPlayerController p = Find<TrafficPlayerController>();
-		Console.WriteLine("players " + UnityEngine.Object.FindObjectsOfType<TrafficPlayerController>().Length);
-		Input.HostKey(KeyCode.UpArrow); EngineHost.Frame();
-		Input.HostKey(KeyCode.UpArrow); EngineHost.Frame();
-		MiniGameManager m = Find<MiniGameManager>();
-		Console.WriteLine("state " + m.GetCurrentMiniGameState() + " score " + m.minigameStatus.GetCurrentScore() + " pos " + p.transform.position);
-		for (int i = 0; i < 30; i++)
-		{
-			EngineHost.Run(1);
-			Console.WriteLine(i + " state " + m.GetCurrentMiniGameState() + " tiles " + GameObject.Find("tilesParent").transform.childCount + " pos " + p.transform.position + " cars " + UnityEngine.Object.FindObjectsOfType<TrafficCarBehavior>().Length);
-		}
+		Input.HostKey(KeyCode.UpArrow);
+		EngineHost.Frame();
+		return Find<TrafficPlayerController>();
+	}
+
+	// A car runs the Traffic player over; returns the continue offer.
+	static PopupContinueMiniGameController HitByACar(TrafficPlayerController player)
+	{
+		GameSession.RunUntil(() => Find<TrafficCarBehavior>() != null, 5);
+		Physics2D.HostContact(player.gameObject, Find<TrafficCarBehavior>().gameObject);
+		EngineHost.Frame();
+		return Find<PopupContinueMiniGameController>();
+	}
+
+	static void Continue(GameObject button)
+	{
+		Click(button);
+		GameSession.RunUntil(() => Manager.GetCurrentMiniGameState() == MiniGameState.Playing, 1);
+	}
+
+	[Fact]
+	public void TheMinigamesSceneListsTheGamesRefusesALockedOneAndOpensAnOpenOne()
+	{
+		GameSession.StartInHouse("Blobby");
+		// Closing the news marks the catalogue's new minigame (Stack) as new.
+		Find<PopupNewsUpdateController>().ClosePanel();
+		Click("ButtonMinigames");
+		InScene("MinigamesScene");
+
+		MinigameIconObjectController[] icons = UnityEngine.Object.FindObjectsOfType<MinigameIconObjectController>();
+		Assert.Equal(new[] { "Run", "Traffic", "Stack", "Piano" }, icons.Select(x => x.title.text));
+		MinigameIconObjectController piano = icons.Single(x => x.name == "minigamePiano");
+		Assert.True(piano.levelBadge.activeSelf);
+		Assert.Equal("5", piano.requiredLevel.text);
+		Assert.Equal(new[] { "minigameStack" }, icons.Where(x => x.newBadge.activeSelf).Select(x => x.name));
+
+		Click(piano.gameObject);
+		EngineHost.Run(1);
+		Assert.Equal("Minigame locked", Find<ModalPanel>().title.text);
+		Assert.Equal("MinigamesScene", SceneManager.GetActiveScene().name);
+
+		Click("minigameStack");
+		InScene("StackMiniGameScene");
+		Assert.DoesNotContain(10, GC.I().newMinigames);
+	}
+
+	[Fact]
+	public void StackStartsOnTheFirstMoveAStarAddsAPointAPieceOnThePlayerEndsIt()
+	{
+		Open("minigameStack", "StackMiniGameScene");
+		Find<StackBoardGameController>().probabilityStar = 1;
+		PlayerStackMiniGameController player = Find<PlayerStackMiniGameController>();
+
+		Click("ButtonRight");
+		Assert.Equal(MiniGameState.Playing, Manager.GetCurrentMiniGameState());
+		// The hop to the next column over, a star touched flies to the score.
+		EngineHost.Run(0.5f);
+		Physics2D.HostContact(player.gameObject, Find<StackCoinBehaviour>().gameObject);
+		GameSession.RunUntil(() => GameObject.Find("scoreText").GetComponent<Text>().text == "1", 2);
+
+		StackPieceBehaviour falling = UnityEngine.Object.FindObjectsOfType<StackPieceBehaviour>().First(x => !x.landed);
+		Physics2D.HostContact(player.gameObject, falling.gameObject);
+		GameSession.RunUntil(() => Find<PopupContinueMiniGameController>() != null, 4);
+		Assert.Equal(MiniGameState.GameOver, Manager.GetCurrentMiniGameState());
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void RunStartsOnTheTutorialPadACoinAddsAPointACrashOrAFallEndsIt(bool fall)
+	{
+		Open("minigameRun", "RunMiniGameScene");
+		GameObject runner = Find<PlayerCharacterController>().gameObject;
+		Input.HostTouch(new Vector2(10, 10));
+		EngineHost.Frame();
+		Click("TutorialPad");
+		Assert.Equal(MiniGameState.Playing, Manager.GetCurrentMiniGameState());
+
+		Physics2D.HostContact(runner, GameObject.Find("runCoin(Clone)"));
+		Assert.Equal(1, Manager.minigameStatus.GetCurrentScore());
+		// Landing on the platform below goes on; a platform ahead (its side), or the camera's edge, ends it.
+		Physics2D.HostContact(runner, GameObject.Find("Initial Platform"));
+		Assert.Equal(MiniGameState.Playing, Manager.GetCurrentMiniGameState());
+		GameObject ahead = UnityEngine.Object.FindObjectsOfType<BoxCollider2D>().First(x => x.CompareTag("minigame.run.platform") && x.transform.position.x > 1).gameObject;
+		Physics2D.HostContact(runner, fall ? Camera.main.gameObject : ahead);
+		Assert.Equal(MiniGameState.GameOver, Manager.GetCurrentMiniGameState());
+		Assert.Equal("Ouch! You crashed.", Find<PopupContinueMiniGameController>().gameOverReasonText.text);
+	}
+
+	[Fact]
+	public void RunsTimerEndsItOnceAndAContinueGivesTheTimeAgain()
+	{
+		Open("minigameRun", "RunMiniGameScene");
+		Input.HostTouch(new Vector2(10, 10));
+		EngineHost.Frame();
+		Click("TutorialPad");
+		TimerMiniGameController timer = Find<TimerMiniGameController>();
+		Assert.Equal(30, timer.GetCurrentTime(), 0);
+		// The clock near its end.
+		timer.SetCurrentTime(1);
+
+		GameSession.RunUntil(() => Manager.GetCurrentMiniGameState() == MiniGameState.GameOver, 2);
+		PopupContinueMiniGameController popup = Find<PopupContinueMiniGameController>();
+		Assert.Equal("Time is up!", popup.gameOverReasonText.text);
+		Continue(popup.watchButtonGO);
+		Assert.Equal(30, timer.GetCurrentTime(), 0);
+	}
+
+	[Fact]
+	public void TrafficStartsOnTheFirstMoveEachNewLaneScoresAHitEndsIt()
+	{
+		TrafficPlayerController player = StartTraffic();
+		Assert.Equal(MiniGameState.Playing, Manager.GetCurrentMiniGameState());
+		Input.HostKey(KeyCode.LeftArrow);
+		EngineHost.Frame();
+		Input.HostKey(KeyCode.UpArrow);
+		EngineHost.Frame();
+		Assert.Equal(2, Manager.minigameStatus.GetCurrentScore());
+
+		Assert.NotNull(HitByACar(player));
+		Assert.Equal(MiniGameState.GameOver, Manager.GetCurrentMiniGameState());
+	}
+
+	[Fact]
+	public void PauseStopsTheGameUntilContinue()
+	{
+		StartTraffic();
+		Click("ButtonPause");
+		Assert.Equal(MiniGameState.Paused, Manager.GetCurrentMiniGameState());
+		Assert.Equal(0, Time.timeScale);
+
+		Click("ButtonContinue");
+		Assert.Equal(MiniGameState.Playing, Manager.GetCurrentMiniGameState());
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	// The continue offer by attempt: a video first, then 1 and 2 diamonds, then only giving up, which ends the game.
+	[Fact]
+	public void AFailOffersAVideoThenDiamondsByAttemptThenOnlyGivingUp()
+	{
+		TrafficPlayerController player = StartTraffic();
+		Singleton<PlayerController>.I.Diamonds = 3;
+
+		Continue(HitByACar(player).watchButtonGO);
+		PopupContinueMiniGameController popup = HitByACar(player);
+		Assert.Equal("1", popup.priceLabel.text);
+		Continue(popup.payButtonGO);
+		Assert.Equal(2, Singleton<PlayerController>.I.Diamonds);
+		popup = HitByACar(player);
+		Assert.Equal("2", popup.priceLabel.text);
+		Continue(popup.payButtonGO);
+		Assert.Equal(0, Singleton<PlayerController>.I.Diamonds);
+
+		popup = HitByACar(player);
+		Assert.False(popup.payButtonGO.activeSelf || popup.watchButtonGO.activeSelf);
+		Click(popup.gameOverButtonGO);
+		InScene("MinigamesScene");
+	}
+
+	// Coins by the prize band that holds the score (0-20 at 2 points a coin, 21 on at 1), exp by scoreForExp (2 for
+	// Traffic); the records, games played and the mission's count are saved, and the server ranks the score.
+	[Theory]
+	[InlineData(20, 10)]
+	[InlineData(30, 30)]
+	public void TheEndOfAGamePaysCoinsByPrizeBandAndExpKeepsTheRecordsAndRanksTheScore(int score, int coins)
+	{
+		StartTraffic();
+		Singleton<DailyMissionController>.I.currentMission = new DailyMissionObject { type = DAILY_MISSION_TYPE.MINIGAME_GAMES_PLAYED, status = DAILY_MISSION_STATUS.RUNNING, idMinigame = 6, valueToReach = 5 };
+		PlayerController pc = Singleton<PlayerController>.I;
+		int coinsBefore = pc.Coins;
+		Manager.minigameStatus.AddToCurrentScore(score - 1);
+
+		Click("ButtonPause");
+		Click("ButtonExit");
+		InScene("MinigamesScene");
+		Assert.Equal(coinsBefore + coins, pc.Coins);
+		Assert.Equal(score / 2, pc.Exp);
+		string ranking = null;
+		Singleton<ServerController>.I.LoadMinigameDailyRanking(6, x => ranking = x);
+		GameSession.RunUntil(() => ranking != null, 5);
+		Assert.Equal(score, SimpleJSON.JSON.Parse(ranking)[0]["score"].AsInt);
+
+		EngineHost.Reset();
+		Singleton<GameController>.I.Load();
+		MinigameStatus status = Singleton<PlayerController>.I.minigamesStatus.Single(x => x.id == 6);
+		Assert.Equal(new[] { 1, score, score, coins }, new[] { status.gamesPlayed, status.globalRecordScore, status.totalScoreEarned, status.totalCoinsEarned });
+		Assert.Equal(1, Singleton<DailyMissionController>.I.currentMission.currentValue);
 	}
 }

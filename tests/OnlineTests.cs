@@ -91,9 +91,10 @@ public class OnlineTests : IDisposable
 
 		Click(House.popupNewsUpdate, "ButtonClose");
 		RunUntil(() => House.popupNewsUpdate == null, 2);
+		PlayerPrefs.Reload(); // the stored day, read back from the device as the next start does
 		Restart();
 
-		Assert.False(NewsShown());
+		Assert.False(House.popupNewsUpdate.activeInHierarchy);
 	}
 
 	[Fact]
@@ -117,27 +118,32 @@ public class OnlineTests : IDisposable
 		Assert.False(CrossPromotionShown());
 		ClaimReward(prize.TrimEnd('x'));
 		Assert.True(Player.Coins == coins + 200 || Player.Diamonds == diamonds + 5);
-		Singleton<CrossPromotionController>.I.DownloadPromotionsFromServer();
-		Assert.False(Singleton<CrossPromotionController>.I.ExistsReward());
+		string promotions = null;
+		Singleton<CrossPromotionController>.I.CrossAdsGetPromotionsAndRewards(answer => promotions = answer);
+		RunUntil(() => promotions != null, 2);
+		Assert.DoesNotContain("reward", promotions);
+	}
+
+	// The days the banners were last shown, kept as the game keeps them, then a start of the program.
+	static void RestartWithBannersLastShown(int newsDaysAgo, int crossDaysAgo)
+	{
+		GC.I().dateTimeBannerAdvertised = DateTime.Now.AddDays(-newsDaysAgo).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+		GC.I().Save();
+		PlayerPrefs.SetString("lastCrossAdAdvertisedDate", DateTime.Now.AddDays(-crossDaysAgo).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture));
+		Restart();
 	}
 
 	[Fact]
-	public void EachBannerShowsAgainOnAnotherDay()
+	public void EachBannerShowsOnceADay()
 	{
 		GameSession.StartInHouse("Epsilon");
-		string today = DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
-		string yesterday = DateTime.Now.AddDays(-1).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 
-		GC.I().dateTimeBannerAdvertised = yesterday;
-		GC.I().Save();
-		Restart();
-		Assert.True(NewsShown());
-
-		GC.I().dateTimeBannerAdvertised = today;
-		GC.I().Save();
-		PlayerPrefs.SetString("lastCrossAdAdvertisedDate", yesterday);
-		Restart();
+		RestartWithBannersLastShown(0, 0);
 		Assert.False(House.popupNewsUpdate.activeInHierarchy);
+		Assert.False(CrossPromotionShown());
+		RestartWithBannersLastShown(1, 0);
+		Assert.True(NewsShown());
+		RestartWithBannersLastShown(0, 1);
 		Assert.True(CrossPromotionShown());
 	}
 

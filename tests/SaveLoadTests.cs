@@ -100,7 +100,7 @@ public class SaveLoadTests : IDisposable
 		Assert.True(Singleton<GameController>.I.musicEnabled);
 		Assert.False(PlayerPrefs.HasKey("music"));
 		Assert.Equal(32, Singleton<PlayerController>.I.uid.Length);
-		Assert.Equal(0, Singleton<PlayerController>.I.Coins);
+		Assert.Equal(150, Singleton<PlayerController>.I.Coins);
 		Assert.Empty(Singleton<PlayerController>.I.boughtFood);
 	}
 

@@ -9,7 +9,7 @@ using Xunit;
 
 // Jobs: the clothes shop, the pay-the-gap and unlock-early popups, real-money purchases and the starter pack on the
 // billing stand-in, the dining room's roulette with the rating dialog, the reward popups and the house's menu; then
-// the purchase rules. A returning player in the house (150 coins, level 1) with the served catalogue.
+// the purchase rules. A returning player in the house (given 150 coins, level 1) with the served catalogue.
 public class ShopTests : IDisposable
 {
 	const int CAP = 1, GLASSES = 2, CROWN = 30;
@@ -21,6 +21,7 @@ public class ShopTests : IDisposable
 	{
 		GameSession.StartInHouse("Blobby");
 		main = GameSession.Find<MainSceneController>();
+		Player.Coins = 150;
 	}
 
 	public void Dispose()
@@ -63,14 +64,14 @@ public class ShopTests : IDisposable
 	public void TheClothesShopShowsSellsAndDressesThePet()
 	{
 		ClothesShopSelectorController shop = OpenClothesShop();
-		Assert.Equal("Clothes.Cap", shop.labelName.text);
+		Assert.Equal("Cap", shop.labelName.text);
 		Assert.Equal("200", shop.labelPrice.text);
 		Assert.Equal("1", shop.labelLevelToUnlock.text);
 		Assert.False(shop.buttonLock.activeSelf);
 		Click(shop.expMultiplierIndicator);
 		Assert.True(shop.popupExpMultiplierInfo.gameObject.activeInHierarchy);
 		shop.NextElement();
-		Assert.Equal("Clothes.Crown", shop.labelName.text);
+		Assert.Equal("Crown", shop.labelName.text);
 		shop.PreviousElement();
 
 		Player.Coins = 250;
@@ -126,7 +127,7 @@ public class ShopTests : IDisposable
 		Player.Diamonds = 25;
 		ClothesShopSelectorController shop = OpenClothesShop();
 		shop.PreviousElement();
-		Assert.Equal("Clothes.Glasses", shop.labelName.text);
+		Assert.Equal("Glasses", shop.labelName.text);
 		Assert.True(shop.buttonLock.activeSelf);
 		Click(shop.buttonBuy);
 
@@ -393,8 +394,9 @@ public class ShopTests : IDisposable
 		Assert.Empty(Player.boughtCoins);
 	}
 
+	// The upload marks the purchase as sent, so later saves do not send it again.
 	[Fact]
-	public void CoinsBoughtWithDiamondsAreCreditedAndUploaded()
+	public void CoinsBoughtWithDiamondsAreCreditedAndUploadedOnce()
 	{
 		Player.Diamonds = 10;
 		Assert.Equal(PURCHASE_RESULT.YES, Cash.BuyCoins(Product<CoinsObject>(1)));
@@ -402,6 +404,7 @@ public class ShopTests : IDisposable
 		Assert.Equal(1150, Player.Coins);
 		Assert.Equal(0, Player.Diamonds);
 		RunUntil(() => Find<LockWhileLoadController>() == null, 5);
+		Assert.True(Player.boughtCoins.Single().exportedToServer);
 	}
 
 	[Fact]

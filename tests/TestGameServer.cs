@@ -13,7 +13,7 @@ public static class TestGameServer
 
 	static Process server;
 
-	// The server's data folder (a player-ID.json file a player).
+	// The server's data folder: a file player-ID.json for each player.
 	public static string DataDir;
 
 	// Call before the game's first request.

@@ -29,6 +29,14 @@ namespace UnityEngine
 		// A placeholder object (DESIGN.md): answers a missing component or child by adding it.
 		public static GameObject NewPlaceholder(string name, Transform parent = null) { return Placeholders.New(name, parent, 0); }
 
+		// For an object whose builder gave it every component the code asks for: it, its children and its
+		// clones answer a missing component or child with null, as in Unity, instead of adding it.
+		public static void Strict(GameObject go)
+		{
+			go.placeholder = false;
+			foreach (Transform child in go.transform) Strict(child.gameObject);
+		}
+
 		// Loads the scene now, then runs one frame (its Starts run in it).
 		public static void LoadFirstScene(string name) { SceneManager.Load(name); Frame(); }
 

@@ -23,7 +23,11 @@ namespace EasyMobile
 		// No payment is made: the purchase fails as declined.
 		public static void Purchase(string productName)
 		{
-			Raise(PurchaseFailed, GetProduct(productName), PurchaseFailureReason.PaymentDeclined);
+			if (PurchaseFailed == null) return;
+			foreach (Action<IAPProduct, PurchaseFailureReason> handler in PurchaseFailed.GetInvocationList())
+			{
+				if (Alive(handler)) handler(GetProduct(productName), PurchaseFailureReason.PaymentDeclined);
+			}
 		}
 
 		// Nothing was ever bought, so there is nothing to restore.
@@ -41,18 +45,18 @@ namespace EasyMobile
 		// Nothing in the game or the host calls it.
 		public static void SimulatePurchaseCompletedForTest(IAPProduct product)
 		{
-			Raise(PurchaseCompleted, product);
+			if (PurchaseCompleted == null) return;
+			foreach (Action<IAPProduct> handler in PurchaseCompleted.GetInvocationList())
+			{
+				if (Alive(handler)) handler(product);
+			}
 		}
 
-		// Each handler whose object is still alive: the engine's reset between tests forgets objects without the
+		// A handler of a destroyed object is skipped: the engine's reset between tests forgets objects without the
 		// OnDisable that would have unsubscribed them.
-		static void Raise(Delegate handlers, params object[] args)
+		static bool Alive(Delegate handler)
 		{
-			if (handlers == null) return;
-			foreach (Delegate handler in handlers.GetInvocationList())
-			{
-				if (!(handler.Target is UnityEngine.Object o) || o != null) handler.DynamicInvoke(args);
-			}
+			return !(handler.Target is UnityEngine.Object o) || o != null;
 		}
 	}
 }

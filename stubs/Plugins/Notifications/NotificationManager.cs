@@ -31,6 +31,7 @@ namespace Assets.SimpleAndroidNotifications
 
 		public static void CancelAll()
 		{
+			if (Notifications.Count > 0) EngineHost.Print("Notifications cancelled: " + Notifications.Count);
 			Notifications.Clear();
 		}
 

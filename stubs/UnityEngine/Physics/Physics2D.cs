@@ -55,7 +55,8 @@ namespace UnityEngine
 		}
 
 		// Host hook: a and b touch. If either collider is a trigger, each gets OnTriggerEnter2D with the
-		// other's collider; otherwise each gets OnCollisionEnter2D about the other.
+		// other's collider; otherwise, as after the solver, each body's motion into the other stops, then each
+		// gets OnCollisionEnter2D about the other.
 		public static void HostContact(GameObject a, GameObject b)
 		{
 			Collider2D ca = a.GetComponentInChildren<Collider2D>(), cb = b.GetComponentInChildren<Collider2D>();
@@ -66,9 +67,26 @@ namespace UnityEngine
 			}
 			else
 			{
+				Stop(a, ca, cb);
+				Stop(b, cb, ca);
 				HostMessages.Send(a, "OnCollisionEnter2D", new Collision2D(b, cb));
 				HostMessages.Send(b, "OnCollisionEnter2D", new Collision2D(a, ca));
 			}
+		}
+
+		// A body that meets the other's box from the side stops moving sideways into it; from above or
+		// below, it stops moving up or down into it.
+		static void Stop(GameObject go, Collider2D mine, Collider2D other)
+		{
+			Component[] bodies = go.GetComponents(typeof(Rigidbody2D));
+			if (bodies.Length == 0 || mine == null || other == null) return;
+			Rigidbody2D body = (Rigidbody2D)bodies[0];
+			Bounds m = mine.bounds, o = other.bounds;
+			float dx = o.center.x - m.center.x, dy = o.center.y - m.center.y;
+			Vector2 v = body.velocity;
+			if (Mathf.Abs(dx) * (m.size.y + o.size.y) > Mathf.Abs(dy) * (m.size.x + o.size.x)) { if (v.x * dx > 0) v.x = 0; }
+			else if (v.y * dy > 0) v.y = 0;
+			body.velocity = v;
 		}
 	}
 }
