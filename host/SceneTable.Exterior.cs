@@ -52,6 +52,7 @@ public static partial class SceneTable
 		selector.newBadgeNextFarmImage.sprite = Resources.Load<Sprite>("Sprites/Farm/newBadge");
 		Hide(selector.newBadgeNextFarmImage);
 		spawn.x2Image.sprite = Resources.Load<Sprite>("Sprites/Farm/x2");
+		spawn.timeLeftSpawn.sprite = Resources.Load<Sprite>("Sprites/Farm/spawnBar");
 		foreach (Monster monster in Singleton<FarmController>.I.monsters)
 		{
 			Monster m = monster;

@@ -222,6 +222,7 @@ public class ExteriorTests : IDisposable
 		Assert.Equal(3, Player.boughtFood.Single(x => x.id == 1).currentQuantity);
 		Assert.Equal((int)GardenController.GARDEN_STATE.EMPTY, garden.currentGarden.state);
 		Click(Opened<PopupWithTutorialController>().okButton);
+		Assert.True(GC.I().firstTimeFarm);
 	}
 
 	[Fact]

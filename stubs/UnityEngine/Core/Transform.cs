@@ -19,7 +19,12 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parentT == null ? localPos : parentT.TransformPoint(localPos); }
+			get
+			{
+				// As in Unity, a destroyed object's place can no longer be read (code that kept a reference stops here).
+				if (destroyed) throw new MissingReferenceException("The object of type 'Transform' has been destroyed but you are still trying to access it.");
+				return parentT == null ? localPos : parentT.TransformPoint(localPos);
+			}
 			set { localPos = parentT == null ? value : parentT.InverseTransformPoint(value); }
 		}
 		public Quaternion rotation
@@ -163,5 +168,10 @@ namespace UnityEngine
 				anchoredPosition += new Vector2(d.x * pivot.x, d.y * pivot.y);
 			}
 		}
+	}
+
+	public class MissingReferenceException : System.Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 }
