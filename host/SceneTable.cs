@@ -478,7 +478,9 @@ public static partial class SceneTable
 		platform.AddComponent<BoxCollider2D>();
 		Child<SpriteRenderer>(platform, "Light");
 		Child<SpriteRenderer>(platform, "Border");
-		Child<SpriteRenderer>(platform, "Body").size = new Vector2(blocks, 1);
+		SpriteRenderer body = Child<SpriteRenderer>(platform, "Body");
+		body.size = new Vector2(blocks, 1);
+		body.sprite = Resources.Load<Sprite>("Sprites/MiniGames/Run/platform");
 		return platform;
 	}
 
@@ -634,7 +636,8 @@ public static partial class SceneTable
 
 	static void BedroomContainer(GameObject template)
 	{
-		Room<BedroomController>(template, ROOM.BEDROOM);
+		// The room takes the status bar's energy button when it wakes; the blank made for its field goes.
+		Object.DestroyImmediate(Room<BedroomController>(template, ROOM.BEDROOM).buttonEnergy);
 		Child(template, "BedRear");
 		Child(template, "QuiltRear");
 		Image night = Child(template, "NightBackground").GetComponent<Image>();
