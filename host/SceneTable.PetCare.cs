@@ -1,4 +1,4 @@
-// Stand-in for the pet-care parts of the main scene and its prefabs: the status bars, the bath's sponge and showerhead, the dirt's spots and the energy options popup.
+// Stand-in for the pet-care parts of the main scene and its prefabs: the status bars, the pet's body zone and dirty look, the bath's sponge and showerhead, the dirt's spots and the energy options popup.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,9 +3,10 @@ namespace DG.Tweening
 {
 	public static class TweenExtensions
 	{
+		// As in DOTween, a null tween is left alone (and is not active).
 		public static void Kill(this Tween t, bool complete = false)
 		{
-			if (!t.active) return;
+			if (t == null || !t.active) return;
 			if (complete) t.CompleteNow(true);
 			t.active = false;
 		}
@@ -18,7 +19,7 @@ namespace DG.Tweening
 
 		public static bool IsActive(this Tween t)
 		{
-			return t.active;
+			return t != null && t.active;
 		}
 
 		public static bool IsComplete(this Tween t)
