@@ -240,6 +240,25 @@ public class ExteriorTests : IDisposable
 	}
 
 	[Fact]
+	public void TheGardenThatGivesDiamondsPaysItsHarvestAsAReward()
+	{
+		ExteriorSceneController exterior = Visit();
+		Player.Diamonds = 20;
+		for (int level = 2; level <= 3; level++)
+		{
+			Click(exterior.gardenButton);
+			Click(Find<ModalTooltip>().button2);
+			Click(Opened<PopupInfoGardenController>().upgradeButton);
+		}
+		Assert.Equal(0, Player.Diamonds);
+
+		Click(FullGarden(exterior).gardenButton);
+		Claim();
+		Assert.Equal(5, Player.Diamonds);
+		Assert.Null(Find<PopupCollectGardenController>());
+	}
+
+	[Fact]
 	public void TheUpgradePopupBuysTheNextGarden()
 	{
 		ExteriorSceneController exterior = Visit();
@@ -255,7 +274,7 @@ public class ExteriorTests : IDisposable
 	[Fact]
 	public void TheFarmShowsItsTutorialAndTheFirstBoxHatchesANewSlimeWhosePrizeAsksForFeedback()
 	{
-		FarmSceneController farm = EnterFarm(Visit());
+		EnterFarm(Visit());
 		Click(Opened<PopupWithTutorialController>().okButton);
 		Assert.False(GC.I().firstTimeFarm);
 
@@ -316,7 +335,7 @@ public class ExteriorTests : IDisposable
 	public void TheArrowsShowAPenOnceItHasASlime()
 	{
 		Own(6, 1);
-		FarmSceneController farm = EnterFarm(Visit());
+		EnterFarm(Visit());
 		FarmSelectorController pens = Find<FarmSelectorController>();
 		Assert.False(pens.previousButton.gameObject.activeSelf);
 		Click(pens.nextButton);
