@@ -44,6 +44,8 @@ public class MinigameTests : IDisposable
 	// Traffic, started by the first move forward.
 	static TrafficPlayerController StartTraffic()
 	{
+		// The board's lanes are random: a fixed seed gives one with a road and its cars.
+		UnityEngine.Random.InitState(1);
 		Open("minigameTraffic", "TrafficMiniGameScene");
 		Input.HostKey(KeyCode.UpArrow);
 		EngineHost.Frame();
