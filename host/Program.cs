@@ -175,15 +175,6 @@ public static class Program
 	{
 		InputField f = Get<InputField>(go) ?? go.GetComponentsInChildren<InputField>().FirstOrDefault() ?? throw new ArgumentException(go.name + " is not an input field");
 		f.text = text;
-		Fire(f, "onValueChanged", text);
-		Fire(f, "onEndEdit", text);
-	}
-
-	// Raises an InputField event, if the engine stand-in has it.
-	static void Fire(InputField f, string name, string text)
-	{
-		object ev = typeof(InputField).GetProperty(name)?.GetValue(f);
-		ev?.GetType().GetMethod("Invoke", new[] { typeof(string) })?.Invoke(ev, new object[] { text });
 	}
 
 	// TYPE.METHOD on the active component of that type, else on the singleton's instance (or a static method).

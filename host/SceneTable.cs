@@ -30,8 +30,7 @@ public static partial class SceneTable
 		EngineHost.RegisterPrefab("Prefabs/Rooms/BedroomContainer", BedroomContainer);
 		EngineHost.RegisterPrefab("Prefabs/SpeechBubble", SpeechBubble);
 		EngineHost.RegisterPrefab("Prefabs/PopupRepairDecoration", t => { PopupRepairDecorationController p = t.AddComponent<PopupRepairDecorationController>(); Button(t, "ButtonBuy", p.BuyProduct); Button(t, "ButtonClose", p.HidePanel); });
-		EngineHost.RegisterPrefab("Prefabs/PopupStickersPackReward", PopupStickersPackReward);
-		EngineHost.RegisterPrefab("Prefabs/PopupGlobalTrophiesReward", PopupGlobalTrophiesReward);
+		EngineHost.RegisterPrefab("Prefabs/PopupGlobalTrophiesReward", t => { PopupGlobalTrophiesRewardController p = t.AddComponent<PopupGlobalTrophiesRewardController>(); Wire(p.claimButton, p.ClaimReward); });
 		EngineHost.RegisterPrefab("Prefabs/PopupDailyRankingsResults", PopupDailyRankingsResults);
 		EngineHost.RegisterPrefab("Prefabs/MiniGames/_PopupContinueMiniGame", PopupContinueMiniGame);
 		EngineHost.RegisterPrefab("Prefabs/MiniGames/PopupMinigamesPause", PopupMinigamesPause);
@@ -138,8 +137,7 @@ public static partial class SceneTable
 		Wire(s.buttonLock, s.UnlockObject);
 		Wire(s.expMultiplierIndicator, s.OpenExpMultiplierInfoPanel);
 		// The price shows on the buy button, the level to reach on the lock, the bonus on its badge.
-		Put(s.labelPrice, s.buttonBuy.gameObject);
-		Put(s.iconCash, s.buttonBuy.gameObject);
+		OnButton(s.buttonBuy, s.labelPrice, s.iconCash);
 		Put(s.labelLevelToUnlock, s.buttonLock);
 		Put(s.expMultiplierLabel, s.expMultiplierIndicator.gameObject);
 		Button(s.gameObject, "ButtonNext", s.NextElement);
@@ -653,18 +651,6 @@ public static partial class SceneTable
 		Wire(bubble, bubble.SpeechBubbleTouched);
 	}
 
-	static void PopupStickersPackReward(GameObject template)
-	{
-		PopupStickersPackRewardController p = template.AddComponent<PopupStickersPackRewardController>();
-		Wire(p.claimButton, p.ClaimReward);
-	}
-
-	static void PopupGlobalTrophiesReward(GameObject template)
-	{
-		PopupGlobalTrophiesRewardController p = template.AddComponent<PopupGlobalTrophiesRewardController>();
-		Wire(p.claimButton, p.ClaimReward);
-	}
-
 	// Yesterday's results: a row (copied from the hidden template row) for each minigame, and the way out.
 	static void PopupDailyRankingsResults(GameObject template)
 	{
@@ -677,26 +663,27 @@ public static partial class SceneTable
 		Button(template, "ButtonClose", p.HidePanel);
 	}
 
-	// The game's dialog: each button's label and icon are on the button.
+	// A button's label and icon, put on the button.
+	static void OnButton(Component button, Component label, Component icon)
+	{
+		Put(label, button.gameObject);
+		Put(icon, button.gameObject);
+	}
+
+	// The game's dialog and its tooltip with two choices.
 	static void ModalPanelPrefab(GameObject template)
 	{
 		ModalPanel panel = template.AddComponent<ModalPanel>();
-		Put(panel.button1Text, panel.button1.gameObject);
-		Put(panel.button1Icon, panel.button1.gameObject);
-		Put(panel.button2Text, panel.button2.gameObject);
-		Put(panel.button2Icon, panel.button2.gameObject);
-		Put(panel.button3Text, panel.button3.gameObject);
-		Put(panel.button3Icon, panel.button3.gameObject);
+		OnButton(panel.button1, panel.button1Text, panel.button1Icon);
+		OnButton(panel.button2, panel.button2Text, panel.button2Icon);
+		OnButton(panel.button3, panel.button3Text, panel.button3Icon);
 		Put(panel.placeholderText, panel.inputField.gameObject);
 	}
 
-	// The game's tooltip with two choices: each button's label and icon are on the button.
 	static void ModalTooltipPrefab(GameObject template)
 	{
 		ModalTooltip tooltip = template.AddComponent<ModalTooltip>();
-		Put(tooltip.button1Text, tooltip.button1.gameObject);
-		Put(tooltip.button1Icon, tooltip.button1.gameObject);
-		Put(tooltip.button2Text, tooltip.button2.gameObject);
-		Put(tooltip.button2Icon, tooltip.button2.gameObject);
+		OnButton(tooltip.button1, tooltip.button1Text, tooltip.button1Icon);
+		OnButton(tooltip.button2, tooltip.button2Text, tooltip.button2Icon);
 	}
 }

@@ -5,10 +5,7 @@ public class BoughtFarmObject : BoughtProductObject
 	/// </summary>
 	public override void Equip()
 	{
-		foreach (BoughtFarmObject other in Singleton<PlayerController>.I.boughtFarms)
-		{
-			other.equipped = false;
-		}
+		Singleton<PlayerController>.I.boughtFarms.ForEach(x => x.equipped = false);
 		base.Equip();
 	}
 

@@ -13,10 +13,7 @@ public class BoughtGardenObject : BoughtProductObject
 	/// </summary>
 	public override void Equip()
 	{
-		foreach (BoughtGardenObject other in Singleton<PlayerController>.I.boughtGardens)
-		{
-			other.equipped = false;
-		}
+		Singleton<PlayerController>.I.boughtGardens.ForEach(x => x.equipped = false);
 		base.Equip();
 	}
 

@@ -5,10 +5,7 @@ public class EarnedFountainObject : BoughtProductObject
 	/// </summary>
 	public override void Equip()
 	{
-		foreach (EarnedFountainObject other in Singleton<PlayerController>.I.earnedFountains)
-		{
-			other.equipped = false;
-		}
+		Singleton<PlayerController>.I.earnedFountains.ForEach(x => x.equipped = false);
 		base.Equip();
 	}
 }

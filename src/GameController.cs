@@ -583,8 +583,7 @@ public class GameController : Singleton<GameController>
                 if (elapsedTime.TotalSeconds > 1314000)
                 {
                     // 1314000 seconds is about 15.2 days. Past that limit lastDate is reset to
-                    // now, so the forward call replays almost no time. Focus and pause both fire
-                    // on resume and can each forward from the same stamp.
+                    // now, so the forward call replays almost no time.
                     lastDate = DateTime.Now;
                 }
 

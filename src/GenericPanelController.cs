@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using DG.Tweening;
 
 /// <summary>
@@ -10,8 +9,6 @@ public class GenericPanelController : MonoBehaviour
 {
 	// The panel shown on top, null once it hides.
 	public static GenericPanelController currentLayer;
-
-	UnityAction onClose;
 
 	/// <summary>
 	/// A popup shows itself when it is enabled, so a prefab that no caller opens still fades in.
@@ -31,15 +28,6 @@ public class GenericPanelController : MonoBehaviour
 		currentLayer = this;
 	}
 
-	/// <summary>
-	/// onClose runs when the panel closes.
-	/// </summary>
-	public void OpenPanel(UnityAction onClose)
-	{
-		this.onClose = onClose;
-		OpenPanel();
-	}
-
 	public virtual void HidePanel()
 	{
 		gameObject.GetComponent<CanvasGroup>().DOFade(0.0f, 0.3f).OnComplete(ClosePanel);
@@ -51,10 +39,6 @@ public class GenericPanelController : MonoBehaviour
 		if (currentLayer == this)
 		{
 			currentLayer = null;
-		}
-		if (onClose != null)
-		{
-			onClose();
 		}
 		Destroy(gameObject);
 	}

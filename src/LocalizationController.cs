@@ -9,23 +9,14 @@ public class LocalizationController : Singleton<LocalizationController>
 		EN = 1
 	}
 
-	LANGUAGE currentLang = LANGUAGE.EN;
-	bool isReady = false;
-
-	void Awake()
-	{
-		// Reading one text loads the strings file.
-		GameObjectTranslator.i18n("Word.Ok");
-		isReady = true;
-	}
-
 	public LANGUAGE GetCurrentLang()
 	{
-		return currentLang;
+		return LANGUAGE.EN;
 	}
 
+	// GameObjectTranslator reads the texts on first use, so they are always ready.
 	public bool GetIsReady()
 	{
-		return isReady;
+		return true;
 	}
 }

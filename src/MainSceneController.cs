@@ -180,16 +180,7 @@ public class MainSceneController : MonoBehaviour
 			LockWhileLoadController.Hide();
 			if (prizeNode != null)
 			{
-				if (!Singleton<PlayerController>.I.pendingPrizes.Exists((PlayerController.PendingPrize x) => x.id == prizeNode["id"].AsInt))
-				{
-					PlayerController.PendingPrize pendingPrize = new PlayerController.PendingPrize();
-					pendingPrize.id = prizeNode["id"];
-					pendingPrize.diamondsPrize = prizeNode["coinsPrize"];
-					pendingPrize.stickersPackId = prizeNode["stickersPackId"];
-					pendingPrize.stickersPackAmount = prizeNode["stickersPackAmount"];
-					pendingPrize.type = prizeNode["type"];
-					Singleton<PlayerController>.I.pendingPrizes.Add(pendingPrize);
-				}
+				AddPendingPrize(prizeNode, "coinsPrize");
 				GC.I().nextSubscriptionPrizes = prizeNode["NEXT_SUBSCRIPTION_PRIZES"];
 				GC.I().serverTime = prizeNode["serverTime"];
 				if (autoClaim)
@@ -496,16 +487,7 @@ public class MainSceneController : MonoBehaviour
 			{
 				foreach (JSONNode prizeNode in JSONNode.Parse(resultData).AsArray)
 				{
-					if (!Singleton<PlayerController>.I.pendingPrizes.Exists((PlayerController.PendingPrize x) => x.id == prizeNode["id"].AsInt))
-					{
-						PlayerController.PendingPrize pendingPrize = new PlayerController.PendingPrize();
-						pendingPrize.id = prizeNode["id"];
-						pendingPrize.diamondsPrize = prizeNode["diamondsPrize"];
-						pendingPrize.stickersPackId = prizeNode["stickersPackId"];
-						pendingPrize.stickersPackAmount = prizeNode["stickersPackAmount"];
-						pendingPrize.type = prizeNode["type"];
-						Singleton<PlayerController>.I.pendingPrizes.Add(pendingPrize);
-					}
+					AddPendingPrize(prizeNode, "diamondsPrize");
 				}
 				PlayerController.PendingPrize prize = Singleton<PlayerController>.I.pendingPrizes.Find((PlayerController.PendingPrize x) => x.type == "GLOBAL_TROPHIES_PRIZE");
 				if (prize != null)
@@ -514,6 +496,24 @@ public class MainSceneController : MonoBehaviour
 				}
 			});
 		});
+	}
+
+	/// <summary>
+	/// Keeps a prize the server sent as pending, unless a pending prize with its id is there already;
+	/// diamondsKey is the server's name for its diamonds.
+	/// </summary>
+	private void AddPendingPrize(JSONNode prizeNode, string diamondsKey)
+	{
+		if (!Singleton<PlayerController>.I.pendingPrizes.Exists((PlayerController.PendingPrize x) => x.id == prizeNode["id"].AsInt))
+		{
+			PlayerController.PendingPrize pendingPrize = new PlayerController.PendingPrize();
+			pendingPrize.id = prizeNode["id"];
+			pendingPrize.diamondsPrize = prizeNode[diamondsKey];
+			pendingPrize.stickersPackId = prizeNode["stickersPackId"];
+			pendingPrize.stickersPackAmount = prizeNode["stickersPackAmount"];
+			pendingPrize.type = prizeNode["type"];
+			Singleton<PlayerController>.I.pendingPrizes.Add(pendingPrize);
+		}
 	}
 
 	private void Awake()

@@ -42,9 +42,6 @@ public class ProductController : Singleton<ProductController>
 		IEnumerable<ProductObject> products = null;
 		if (productType == typeof(ClothesObject)) products = productsClothes;
 		else if (productType == typeof(DecorationObject)) products = productsDecoration;
-		else if (productType == typeof(FarmObject)) products = productsFarm;
-		else if (productType == typeof(GardenObject)) products = productsGardens;
-		else if (productType == typeof(FountainObject)) products = productsFountains;
 		else if (productType == typeof(CoinsObject)) products = productsCoins;
 		else if (productType == typeof(DiamondsObject)) products = productsDiamonds;
 		else if (productType == typeof(FoodObject)) products = productsFood;
@@ -55,22 +52,14 @@ public class ProductController : Singleton<ProductController>
 	}
 
 	/// <summary>
-	/// The player's owned item of the given kind (typeof(BoughtFoodObject), ...) with that product
-	/// id, or null when the player has none.
+	/// The player's owned food, potion or sticker pack of the given kind (typeof(BoughtFoodObject), ...)
+	/// with that product id, or null when the player has none.
 	/// </summary>
 	public BoughtProductObject GetBoughtProductObjectById(Type boughtType, int id)
 	{
 		PlayerController pc = Singleton<PlayerController>.I;
 		IEnumerable<BoughtProductObject> bought = null;
-		if (boughtType == typeof(BoughtClothesObject)) bought = pc.boughtClothes;
-		else if (boughtType == typeof(BoughtDecorationObject)) bought = pc.boughtDecoration;
-		else if (boughtType == typeof(BoughtFarmObject)) bought = pc.boughtFarms;
-		else if (boughtType == typeof(BoughtGardenObject)) bought = pc.boughtGardens;
-		else if (boughtType == typeof(EarnedFountainObject)) bought = pc.earnedFountains;
-		else if (boughtType == typeof(BoughtCoinsObject)) bought = pc.boughtCoins;
-		else if (boughtType == typeof(BoughtDiamondsObject)) bought = pc.boughtDiamonds;
-		else if (boughtType == typeof(BoughtFoodObject)) bought = pc.boughtFood;
-		else if (boughtType == typeof(BoughtIAPObject)) bought = pc.boughtIAP;
+		if (boughtType == typeof(BoughtFoodObject)) bought = pc.boughtFood;
 		else if (boughtType == typeof(BoughtPotionObject)) bought = pc.boughtPotions;
 		else if (boughtType == typeof(BoughtStickersPackObject)) bought = pc.boughtStickersPacks;
 		return bought == null ? null : bought.FirstOrDefault(x => x.id == id);

@@ -18,7 +18,7 @@ public class UIPanelStickersPacksShop : GenericPanelController
 	/// <summary>
 	/// onClose runs each time the shop closes.
 	/// </summary>
-	public new void OpenPanel(UnityAction onClose)
+	public void OpenPanel(UnityAction onClose)
 	{
 		this.onClose = onClose;
 		LoadPacks();

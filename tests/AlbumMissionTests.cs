@@ -1,33 +1,10 @@
-using System;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using Xunit;
-
 // Jobs: the album and its pack shop, sticker-pack rewards, the daily mission and its rules, yesterday's
 // ranking results with the global-trophies prize, and the subscriber's free pack; a returning player in the house.
-public class AlbumMissionTests : IDisposable
+public class AlbumMissionTests : GameSession
 {
-	readonly GameSession session = new GameSession();
-
 	public AlbumMissionTests()
 	{
-		GameSession.StartInHouse("Blobby");
-	}
-
-	public void Dispose()
-	{
-		session.Dispose();
-	}
-
-	static void Click(GameObject go)
-	{
-		go.GetComponent<Button>().onClick.Invoke();
-	}
-
-	static void Click(string name)
-	{
-		Click(GameObject.Find(name));
+		StartInHouse("Blobby");
 	}
 
 	static string Text(Transform parent, string path)
@@ -38,9 +15,9 @@ public class AlbumMissionTests : IDisposable
 	static T Open<T>(string button) where T : MonoBehaviour
 	{
 		Click(button);
-		GameSession.RunUntil(() => GameSession.Find<T>() != null, 5);
+		RunUntil(() => Find<T>() != null, 5);
 		EngineHost.Frame();
-		return GameSession.Find<T>();
+		return Find<T>();
 	}
 
 	static int Packs(int id)
@@ -76,14 +53,14 @@ public class AlbumMissionTests : IDisposable
 		status.AddToCurrentScore(score);
 		bool sent = false;
 		ServerController.I.UpdateMinigameStatus(status, result => sent = true);
-		GameSession.RunUntil(() => sent, 5);
+		RunUntil(() => sent, 5);
 	}
 
 	static MainSceneController ReloadHouse()
 	{
 		SceneManager.LoadScene("MainScene");
 		EngineHost.Run(1);
-		return GameSession.Find<MainSceneController>();
+		return Find<MainSceneController>();
 	}
 
 	[Fact]
@@ -97,14 +74,14 @@ public class AlbumMissionTests : IDisposable
 		Click("ButtonStickersPacksShop");
 		Transform rows = album.StickersPacksShop.packsContainer.transform;
 		Assert.Equal("5", Text(rows, "StickersPack1/LabelPrice"));
-		Click(rows.Find("StickersPack1").gameObject);
+		Click(rows.Find("StickersPack1"));
 		Assert.Equal(0, PlayerController.I.Diamonds);
 		Click("StickersPacksShop/ButtonClose");
-		GameSession.RunUntil(() => !album.StickersPacksShop.gameObject.activeSelf, 1);
+		RunUntil(() => !album.StickersPacksShop.gameObject.activeSelf, 1);
 		Assert.Equal("x1", Text(album.stickersPacksStackController.packsContainer.transform, "StickersPack1/LabelAmount"));
 
 		Click("AlbumSceneController/ButtonBack");
-		GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "MainScene", 5);
+		RunUntil(() => SceneManager.GetActiveScene().name == "MainScene", 5);
 	}
 
 	[Fact]
@@ -112,12 +89,12 @@ public class AlbumMissionTests : IDisposable
 	{
 		Mission(3, DAILY_MISSION_TYPE.EAT_FOOD, 5, DAILY_MISSION_STATUS.PENDING_TO_CLAIM, 1);
 		DailyMissionSceneController scene = Open<DailyMissionSceneController>("ButtonDailyMission");
-		Click(scene.dailyMissionDayControllers[2].claimButton.gameObject);
+		Click(scene.dailyMissionDayControllers[2].claimButton);
 
-		PopupStickersPackRewardController popup = GameSession.Find<PopupStickersPackRewardController>();
+		PopupStickersPackRewardController popup = Find<PopupStickersPackRewardController>();
 		Assert.Equal("2", popup.stickersPacksAmount.text);
-		Click(popup.claimButton.gameObject);
-		GameSession.RunUntil(() => GameSession.Find<PopupStickersPackRewardController>() == null, 1);
+		Click(popup.claimButton);
+		RunUntil(() => Find<PopupStickersPackRewardController>() == null, 1);
 		Assert.Equal(2, Packs(1));
 		Assert.Equal(DAILY_MISSION_STATUS.CLAIMED, DailyMissionController.I.currentMission.status);
 	}
@@ -138,9 +115,9 @@ public class AlbumMissionTests : IDisposable
 		EngineHost.Run(1);
 		Assert.Equal("buttonGold", CardSprite(scene, 1));
 		Assert.Equal(GameObjectTranslator.i18n("DailyMission.MissionAccomplished"), scene.foodTitle.text);
-		Click(scene.dailyMissionDayControllers[0].claimButton.gameObject);
-		Click(GameSession.Find<PopupRewardController>().claimButton.gameObject);
-		GameSession.RunUntil(() => PlayerController.I.Diamonds == 5, 1);
+		Click(scene.dailyMissionDayControllers[0].claimButton);
+		Click(Find<PopupRewardController>().claimButton);
+		RunUntil(() => PlayerController.I.Diamonds == 5, 1);
 	}
 
 	[Fact]
@@ -151,7 +128,7 @@ public class AlbumMissionTests : IDisposable
 		Assert.Contains("3", scene.minigameTitle.text);
 
 		Click(scene.minigameMissionTypeContainer);
-		GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "MinigamesScene", 5);
+		RunUntil(() => SceneManager.GetActiveScene().name == "MinigamesScene", 5);
 		// Each game of the mission's minigame, as a minigame's end reports it.
 		for (int i = 0; i < 3; i++)
 		{
@@ -193,7 +170,7 @@ public class AlbumMissionTests : IDisposable
 		MainSceneController main = ReloadHouse();
 		Click(main.dailyRankingResultButton);
 
-		Transform row = GameSession.Find<PopupDailyRankingResultsController>().resultContainer.transform.GetChild(1);
+		Transform row = Find<PopupDailyRankingResultsController>().resultContainer.transform.GetChild(1);
 		Assert.Equal("1º", Text(row, "LabelPosition"));
 		Assert.Equal("40", Text(row, "LabelScoreValue"));
 		Assert.Equal("+10", Text(row, "LabelTrophiesValue"));
@@ -207,28 +184,28 @@ public class AlbumMissionTests : IDisposable
 	{
 		ScoreYesterday(10, 30);
 		ReloadHouse();
-		PopupGlobalTrophiesRewardController popup = GameSession.Find<PopupGlobalTrophiesRewardController>();
+		PopupGlobalTrophiesRewardController popup = Find<PopupGlobalTrophiesRewardController>();
 		Assert.Equal("10", popup.trophiesLabel.text);
 
-		Click(popup.claimButton.gameObject);
-		GameSession.RunUntil(() => Packs(1) == 1, 2);
+		Click(popup.claimButton);
+		RunUntil(() => Packs(1) == 1, 2);
 		ReloadHouse();
-		Assert.Null(GameSession.Find<PopupGlobalTrophiesRewardController>());
+		Assert.Null(Find<PopupGlobalTrophiesRewardController>());
 	}
 
 	[Fact]
 	public void OnlyASubscriberGetsTheFreePackButtonWhichClaimsTheServersPrize()
 	{
-		MainSceneController main = GameSession.Find<MainSceneController>();
+		MainSceneController main = Find<MainSceneController>();
 		Assert.False(main.stickersPackFreeContainer.activeSelf);
 
 		TestGameServer.SetRecord(PlayerController.I.uid, "subscribed", "true");
 		TestGameServer.SetRecord(PlayerController.I.uid, "forceSyncronizeGame", "1");
 		SceneManager.LoadScene("LoadingScene");
-		GameSession.RunUntil(() => PlayerController.I.pendingPrizes.Exists(x => x.type == "SUBSCRIBERS_PRIZE"), 30);
+		RunUntil(() => PlayerController.I.pendingPrizes.Exists(x => x.type == "SUBSCRIBERS_PRIZE"), 30);
 		Click("stickersPackFreeContainer");
-		GameSession.RunUntil(() => GameSession.Find<PopupStickersPackRewardController>() != null, 5);
-		Click(GameSession.Find<PopupStickersPackRewardController>().claimButton.gameObject);
+		RunUntil(() => Find<PopupStickersPackRewardController>() != null, 5);
+		Click(Find<PopupStickersPackRewardController>().claimButton);
 		Assert.Equal(1, Packs(1));
 	}
 }

@@ -1,42 +1,13 @@
-using System;
-using System.Linq;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using Xunit;
-
 // Jobs: the exterior (first visit and its tour, the restyle shop, the garden), the farm (tutorial, boxes, merges,
 // pens, the x2 video, the upgrade) and the rating asked after their rewards; then the rules they rest on: the
 // garden's state over time, the merge of two equal slimes, the pen's capacity. A returning player in the house
 // (150 coins, level 1) with the served catalogue.
-public class ExteriorTests : IDisposable
+public class ExteriorTests : GameSession
 {
-	readonly GameSession session = new GameSession();
-
 	public ExteriorTests()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 	}
-
-	public void Dispose()
-	{
-		session.Dispose();
-	}
-
-	static PlayerController Player { get { return Singleton<PlayerController>.I; } }
-
-	static T Find<T>() where T : UnityEngine.Object { return GameSession.Find<T>(); }
-
-	static void RunUntil(Func<bool> condition, float seconds) { GameSession.RunUntil(condition, seconds); }
-
-	// A tap on a button, and the frame it runs in.
-	static void Click(Component c)
-	{
-		c.GetComponent<Button>().onClick.Invoke();
-		EngineHost.Frame();
-	}
-
-	static void Click(GameObject go) { Click(go.transform); }
 
 	// The object once it is there and has started.
 	static T Opened<T>() where T : Component
@@ -125,12 +96,6 @@ public class ExteriorTests : IDisposable
 		RunUntil(() => claim == null, 3);
 	}
 
-	static void Rating(string answer)
-	{
-		RunUntil(() => GameObject.Find("RatingDialog") != null, 3);
-		Click(GameObject.Find("RatingDialog").transform.Find(answer));
-	}
-
 	[Fact]
 	public void TheFirstVisitGrantsTheDefaultsRunsTheTourAndTheHouseButtonGoesBack()
 	{
@@ -195,7 +160,7 @@ public class ExteriorTests : IDisposable
 	}
 
 	[Fact]
-	public void APlantedGardenIsFullOnlyAfterItsCollectTime()
+	public void APlantedGardenIsFullOnlyAfterItsCollectTimeAndKeepingTheHarvestPutsItsFoodInTheKitchen()
 	{
 		ExteriorSceneController exterior = Visit();
 		GardenController garden = Plant(exterior);
@@ -208,12 +173,6 @@ public class ExteriorTests : IDisposable
 		Assert.Equal((int)GardenController.GARDEN_STATE.FULL, garden.currentGarden.state);
 		Assert.True(garden.gardenButton.gameObject.activeSelf);
 		Assert.Equal("GardenLevel1Full", garden.gardenImage.sprite.name);
-	}
-
-	[Fact]
-	public void KeepingTheHarvestPutsItsFoodInTheKitchen()
-	{
-		GardenController garden = FullGarden(Visit());
 		Click(garden.gardenButton);
 		PopupCollectGardenController popup = Opened<PopupCollectGardenController>();
 		Assert.Equal("x3", popup.amountProductText.text);
@@ -239,36 +198,30 @@ public class ExteriorTests : IDisposable
 		Assert.Equal(20, Player.Diamonds);
 	}
 
+	// The garden's tooltip, Info, Upgrade.
+	static void UpgradeGarden(ExteriorSceneController exterior)
+	{
+		Click(exterior.gardenButton);
+		Click(Find<ModalTooltip>().button2);
+		Click(Opened<PopupInfoGardenController>().upgradeButton);
+	}
+
 	[Fact]
-	public void TheGardenThatGivesDiamondsPaysItsHarvestAsAReward()
+	public void TheUpgradePopupBuysTheNextGardenAndTheOneThatGivesDiamondsPaysItsHarvestAsAReward()
 	{
 		ExteriorSceneController exterior = Visit();
 		Player.Diamonds = 20;
-		for (int level = 2; level <= 3; level++)
-		{
-			Click(exterior.gardenButton);
-			Click(Find<ModalTooltip>().button2);
-			Click(Opened<PopupInfoGardenController>().upgradeButton);
-		}
+		UpgradeGarden(exterior);
+		Assert.Equal(2, Player.boughtGardens.Single(x => x.equipped).id);
+		Assert.Equal(110, Player.Coins);
+		Assert.Equal("GardenLevel2Empty", exterior.GetComponent<GardenController>().gardenImage.sprite.name);
+		UpgradeGarden(exterior);
 		Assert.Equal(0, Player.Diamonds);
 
 		Click(FullGarden(exterior).gardenButton);
 		Claim();
 		Assert.Equal(5, Player.Diamonds);
 		Assert.Null(Find<PopupCollectGardenController>());
-	}
-
-	[Fact]
-	public void TheUpgradePopupBuysTheNextGarden()
-	{
-		ExteriorSceneController exterior = Visit();
-		Click(exterior.gardenButton);
-		Click(Find<ModalTooltip>().button2);
-		Click(Opened<PopupInfoGardenController>().upgradeButton);
-
-		Assert.Equal(2, Player.boughtGardens.Single(x => x.equipped).id);
-		Assert.Equal(110, Player.Coins);
-		Assert.Equal("GardenLevel2Empty", exterior.GetComponent<GardenController>().gardenImage.sprite.name);
 	}
 
 	[Fact]

@@ -1,12 +1,15 @@
-using System;
+// The usings every test file shares.
+global using System;
+global using System.Linq;
+global using UnityEngine;
+global using UnityEngine.SceneManagement;
+global using UnityEngine.UI;
+global using Xunit;
 using System.IO;
 using DG.Tweening;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using Xunit;
 
 // A run of the game as the host starts it (its scene table, the server stand-in, a fresh data folder),
-// shared by the tests of every job. Use: a test class creates one in its constructor and disposes it.
+// shared by the tests of every job. Use: a test class derives from it (a fresh run for each test).
 public class GameSession : IDisposable
 {
 	readonly string dataDir = Path.Combine(Path.GetTempPath(), "slimepet-test-" + Guid.NewGuid().ToString("N"));
@@ -17,6 +20,8 @@ public class GameSession : IDisposable
 		TestGameServer.Start();
 		Directory.CreateDirectory(dataDir);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		GameController.isSaving = false;
+		GameController.isLoading = false;
 		EngineHost.Reset();
 		DOTween.KillAll();
 		SceneTable.RegisterAll();
@@ -62,6 +67,36 @@ public class GameSession : IDisposable
 	public static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	public static PlayerController Player { get { return Singleton<PlayerController>.I; } }
+
+	// A tap on a button (of that object, or of the object so named), and the frame it runs in.
+	public static void Click(Component c)
+	{
+		c.GetComponent<Button>().onClick.Invoke();
+		EngineHost.Frame();
+	}
+
+	public static void Click(GameObject go) { Click(go.transform); }
+
+	public static void Click(string name) { Click(GameObject.Find(name)); }
+
+	// The reward popup on show, with that amount, claimed with its button until it closes.
+	public static void ClaimReward(string amount)
+	{
+		RunUntil(() => Find<PopupRewardController>() != null, 3);
+		PopupRewardController popup = Find<PopupRewardController>();
+		Assert.Equal(amount, popup.priceLabel.text);
+		Click(popup.claimButton);
+		RunUntil(() => popup == null, 3);
+	}
+
+	// The rating dialog a reward's callback asks for, answered with that button.
+	public static void Rating(string answer)
+	{
+		RunUntil(() => GameObject.Find("RatingDialog") != null, 3);
+		Click(GameObject.Find("RatingDialog").transform.Find(answer));
 	}
 
 	// Starts the program and plays the intro to the adopt popup; returns the scene's controller.

@@ -1,39 +1,13 @@
-using System;
-using System.Linq;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using Xunit;
-
 // Jobs: the rooms, the kitchen table and eating, the food shop, the decorations' edit mode, the main tutorial,
 // the returning start and the exit dialog; then the eat rule. A returning player in the house (150 coins,
 // level 1) with the served catalogue, except for the tutorial's first start.
-public class HouseTests : IDisposable
+public class HouseTests : GameSession
 {
 	const int APPLE = 1, MILK = 2, CARROT = 3, CAKE = 4, BATHTUB_REPAIRED = 8, BATHTUB_DELUXE = 9;
 
-	readonly GameSession session = new GameSession();
-
-	public void Dispose()
-	{
-		session.Dispose();
-	}
-
-	static PlayerController Player { get { return Singleton<PlayerController>.I; } }
-
-	static T Find<T>() where T : UnityEngine.Object { return GameSession.Find<T>(); }
-
-	static void RunUntil(Func<bool> condition, float seconds) { GameSession.RunUntil(condition, seconds); }
-
-	static void Click(Component c)
-	{
-		c.GetComponent<Button>().onClick.Invoke();
-		EngineHost.Frame();
-	}
-
 	static MainSceneController InHouse()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		return Find<MainSceneController>();
 	}
 
@@ -181,7 +155,7 @@ public class HouseTests : IDisposable
 	[Fact]
 	public void TheTutorialGoesFromTheFirstWordsThroughShopEatingAndRepairToTheLastAndEndsSaved()
 	{
-		GameSession.FirstStart("Blobby");
+		FirstStart("Blobby");
 		MainSceneController main = Find<MainSceneController>();
 		for (int i = 0; i < 3; i++)
 		{
@@ -231,7 +205,7 @@ public class HouseTests : IDisposable
 		InHouse();
 		Singleton<CashTransactionsController>.I.BuyFood((FoodObject)Singleton<ProductController>.I.GetProductObjectById(typeof(FoodObject), APPLE));
 
-		GameSession.Relaunch();
+		Relaunch();
 		Assert.False(Find<LoadingSceneController>().introCanvas.activeSelf);
 		RunUntil(() => Find<MainSceneController>() != null, 10);
 		Assert.Equal(("Blobby", 140, 1), (Player.Nick, Player.Coins, Player.boughtFood.Single().currentQuantity));
@@ -240,12 +214,12 @@ public class HouseTests : IDisposable
 		Player.Coins = 5;
 		GC.I().Save();
 		TestGameServer.SetRecord(Player.uid, "forceSyncronizeGame", "1");
-		GameSession.Relaunch();
+		Relaunch();
 		RunUntil(() => Find<MainSceneController>() != null, 10);
 		Assert.Equal(("Blobby", 140, 1), (Player.Nick, Player.Coins, Player.boughtFood.Single().currentQuantity));
 
 		Application.internetReachability = NetworkReachability.NotReachable;
-		GameSession.Relaunch();
+		Relaunch();
 		RunUntil(() => Find<MainSceneController>() != null, 5);
 		Assert.Equal("Blobby", Player.Nick);
 	}
@@ -265,7 +239,7 @@ public class HouseTests : IDisposable
 		Click(dialog.button1);
 		Assert.True(Application.quitRequested);
 		Application.quitRequested = false;
-		GameSession.Relaunch();
+		Relaunch();
 		Assert.Equal(99, Player.Coins);
 	}
 

@@ -1,40 +1,19 @@
-using System;
-using System.Linq;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using Xunit;
-
 // Jobs: choose a minigame, play Stack, Run and Traffic, pause, continue or give up, and the end of a game,
 // from the house as the host drives them.
-public class MinigameTests : IDisposable
+public class MinigameTests : GameSession
 {
-	readonly GameSession session = new GameSession();
-
-	public void Dispose()
-	{
-		session.Dispose();
-	}
-
-	static T Find<T>() where T : UnityEngine.Object { return GameSession.Find<T>(); }
-
 	static MiniGameManager Manager { get { return Find<MiniGameManager>(); } }
-
-	// A click on the button of that object, or of the object so named, and a frame.
-	static void Click(GameObject go) { go.GetComponent<Button>().onClick.Invoke(); EngineHost.Frame(); }
-
-	static void Click(string name) { Click(GameObject.Find(name)); }
 
 	static void InScene(string scene)
 	{
-		GameSession.RunUntil(() => SceneManager.GetActiveScene().name == scene && Find<Camera>() != null, 10);
+		RunUntil(() => SceneManager.GetActiveScene().name == scene && Find<Camera>() != null, 10);
 		EngineHost.Frame();
 	}
 
 	// A returning player in the house opens the minigames scene from the menu, then the minigame of that icon.
 	static void Open(string icon, string scene)
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		Click("ButtonMinigames");
 		InScene("MinigamesScene");
 		Click(icon);
@@ -55,7 +34,7 @@ public class MinigameTests : IDisposable
 	// A car runs the Traffic player over; returns the continue offer.
 	static PopupContinueMiniGameController HitByACar(TrafficPlayerController player)
 	{
-		GameSession.RunUntil(() => Find<TrafficCarBehavior>() != null, 5);
+		RunUntil(() => Find<TrafficCarBehavior>() != null, 5);
 		Physics2D.HostContact(player.gameObject, Find<TrafficCarBehavior>().gameObject);
 		EngineHost.Frame();
 		return Find<PopupContinueMiniGameController>();
@@ -64,13 +43,13 @@ public class MinigameTests : IDisposable
 	static void Continue(GameObject button)
 	{
 		Click(button);
-		GameSession.RunUntil(() => Manager.GetCurrentMiniGameState() == MiniGameState.Playing, 1);
+		RunUntil(() => Manager.GetCurrentMiniGameState() == MiniGameState.Playing, 1);
 	}
 
 	[Fact]
 	public void TheMinigamesSceneListsTheGamesRefusesALockedOneAndOpensAnOpenOne()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		// Closing the news marks the catalogue's new minigame (Stack) as new.
 		Find<PopupNewsUpdateController>().ClosePanel();
 		Click("ButtonMinigames");
@@ -105,11 +84,11 @@ public class MinigameTests : IDisposable
 		// The hop to the next column over, a star touched flies to the score.
 		EngineHost.Run(0.5f);
 		Physics2D.HostContact(player.gameObject, Find<StackCoinBehaviour>().gameObject);
-		GameSession.RunUntil(() => GameObject.Find("scoreText").GetComponent<Text>().text == "1", 2);
+		RunUntil(() => GameObject.Find("scoreText").GetComponent<Text>().text == "1", 2);
 
 		StackPieceBehaviour falling = UnityEngine.Object.FindObjectsOfType<StackPieceBehaviour>().First(x => !x.landed);
 		Physics2D.HostContact(player.gameObject, falling.gameObject);
-		GameSession.RunUntil(() => Find<PopupContinueMiniGameController>() != null, 4);
+		RunUntil(() => Find<PopupContinueMiniGameController>() != null, 4);
 		Assert.Equal(MiniGameState.GameOver, Manager.GetCurrentMiniGameState());
 	}
 
@@ -148,7 +127,7 @@ public class MinigameTests : IDisposable
 		// The clock near its end.
 		timer.SetCurrentTime(1);
 
-		GameSession.RunUntil(() => Manager.GetCurrentMiniGameState() == MiniGameState.GameOver, 2);
+		RunUntil(() => Manager.GetCurrentMiniGameState() == MiniGameState.GameOver, 2);
 		PopupContinueMiniGameController popup = Find<PopupContinueMiniGameController>();
 		Assert.Equal("Time is up!", popup.gameOverReasonText.text);
 		Continue(popup.watchButtonGO);
@@ -226,7 +205,7 @@ public class MinigameTests : IDisposable
 		Assert.Equal(score / 2, pc.Exp);
 		string ranking = null;
 		Singleton<ServerController>.I.LoadMinigameDailyRanking(6, x => ranking = x);
-		GameSession.RunUntil(() => ranking != null, 5);
+		RunUntil(() => ranking != null, 5);
 		Assert.Equal(score, SimpleJSON.JSON.Parse(ranking)[0]["score"].AsInt);
 
 		EngineHost.Reset();

@@ -1,30 +1,11 @@
-using System;
 using System.Globalization;
 using SimpleJSON;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using Xunit;
 
 // Jobs: cloud save and restore, cross-promotion, news banner, comeback reward, social button and
 // country names, blog entries; rules: each banner once a day, the comeback window.
-public class OnlineTests : IDisposable
+public class OnlineTests : GameSession
 {
-	readonly GameSession session = new GameSession();
-
-	public void Dispose()
-	{
-		session.Dispose();
-	}
-
-	static void RunUntil(Func<bool> condition, float seconds)
-	{
-		GameSession.RunUntil(condition, seconds);
-	}
-
-	static PlayerController Player { get { return Singleton<PlayerController>.I; } }
-
-	static MainSceneController House { get { return GameSession.Find<MainSceneController>(); } }
+	static MainSceneController House { get { return Find<MainSceneController>(); } }
 
 	// The loading scene again, as a start of the program on this device does, up to the house.
 	static void Restart()
@@ -46,33 +27,26 @@ public class OnlineTests : IDisposable
 		return popup != null && popup.gameObject.activeInHierarchy;
 	}
 
-	static void Click(GameObject parent, string child)
+	// The news the house shows on entering, closed with its button.
+	static void CloseNews()
 	{
-		parent.transform.Find(child).GetComponent<Button>().onClick.Invoke();
-	}
-
-	// The reward popup the house opened, claimed with its button.
-	static void ClaimReward(string amount)
-	{
-		RunUntil(() => GameSession.Find<PopupRewardController>() != null, 2);
-		PopupRewardController popup = GameSession.Find<PopupRewardController>();
-		Assert.Equal(amount, popup.priceLabel.text);
-		popup.claimButton.onClick.Invoke();
-		RunUntil(() => GameSession.Find<PopupRewardController>() == null, 3);
+		RunUntil(NewsShown, 2);
+		Click(House.popupNewsUpdate.transform.Find("ButtonClose"));
+		RunUntil(() => House.popupNewsUpdate == null, 2);
 	}
 
 	[Fact]
 	public void APlayerSavedOnTheCloudComesBackOnAnotherDeviceAndIsFoundByCloudId()
 	{
-		GameSession.StartInHouse("Alpha");
+		StartInHouse("Alpha");
 		string uid = Player.uid;
 		Player.googlePlayId = "cloud-" + uid; // what a signed-in game service would give
 		bool saved = false;
 		Singleton<CloudServicesController>.I.SaveGameOnCloud(() => saved = true, null);
 		RunUntil(() => saved, 2);
 
-		session.NewDevice();
-		GameSession.FirstStart("Beta");
+		NewDevice();
+		FirstStart("Beta");
 		Singleton<CloudServicesController>.I.LoadGameFromCloud(uid, null, null);
 		RunUntil(() => SceneManager.GetActiveScene().name == "MainScene" && House != null && Player.Nick == "Alpha", 30);
 		Assert.Equal(uid, Player.uid);
@@ -86,11 +60,8 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void TheNewsBannerShowsOnEnteringAndOnceClosedNotAgainThatDay()
 	{
-		GameSession.StartInHouse("Gamma");
-		RunUntil(NewsShown, 2);
-
-		Click(House.popupNewsUpdate, "ButtonClose");
-		RunUntil(() => House.popupNewsUpdate == null, 2);
+		StartInHouse("Gamma");
+		CloseNews();
 		PlayerPrefs.Reload(); // the stored day, read back from the device as the next start does
 		Restart();
 
@@ -100,10 +71,8 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void TheCrossPromotionBannerOpensTheStoreAndItsRewardIsCreditedOnALaterStart()
 	{
-		GameSession.StartInHouse("Delta");
-		RunUntil(NewsShown, 2);
-		Click(House.popupNewsUpdate, "ButtonClose");
-		RunUntil(() => House.popupNewsUpdate == null, 2);
+		StartInHouse("Delta");
+		CloseNews();
 		Restart();
 		Assert.True(CrossPromotionShown());
 		int coins = Player.Coins, diamonds = Player.Diamonds;
@@ -111,8 +80,8 @@ public class OnlineTests : IDisposable
 
 		House.crossPromotionPopup.donwloadButton.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("market://details?id=com.example.othergame", Application.openedURLs[Application.openedURLs.Count - 1]);
-		RunUntil(() => GameSession.Find<ModalPanel>() != null, 2);
-		GameSession.Find<ModalPanel>().button1.onClick.Invoke();
+		RunUntil(() => Find<ModalPanel>() != null, 2);
+		Find<ModalPanel>().button1.onClick.Invoke();
 		Restart();
 
 		Assert.False(CrossPromotionShown());
@@ -136,7 +105,7 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void EachBannerShowsOnceADay()
 	{
-		GameSession.StartInHouse("Epsilon");
+		StartInHouse("Epsilon");
 
 		RestartWithBannersLastShown(0, 0);
 		Assert.False(House.popupNewsUpdate.activeInHierarchy);
@@ -148,11 +117,11 @@ public class OnlineTests : IDisposable
 	}
 
 	[Fact]
-	public void AComebackAfterTenDaysPays3000Coins()
+	public void AComebackAfterNineDaysPays3000Coins()
 	{
-		GameSession.StartInHouse("Zeta");
+		StartInHouse("Zeta");
 		int coins = Player.Coins;
-		TestGameServer.SetRecord(Player.uid, "lastConnection", "\"" + DateTime.Now.AddDays(-10).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
+		TestGameServer.SetRecord(Player.uid, "lastConnection", "\"" + DateTime.Now.AddDays(-9).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
 		Restart();
 
 		ClaimReward("3000");
@@ -161,34 +130,33 @@ public class OnlineTests : IDisposable
 
 	[Theory]
 	[InlineData(8, false)]
-	[InlineData(9, true)]
 	[InlineData(998, true)]
 	[InlineData(999, false)]
 	public void TheComebackRewardIsForAnAbsenceOf9To998Days(int days, bool paid)
 	{
-		GameSession.StartInHouse("Eta");
+		StartInHouse("Eta");
 		TestGameServer.SetRecord(Player.uid, "lastConnection", "\"" + DateTime.Now.AddDays(-days).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
 		Restart();
 
-		Assert.Equal(paid, GameSession.Find<PopupRewardController>() != null);
+		Assert.Equal(paid, Find<PopupRewardController>() != null);
 	}
 
 	[Fact]
 	public void TheSocialButtonFoldsOutAndVisitOffersASearchAndCountriesAreNamedByCode()
 	{
-		GameSession.StartInHouse("Theta");
+		StartInHouse("Theta");
 		House.PressExteriorButton();
-		RunUntil(() => GameSession.Find<ButtonSocialController>() != null, 10);
-		ButtonSocialController social = GameSession.Find<ButtonSocialController>();
+		RunUntil(() => Find<ButtonSocialController>() != null, 10);
+		ButtonSocialController social = Find<ButtonSocialController>();
 		EngineHost.Run(1);
 
-		Click(social.gameObject, "ButtonSocial");
+		Click(social.transform.Find("ButtonSocial"));
 		Assert.True(social.buttonsContainer.activeInHierarchy);
 		social.buttonVisit.GetComponent<Button>().onClick.Invoke();
-		ModalTooltip tooltip = GameSession.Find<ModalTooltip>();
+		ModalTooltip tooltip = Find<ModalTooltip>();
 		Assert.Equal("BUSCAR", tooltip.button2Text.text);
 		tooltip.button2.onClick.Invoke();
-		Assert.Equal("BUSCAR JUGADOR", GameSession.Find<PopupSimpleInput>().titleText.text);
+		Assert.Equal("BUSCAR JUGADOR", Find<PopupSimpleInput>().titleText.text);
 		Assert.False(social.buttonsContainer.activeInHierarchy);
 
 		Assert.Equal("Spain", Singleton<CountryController>.I.GetCountryName("ES").Trim());
@@ -198,7 +166,7 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void TheHouseFetchesTheBlogEntriesAndItsBadgeCountsTheUnreadOnes()
 	{
-		GameSession.StartInHouse("Iota");
+		StartInHouse("Iota");
 		NotificationBadgeController badge = House.blogButton.GetComponent<NotificationBadgeController>();
 		Assert.Equal(2, Singleton<BlogController>.I.entries.Count);
 		Assert.Equal("2", badge.valueText.text);

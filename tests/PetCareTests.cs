@@ -1,26 +1,14 @@
-using System;
-using System.Linq;
 using Assets.SimpleAndroidNotifications;
-using UnityEngine;
-using UnityEngine.UI;
-using Xunit;
 
 // Jobs of pet care: life over time, bathing, sleep, energy, dirt and reminders, in the house of a returning
 // player, through the game as the host runs it; and the rules they rest on.
-public class PetCareTests : IDisposable
+public class PetCareTests : GameSession
 {
-	readonly GameSession session = new GameSession();
-
-	public void Dispose()
-	{
-		session.Dispose();
-	}
-
 	static PlayerController.Status Status { get { return PlayerController.I.status; } }
 
-	static MainSceneController Main { get { return GameSession.Find<MainSceneController>(); } }
+	static MainSceneController Main { get { return Find<MainSceneController>(); } }
 
-	static StatusBarsController Bars { get { return GameSession.Find<StatusBarsController>(); } }
+	static StatusBarsController Bars { get { return Find<StatusBarsController>(); } }
 
 	static string Animation { get { return PlayerController.I.characterAnimationController.GetCurrentAnimationName(); } }
 
@@ -59,7 +47,7 @@ public class PetCareTests : IDisposable
 	[Fact]
 	public void NeedsFallOnEachTickTheBarsFollowAndThreeDaysAwayMakeThePetSick()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		int hunger = Status.Hunger;
 
 		EngineHost.Run(10);
@@ -75,22 +63,16 @@ public class PetCareTests : IDisposable
 	}
 
 	[Fact]
-	public void TimeAwayIsReplayedOnceThoughBothResumeHandlersRun()
+	public void TimeAwayIsReplayedOnceThoughBothResumeHandlersRunButNotOverTheCatchUpLimit()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		Status.Hygiene = 10000;
 
 		AwayFor(TimeSpan.FromHours(1));
 		// 45 closed-app ticks of 80 s, each taking 20 hygiene, and a part tick at each handler.
 		Assert.InRange(10000 - Status.Hygiene, 45 * 20, 48 * 20);
-	}
 
-	[Fact]
-	public void AnAbsenceOverTheCatchUpLimitIsNotReplayed()
-	{
-		GameSession.StartInHouse("Blobby");
 		Status.Hygiene = 10000;
-
 		AwayFor(TimeSpan.FromDays(16));
 		Assert.InRange(10000 - Status.Hygiene, 0, 3 * 20);
 		Assert.False(Status.isSick);
@@ -99,7 +81,7 @@ public class PetCareTests : IDisposable
 	[Fact]
 	public void TheSpongeFoamsAndCleansThePetTheShowerheadRinsesAndLeavingClearsTheBath()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		Main.GotoBathroom();
 		EngineHost.Frame();
 		ShowerController shower = Main.bathroom.showerController;
@@ -125,7 +107,7 @@ public class PetCareTests : IDisposable
 	[Fact]
 	public void TheLightButtonPutsThePetToSleepAtNightWhereItGainsEnergyAndWakesIt()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		Main.GotoBedroom();
 		EngineHost.Frame();
 		int energy = Status.Energy;
@@ -147,7 +129,7 @@ public class PetCareTests : IDisposable
 	[Fact]
 	public void TheEnergyButtonOfATiredPetBuysAPotionWithDiamondsOrDrinksOneOwned()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		Main.GotoBedroom();
 		int price = ProductController.I.GetPotionObjectById(1).price.Diamonds;
 		PlayerController.I.Diamonds = price;
@@ -176,7 +158,7 @@ public class PetCareTests : IDisposable
 	[Fact]
 	public void TheEnergyOptionsPopupGivesEnergyForAVideo()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		Status.Energy = 400;
 		PopupEnergyOptionsController popup = EngineHost.Roots.SelectMany(r => r.GetComponentsInChildren<PopupEnergyOptionsController>(true)).First();
 		bool? gotEnergy = null;
@@ -185,7 +167,7 @@ public class PetCareTests : IDisposable
 		EngineHost.Frame();
 		Assert.True(popup.videoContainer.activeInHierarchy);
 		popup.videoContainer.GetComponent<Button>().onClick.Invoke();
-		GameSession.RunUntil(() => gotEnergy != null, 5);
+		RunUntil(() => gotEnergy != null, 5);
 		Assert.True(gotEnergy);
 		Assert.InRange(Status.Energy, 2800, 2900);
 	}
@@ -193,15 +175,15 @@ public class PetCareTests : IDisposable
 	[Fact]
 	public void EachRoomShowsTheDirtItsSavedEntryHolds()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		DirtRoomData kitchen = PlayerController.I.roomsDirtData.Find(x => x.room == ROOM.KITCHEN);
 		kitchen.dirtElements.Add(new DirtElement { position = new Vector2(100, -50) });
 		kitchen.spiderwebElements.Add((SPIDERWEB_ELEMENT)1);
 		kitchen.percentageOfBgDirt = 40;
 		GC.I().Save();
 
-		GameSession.Relaunch();
-		GameSession.RunUntil(() => Main != null, 30);
+		Relaunch();
+		RunUntil(() => Main != null, 30);
 		Main.GotoKitchen();
 		EngineHost.Frame();
 		DirtController dirt = Main.dirtController;
@@ -218,7 +200,7 @@ public class PetCareTests : IDisposable
 	[Fact]
 	public void PauseSchedulesTheGardenAngryHungerAndSleepRemindersWithTheNickAndResumeCancelsThem()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		CashTransactionsController.I.BuyGarden(ProductController.I.productsGardens[0], false, true);
 		PlayerController.I.boughtGardens[0].state = 1;
 		PlayerController.I.boughtGardens[0].initialPlantDate = DateTime.Now;
@@ -238,7 +220,7 @@ public class PetCareTests : IDisposable
 	[Fact]
 	public void ASickPetSendsTheSickReminderInsteadOfTheAngryOne()
 	{
-		GameSession.StartInHouse("Blobby");
+		StartInHouse("Blobby");
 		Status.Happiness = 1000;
 		Status.isSick = true;
 		EngineHost.Run(10);

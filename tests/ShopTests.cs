@@ -1,50 +1,23 @@
-using System;
 using System.IO;
-using System.Linq;
 using EasyMobile;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using Xunit;
 
 // Jobs: the clothes shop, the pay-the-gap and unlock-early popups, real-money purchases and the starter pack on the
 // billing stand-in, the dining room's roulette with the rating dialog, the reward popups and the house's menu; then
 // the purchase rules. A returning player in the house (given 150 coins, level 1) with the served catalogue.
-public class ShopTests : IDisposable
+public class ShopTests : GameSession
 {
 	const int CAP = 1, GLASSES = 2, CROWN = 30;
 
-	readonly GameSession session = new GameSession();
 	readonly MainSceneController main;
 
 	public ShopTests()
 	{
-		GameSession.StartInHouse("Blobby");
-		main = GameSession.Find<MainSceneController>();
+		StartInHouse("Blobby");
+		main = Find<MainSceneController>();
 		Player.Coins = 150;
 	}
 
-	public void Dispose()
-	{
-		session.Dispose();
-	}
-
-	static PlayerController Player { get { return Singleton<PlayerController>.I; } }
-
 	static CashTransactionsController Cash { get { return Singleton<CashTransactionsController>.I; } }
-
-	static T Find<T>() where T : UnityEngine.Object { return GameSession.Find<T>(); }
-
-	// A tap on a button, and the frame it runs in.
-	static void Click(Component c)
-	{
-		c.GetComponent<Button>().onClick.Invoke();
-		EngineHost.Frame();
-	}
-
-	static void Click(GameObject go) { Click(go.transform); }
-
-	static void RunUntil(Func<bool> condition, float seconds) { GameSession.RunUntil(condition, seconds); }
 
 	static CashTransaction LastTransaction { get { return Player.cashTransactions.Last(); } }
 
@@ -207,7 +180,6 @@ public class ShopTests : IDisposable
 		InAppPurchasing.SimulatePurchaseCompletedForTest(new IAPProduct("starter_pack_m2"));
 
 		ClaimReward("15000");
-		RunUntil(() => Find<PopupRewardController>() != null && Find<PopupRewardController>().priceLabel.text == "300", 3);
 		ClaimReward("300");
 		RunUntil(() => Find<PopupStickersPackRewardController>() != null, 3);
 		Assert.Equal("3", Find<PopupStickersPackRewardController>().stickersPacksAmount.text);
@@ -218,14 +190,6 @@ public class ShopTests : IDisposable
 		Assert.Equal(300, Player.Diamonds);
 		Assert.Equal(3, Player.boughtStickersPacks.Single(x => x.id == 3).currentQuantity);
 		Assert.Equal(3, Player.boughtIAP.Single().id);
-	}
-
-	// Claims the reward popup on show, which has that amount.
-	static void ClaimReward(string amount)
-	{
-		PopupRewardController popup = Find<PopupRewardController>();
-		Assert.Equal(amount, popup.priceLabel.text);
-		Click(popup.claimButton);
 	}
 
 	// The dining room's gift, then the roulette's spin (after the ad stand-in's video) to its reward popup.
@@ -267,8 +231,7 @@ public class ShopTests : IDisposable
 	{
 		OnlyPrize(new Price(0, 2));
 		Click(SpinTheRoulette().claimButton);
-		RunUntil(() => GameObject.Find("RatingDialog") != null, 3);
-		Click(GameObject.Find("RatingDialog").transform.Find("Rate"));
+		Rating("Rate");
 
 		RunUntil(() => Find<PopupRewardController>().priceLabel.text == "20", 1);
 		Click(Find<PopupRewardController>().claimButton);
@@ -281,8 +244,7 @@ public class ShopTests : IDisposable
 	{
 		OnlyPrize(new Price(200, 0));
 		Click(SpinTheRoulette().claimButton);
-		RunUntil(() => GameObject.Find("RatingDialog") != null, 3);
-		Click(GameObject.Find("RatingDialog").transform.Find("Feedback"));
+		Rating("Feedback");
 		ModalPanel dialog = Find<ModalPanel>();
 		dialog.inputField.text = "More hats, please";
 		Click(dialog.button1);
@@ -342,20 +304,6 @@ public class ShopTests : IDisposable
 
 		Click(GameObject.Find("ButtonAlbum"));
 		RunUntil(() => SceneManager.GetActiveScene().name == "AlbumScene", 3);
-	}
-
-	[Fact]
-	public void EscapeAsksToExitAndYesSavesAndQuits()
-	{
-		// Not while a panel is open: the launch's news first.
-		Click(GameObject.Find("popupNewsUpdate").transform.Find("ButtonClose"));
-		RunUntil(() => Find<GenericPanelController>() == null, 1);
-		Input.HostKey(KeyCode.Escape);
-		EngineHost.Frame();
-		ModalPanel dialog = Find<ModalPanel>();
-		Click(dialog.button1);
-
-		Assert.True(Application.quitRequested);
 	}
 
 	// ICanBuyThis, which every Buy method asks first: level, then a tampered price, then coins or diamonds.

@@ -87,12 +87,12 @@ namespace DG.Tweening
 
 		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
 		{
-			return Make(null, () => getter(), v => setter(v), endValue, duration, (a, b, p) => a + (b - a) * p, (a, b) => a + b);
+			return Make(null, () => getter(), v => setter(v), endValue, duration);
 		}
 
 		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
 		{
-			return Make(null, () => getter(), v => setter(v), endValue, duration, Vector3.LerpUnclamped, (a, b) => a + b);
+			return Make(null, () => getter(), v => setter(v), endValue, duration);
 		}
 
 		// A tweener from the value read at its start to endValue (or start + endValue when relative).
@@ -108,6 +108,16 @@ namespace DG.Tweening
 			};
 			tw.apply = p => set(lerp(from, to, p));
 			return tw;
+		}
+
+		internal static Tweener Make(object target, Func<float> get, Action<float> set, float endValue, float duration)
+		{
+			return Make(target, get, set, endValue, duration, (a, b, p) => a + (b - a) * p, (a, b) => a + b);
+		}
+
+		internal static Tweener Make(object target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration)
+		{
+			return Make(target, get, set, endValue, duration, Vector3.LerpUnclamped, (a, b) => a + b);
 		}
 
 		public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)

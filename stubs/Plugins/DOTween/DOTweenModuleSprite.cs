@@ -7,7 +7,7 @@ namespace DG.Tweening
 	{
 		public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
 		{
-			return DOTween.Make(target, () => target.color.a, v => { Color c = target.color; c.a = v; target.color = c; }, endValue, duration, (a, b, p) => a + (b - a) * p, (a, b) => a + b);
+			return DOTween.Make(target, () => target.color.a, v => { Color c = target.color; c.a = v; target.color = c; }, endValue, duration);
 		}
 	}
 }

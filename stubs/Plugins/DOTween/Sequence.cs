@@ -1,4 +1,4 @@
-// Stand-in for DOTween's Sequence: a timeline of tweens, intervals and callbacks.
+// Stand-in for DOTween's Sequence: a timeline of tweens, intervals and callbacks, built by Append, Join, Insert and their kin.
 using System;
 using System.Collections.Generic;
 
@@ -35,32 +35,29 @@ namespace DG.Tweening
 			}
 		}
 
-		internal void Add(double start, Tween t, TweenCallback cb)
+		Sequence Add(double start, Tween t, TweenCallback cb)
 		{
 			if (t != null) t.nested = true;
 			items.Add(new Item { start = start, tween = t, callback = cb });
+			return this;
 		}
 
-		internal void AppendAt(Tween t)
+		public Sequence Append(Tween t)
 		{
 			lastStart = LoopDuration;
-			Add(lastStart, t, null);
 			intervalsEnd = Math.Max(intervalsEnd, lastStart + t.FullDuration);
+			return Add(lastStart, t, null);
 		}
 
-		internal void JoinAt(Tween t)
-		{
-			Add(lastStart, t, null);
-		}
+		public Sequence Join(Tween t) { return Add(lastStart, t, null); }
+		public Sequence Insert(float atPosition, Tween t) { return Add(atPosition, t, null); }
+		public Sequence AppendCallback(TweenCallback callback) { return Add(LoopDuration, null, callback); }
+		public Sequence InsertCallback(float atPosition, TweenCallback callback) { return Add(atPosition, null, callback); }
 
-		internal void AppendIntervalAt(float interval)
+		public Sequence AppendInterval(float interval)
 		{
 			intervalsEnd = LoopDuration + interval;
-		}
-
-		internal void AppendCallbackAt(TweenCallback cb)
-		{
-			Add(LoopDuration, null, cb);
+			return this;
 		}
 
 		internal override void Rewind(int increment)

@@ -6,39 +6,34 @@ namespace DG.Tweening
 {
 	public static class ShortcutExtensions
 	{
-		static Vector3 Lerp(Vector3 a, Vector3 b, float p) { return Vector3.LerpUnclamped(a, b, p); }
-		static Vector3 Add(Vector3 a, Vector3 b) { return a + b; }
-		static float LerpF(float a, float b, float p) { return a + (b - a) * p; }
-		static float AddF(float a, float b) { return a + b; }
-
 		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
 		{
-			return DOTween.Make(target, () => target.position, v => target.position = v, endValue, duration, Lerp, Add);
+			return DOTween.Make(target, () => target.position, v => target.position = v, endValue, duration);
 		}
 
 		public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
 		{
-			return DOTween.Make(target, () => target.position.x, v => { Vector3 p = target.position; p.x = v; target.position = p; }, endValue, duration, LerpF, AddF);
+			return DOTween.Make(target, () => target.position.x, v => { Vector3 p = target.position; p.x = v; target.position = p; }, endValue, duration);
 		}
 
 		public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
 		{
-			return DOTween.Make(target, () => target.position.y, v => { Vector3 p = target.position; p.y = v; target.position = p; }, endValue, duration, LerpF, AddF);
+			return DOTween.Make(target, () => target.position.y, v => { Vector3 p = target.position; p.y = v; target.position = p; }, endValue, duration);
 		}
 
 		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
 		{
-			return DOTween.Make(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, Lerp, Add);
+			return DOTween.Make(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
 		}
 
 		public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
 		{
-			return DOTween.Make(target, () => target.localPosition.y, v => { Vector3 p = target.localPosition; p.y = v; target.localPosition = p; }, endValue, duration, LerpF, AddF);
+			return DOTween.Make(target, () => target.localPosition.y, v => { Vector3 p = target.localPosition; p.y = v; target.localPosition = p; }, endValue, duration);
 		}
 
 		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
 		{
-			return DOTween.Make(target, () => target.localScale, v => target.localScale = v, endValue, duration, Lerp, Add);
+			return DOTween.Make(target, () => target.localScale, v => target.localScale = v, endValue, duration);
 		}
 
 		public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -48,7 +43,7 @@ namespace DG.Tweening
 
 		public static Tweener DOScaleY(this Transform target, float endValue, float duration)
 		{
-			return DOTween.Make(target, () => target.localScale.y, v => { Vector3 s = target.localScale; s.y = v; target.localScale = s; }, endValue, duration, LerpF, AddF);
+			return DOTween.Make(target, () => target.localScale.y, v => { Vector3 s = target.localScale; s.y = v; target.localScale = s; }, endValue, duration);
 		}
 
 		// Fast turns each axis the short way to the end angles; FastBeyond360 turns by the whole difference.
@@ -91,22 +86,23 @@ namespace DG.Tweening
 			return (float)(Math.Sin(p * Math.PI * vibrato) * (1 - p));
 		}
 
-		public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
+		static Tweener Punch(Transform target, Func<Vector3> get, Action<Vector3> set, Vector3 punch, float duration, int vibrato)
 		{
 			Tweener tw = new Tweener(target, duration);
 			Vector3 from = Vector3.zero;
-			tw.capture = () => from = target.localScale;
-			tw.apply = p => target.localScale = from + punch * Punch(Mathf.Clamp01(p), vibrato);
+			tw.capture = () => from = get();
+			tw.apply = p => set(from + punch * Punch(Mathf.Clamp01(p), vibrato));
 			return tw;
+		}
+
+		public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
+		{
+			return Punch(target, () => target.localScale, v => target.localScale = v, punch, duration, vibrato);
 		}
 
 		public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
 		{
-			Tweener tw = new Tweener(target, duration);
-			Vector3 from = Vector3.zero;
-			tw.capture = () => from = target.localEulerAngles;
-			tw.apply = p => target.localEulerAngles = from + punch * Punch(Mathf.Clamp01(p), vibrato);
-			return tw;
+			return Punch(target, () => target.localEulerAngles, v => target.localEulerAngles = v, punch, duration, vibrato);
 		}
 
 		// Moves by byValue, adding only its own change each frame, so other moves on the same transform add up.

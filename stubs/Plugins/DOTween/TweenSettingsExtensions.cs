@@ -1,15 +1,9 @@
-// Stand-in for DOTween's TweenSettingsExtensions: tween settings (loops, delay, relative, ease, OnComplete) and building sequences.
+// Stand-in for DOTween's TweenSettingsExtensions: tween settings (loops, delay, relative, ease, OnComplete).
 namespace DG.Tweening
 {
 	public static class TweenSettingsExtensions
 	{
-		public static T SetLoops<T>(this T t, int loops) where T : Tween
-		{
-			t.loops = loops;
-			return t;
-		}
-
-		public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
+		public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
 		{
 			t.loops = loops;
 			t.loopType = loopType;
@@ -43,42 +37,6 @@ namespace DG.Tweening
 		{
 			t.onComplete = action;
 			return t;
-		}
-
-		public static Sequence Append(this Sequence s, Tween t)
-		{
-			s.AppendAt(t);
-			return s;
-		}
-
-		public static Sequence Join(this Sequence s, Tween t)
-		{
-			s.JoinAt(t);
-			return s;
-		}
-
-		public static Sequence Insert(this Sequence s, float atPosition, Tween t)
-		{
-			s.Add(atPosition, t, null);
-			return s;
-		}
-
-		public static Sequence AppendInterval(this Sequence s, float interval)
-		{
-			s.AppendIntervalAt(interval);
-			return s;
-		}
-
-		public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-		{
-			s.AppendCallbackAt(callback);
-			return s;
-		}
-
-		public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback)
-		{
-			s.Add(atPosition, null, callback);
-			return s;
 		}
 	}
 }

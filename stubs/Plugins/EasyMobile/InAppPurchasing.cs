@@ -15,18 +15,13 @@ namespace EasyMobile
 			return true;
 		}
 
-		public static IAPProduct GetProduct(string productName)
-		{
-			return new IAPProduct(productName);
-		}
-
 		// No payment is made: the purchase fails as declined.
 		public static void Purchase(string productName)
 		{
 			if (PurchaseFailed == null) return;
 			foreach (Action<IAPProduct, PurchaseFailureReason> handler in PurchaseFailed.GetInvocationList())
 			{
-				if (Alive(handler)) handler(GetProduct(productName), PurchaseFailureReason.PaymentDeclined);
+				if (Alive(handler)) handler(new IAPProduct(productName), PurchaseFailureReason.PaymentDeclined);
 			}
 		}
 
@@ -38,7 +33,7 @@ namespace EasyMobile
 		// No store answers, so there is no price to show.
 		public static ProductMetadata GetProductLocalizedData(string productName)
 		{
-			return new ProductMetadata(string.Empty, productName, string.Empty, string.Empty, 0m);
+			return new ProductMetadata(string.Empty);
 		}
 
 		// For tests only: raises PurchaseCompleted for the product, as a store would after a payment.

@@ -10,7 +10,6 @@ namespace EasyMobile
 		public string PostponeButtonText;
 		public string RefuseButtonText;
 		public string RateButtonText;
-		public string CancelButtonText;
 		public string FeedbackButtonText;
 
 		public RatingDialogContent(string title, string message, string lowRatingMessage, string highRatingMessage, string postponeButtonText, string refuseButtonText, string rateButtonText, string cancelButtonText, string feedbackButtonText)
@@ -22,7 +21,6 @@ namespace EasyMobile
 			PostponeButtonText = postponeButtonText;
 			RefuseButtonText = refuseButtonText;
 			RateButtonText = rateButtonText;
-			CancelButtonText = cancelButtonText;
 			FeedbackButtonText = feedbackButtonText;
 		}
 	}

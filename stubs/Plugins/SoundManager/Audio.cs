@@ -18,7 +18,6 @@ namespace EazyTools.SoundManager
 		public float pitch { get; private set; }
 		public float delay { get; private set; }
 		public bool paused { get; internal set; }
-		public bool playing { get { return audioSource != null; } }
 
 		// Its source while it plays; null once it has ended or been stopped.
 		public AudioSource audioSource { get; private set; }

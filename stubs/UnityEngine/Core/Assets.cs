@@ -1,10 +1,9 @@
-// Stand-in for Unity's asset types (Texture, Texture2D, Sprite, Material, AudioClip, TextAsset) and their enums: values kept, nothing drawn or played.
+// Stand-in for Unity's asset types (Texture, Texture2D, Sprite, Material, AudioClip) and their enums: values kept, nothing drawn or played.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12 }
 
 	public class Texture : Object
@@ -13,7 +12,6 @@ namespace UnityEngine
 		public int height { get; set; } = 100;
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public int anisoLevel { get; set; } = 1;
-		public TextureWrapMode wrapMode { get; set; }
 	}
 
 	public class Texture2D : Texture
@@ -22,15 +20,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { this.width = width; this.height = height; format = textureFormat; }
 		public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
-
-		// Takes the size from a PNG header; other data leaves the texture as it is.
-		public bool LoadImage(byte[] data)
-		{
-			if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != 'P') return false;
-			width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
-			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
-			return true;
-		}
 	}
 
 	public class Sprite : Object
@@ -70,20 +59,10 @@ namespace UnityEngine
 		internal Material() { }
 		public Material(Material source) { if (source != null) { name = source.name; floats = new Dictionary<string, float>(source.floats); } }
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0; }
 	}
 
 	public class AudioClip : Object
 	{
 		internal AudioClip() { }
-		public float length { get; internal set; } = 1;
-	}
-
-	public class TextAsset : Object
-	{
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { this.text = text; }
-		public string text { get; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 }

@@ -41,8 +41,6 @@ namespace UnityEngine
 				if (mb != null && mb.awoken && go.activeInHierarchy && !Engine.building) { if (value) Engine.Enable(mb); else Engine.Disable(mb); }
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledFlag && go != null && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -64,23 +62,11 @@ namespace UnityEngine
 			return co;
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			Coroutine co = StartCoroutine(Engine.CallByName(this, methodName) as IEnumerator);
-			if (co != null) co.methodName = methodName;
-			return co;
-		}
-
 		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine co in Engine.coroutines) if (co.owner == this && co.routine == routine) co.done = true; }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopCoroutine(string methodName) { foreach (Coroutine co in Engine.coroutines) if (co.owner == this && co.methodName == methodName) co.done = true; }
 		public void StopAllCoroutines() { foreach (Coroutine co in Engine.coroutines) if (co.owner == this) co.done = true; }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, 0); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.invokes.ForEach(i => { if (i.owner == this) i.cancelled = true; }); }
 		public void CancelInvoke(string methodName) { Engine.invokes.ForEach(i => { if (i.owner == this && i.method == methodName) i.cancelled = true; }); }
-		public bool IsInvoking() { return Engine.invokes.Exists(i => i.owner == this && !i.cancelled); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.owner == this && i.method == methodName && !i.cancelled); }
 	}
 }

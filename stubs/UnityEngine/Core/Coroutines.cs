@@ -1,5 +1,4 @@
-// Stand-in for Unity's yield instructions (WaitForSeconds, WaitForEndOfFrame, WaitUntil, CustomYieldInstruction) and Coroutine.
-using System;
+// Stand-in for Unity's yield instructions (WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction) and Coroutine.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -24,27 +23,12 @@ namespace UnityEngine
 		public virtual void Reset() { }
 	}
 
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float until;
-		public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup + 1e-4f < until; } }
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-
 	// A running routine: a stack of nested enumerators and what the top one waits for.
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal string methodName;
 		internal bool done;
 		internal object wait;          // null: next frame; a WaitForEndOfFrame, Coroutine or AsyncOperation: that
 		internal float until;          // for WaitForSeconds (game time)

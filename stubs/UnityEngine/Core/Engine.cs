@@ -65,13 +65,6 @@ namespace UnityEngine
 			return m == null ? null : Run(m, mb, null);
 		}
 
-		internal static object CallByName(MonoBehaviour mb, string name)
-		{
-			MethodInfo m = Method(mb.GetType(), name);
-			if (m == null) { Debug.LogError("Trying to call method: " + mb.GetType().Name + "." + name + " couldn't be called."); return null; }
-			return Run(m, mb, null);
-		}
-
 		// Every method of that name taking nothing or one bool, on active objects (OnApplicationPause / OnApplicationFocus).
 		internal static void Broadcast(string name, bool arg)
 		{

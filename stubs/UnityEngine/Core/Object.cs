@@ -17,8 +17,6 @@ namespace UnityEngine
 			set { Component c = this as Component; if (c != null && c.go != null) c.go.name = value; else objectName = value ?? ""; }
 		}
 
-		public int GetInstanceID() { return id; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
 		public override int GetHashCode() { return id; }

@@ -19,9 +19,8 @@ namespace UnityEngine.SceneManagement
 {
 	public struct Scene
 	{
-		internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+		internal Scene(string name) { this.name = name; }
 		public string name { get; }
-		public int buildIndex { get; }
 	}
 
 	public static class SceneManager
@@ -29,7 +28,7 @@ namespace UnityEngine.SceneManagement
 		internal static readonly List<KeyValuePair<string, Action>> table = new List<KeyValuePair<string, Action>>();
 		static readonly List<AsyncOperation> loading = new List<AsyncOperation>();
 		static string pending;
-		static Scene active = new Scene(null, -1);
+		static Scene active = new Scene(null);
 
 		public static Scene GetActiveScene() { return active; }
 
@@ -58,7 +57,7 @@ namespace UnityEngine.SceneManagement
 			int index = Index(name);
 			if (index < 0) { Known(name); return; }
 			foreach (GameObject root in Engine.roots.ToArray()) if (!root.dontDestroy) Engine.DestroyNow(root);
-			active = new Scene(name, index);
+			active = new Scene(name);
 			Time.timeSinceLevelLoad = 0;
 			Engine.building = true;
 			try { table[index].Value(); }
@@ -82,6 +81,6 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		internal static void Reset() { pending = null; loading.Clear(); active = new Scene(null, -1); }
+		internal static void Reset() { pending = null; loading.Clear(); active = new Scene(null); }
 	}
 }

@@ -35,8 +35,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -78,20 +76,16 @@ namespace UnityEngine
 		object Me() { return parentT != null ? (object)this : go; }
 
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		public int GetSiblingIndex() { return Siblings().IndexOf(Me()); }
-		public void SetSiblingIndex(int index)
+		public void SetAsLastSibling()
 		{
 			IList s = Siblings();
 			if (!s.Contains(Me())) return;
 			s.Remove(Me());
-			s.Insert(System.Math.Max(0, System.Math.Min(index, s.Count)), Me());
+			s.Add(Me());
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		// A direct child by name, or a path "a/b"; under a placeholder a missing child is added blank.
 		public Transform Find(string n)
@@ -131,11 +125,6 @@ namespace UnityEngine
 			get { return (Vector2)localPosition - AnchorPoint(); }
 			set { Vector2 a = AnchorPoint(); localPosition = new Vector3(value.x + a.x, value.y + a.y, localPosition.z); }
 		}
-		public Vector3 anchoredPosition3D
-		{
-			get { Vector2 a = anchoredPosition; return new Vector3(a.x, a.y, localPosition.z); }
-			set { anchoredPosition = value; localPosition = new Vector3(localPosition.x, localPosition.y, value.z); }
-		}
 
 		public Rect rect
 		{
@@ -145,27 +134,6 @@ namespace UnityEngine
 				Vector2 ps = p == null ? Vector2.zero : p.rect.size;
 				Vector2 size = new Vector2(sizeDelta.x + ps.x * (anchorMax.x - anchorMin.x), sizeDelta.y + ps.y * (anchorMax.y - anchorMin.y));
 				return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
-			}
-		}
-
-		public Vector2 offsetMin
-		{
-			get { return anchoredPosition - new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y); }
-			set
-			{
-				Vector2 d = value - offsetMin;
-				sizeDelta -= d;
-				anchoredPosition += new Vector2(d.x * (1 - pivot.x), d.y * (1 - pivot.y));
-			}
-		}
-		public Vector2 offsetMax
-		{
-			get { return anchoredPosition + new Vector2(sizeDelta.x * (1 - pivot.x), sizeDelta.y * (1 - pivot.y)); }
-			set
-			{
-				Vector2 d = value - offsetMax;
-				sizeDelta += d;
-				anchoredPosition += new Vector2(d.x * pivot.x, d.y * pivot.y);
 			}
 		}
 	}

@@ -52,8 +52,6 @@ namespace UnityEngine
 			mouse = screenPos;
 		}
 
-		public static void HostMouse(Vector2 screenPos) { mouse = screenPos; }
-
 		public static void HostKey(KeyCode key) { keys.Add(key); }
 
 		// Host hook: a click on go: OnMouseDown, OnMouseUp, OnMouseUpAsButton to its enabled components.

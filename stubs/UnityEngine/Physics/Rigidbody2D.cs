@@ -9,9 +9,8 @@ namespace UnityEngine
 		public Vector2 velocity { get; set; }
 		public bool simulated { get; set; } = true;
 		public float gravityScale { get; set; } = 1f;
-		public float mass { get; set; } = 1f;
 
-		// A force acts for one physics step: it changes the velocity by force / mass * step.
-		public void AddForce(Vector2 force) { velocity += force * (EngineHost.FixedStep / mass); }
+		// A force acts for one physics step on a body of mass 1: it changes the velocity by force * step.
+		public void AddForce(Vector2 force) { velocity += force * EngineHost.FixedStep; }
 	}
 }

@@ -5,9 +5,6 @@ namespace UnityEngine
 	{
 		public float orthographicSize { get; set; } = 5f;
 
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
-
 		// The active camera tagged MainCamera, else any camera, else a new placeholder "Main Camera".
 		public static Camera main
 		{
@@ -27,19 +24,19 @@ namespace UnityEngine
 			}
 		}
 
-		float UnitsPerPixel { get { return orthographicSize * 2 / pixelHeight; } }
+		float UnitsPerPixel { get { return orthographicSize * 2 / Screen.height; } }
 
 		// Screen pixels to world units; z is the distance in front of the camera.
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			Vector3 c = transform.position;
-			return new Vector3(c.x + (position.x - pixelWidth / 2f) * UnitsPerPixel, c.y + (position.y - pixelHeight / 2f) * UnitsPerPixel, c.z + position.z);
+			return new Vector3(c.x + (position.x - Screen.width / 2f) * UnitsPerPixel, c.y + (position.y - Screen.height / 2f) * UnitsPerPixel, c.z + position.z);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 c = transform.position;
-			return new Vector3((position.x - c.x) / UnitsPerPixel + pixelWidth / 2f, (position.y - c.y) / UnitsPerPixel + pixelHeight / 2f, position.z - c.z);
+			return new Vector3((position.x - c.x) / UnitsPerPixel + Screen.width / 2f, (position.y - c.y) / UnitsPerPixel + Screen.height / 2f, position.z - c.z);
 		}
 	}
 }

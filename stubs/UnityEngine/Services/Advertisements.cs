@@ -8,19 +8,13 @@ namespace UnityEngine.Advertisements
 	public class ShowOptions
 	{
 		public Action<ShowResult> resultCallback { get; set; }
-		public string gamerSid { get; set; }
 	}
 
 	public static class Advertisement
 	{
-		public static bool isInitialized { get; private set; }
-		public static bool testMode { get; private set; }
+		static bool isInitialized;
 
-		public static void Initialize(string gameId, bool testMode = false)
-		{
-			isInitialized = true;
-			Advertisement.testMode = testMode;
-		}
+		public static void Initialize(string gameId, bool testMode = false) { isInitialized = true; }
 
 		// Every placement has an ad ready once the service is initialized.
 		public static bool IsReady(string placementId = null) { return isInitialized; }

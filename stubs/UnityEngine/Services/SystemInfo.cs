@@ -28,17 +28,6 @@ namespace UnityEngine
 			}
 		}
 
-		// A random id made once and kept in the data folder (apart from PlayerPrefs, which DeleteAll clears).
-		public static string deviceUniqueIdentifier
-		{
-			get
-			{
-				string file = Path.Combine(Application.persistentDataPath, "device-id");
-				if (!File.Exists(file)) File.WriteAllText(file, Guid.NewGuid().ToString("N"));
-				return File.ReadAllText(file).Trim();
-			}
-		}
-
 		// The value of the first /proc/cpuinfo line with this key, or null.
 		static string CpuInfo(string key)
 		{

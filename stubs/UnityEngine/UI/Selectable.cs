@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.UI selectables: Selectable, SpriteState, Button, InputField, Slider and Toggle.
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -22,7 +21,8 @@ namespace UnityEngine.UI
 
 		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 
-		public virtual void Select() { EventSystem.current.SetSelectedGameObject(gameObject); }
+		// There is no keyboard focus here, so selecting changes nothing.
+		public virtual void Select() { }
 	}
 
 	public class Button : Selectable
@@ -40,9 +40,8 @@ namespace UnityEngine.UI
 
 		public Graphic placeholder { get; set; }
 
-		public bool isFocused { get; private set; }
-
-		public void ActivateInputField() { isFocused = true; }
+		// The host types into the field directly (InputField.text), so there is no focus to take.
+		public void ActivateInputField() { }
 	}
 
 	public class Slider : Selectable
