@@ -47,12 +47,13 @@ public class FarmSceneController : GenericSceneController
 
     public GameObject FarmContainersGO;
 
+    //TIMER BAR
     public Color colorBar1;
     public Color colorBar2;
 
     private Vector3 screenBounds;
 
-    // moves the camera from one farm to other and adds extra information
+    // farm scene moves camera from one farm to other and adds extra information
     public MoveCameraController moveCameraController;
 
     public Text coinText;
