@@ -16,14 +16,20 @@ public static class Program
 	public static void Main()
 	{
 		SceneTable.RegisterAll();
-		EngineHost.LoadFirstScene("LoadingScene");
 		bool echo = Console.IsInputRedirected;
+		bool started = false;
 		string line;
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 		{
 			List<string> w = Words(line);
 			if (w.Count == 0) continue;
 			if (echo) Console.WriteLine("> " + line.Trim());
+			// The game starts at the first command, so a leading `offline` or `online` holds from its first frame.
+			if (!started && w[0] != "offline" && w[0] != "online")
+			{
+				EngineHost.LoadFirstScene("LoadingScene");
+				started = true;
+			}
 			if (w[0] == "quit") break;
 			try
 			{
