@@ -200,7 +200,7 @@ public class HouseTests : GameSession
 	}
 
 	[Fact]
-	public void AReturningStartUploadsOrLoadsWhenTheServerAsksAndOfflineGoesStraightToTheHouse()
+	public void AReturningStartUploadsOrLoadsWhenTheServerAsksAndOfflineGoesStraightToTheHouseWhereTheBlogWarns()
 	{
 		InHouse();
 		Singleton<CashTransactionsController>.I.BuyFood((FoodObject)Singleton<ProductController>.I.GetProductObjectById(typeof(FoodObject), APPLE));
@@ -222,6 +222,10 @@ public class HouseTests : GameSession
 		Relaunch();
 		RunUntil(() => Find<MainSceneController>() != null, 5);
 		Assert.Equal("Blobby", Player.Nick);
+		// Its requests fail, so the news were never fetched: the blog's button warns.
+		EngineHost.Run(1);
+		Click(Find<MainSceneController>().blogButton);
+		Assert.Equal("No connection", Find<ModalPanel>().title.text);
 	}
 
 	[Fact]

@@ -73,7 +73,7 @@ public class MinigameTests : GameSession
 	}
 
 	[Fact]
-	public void StackStartsOnTheFirstMoveAStarAddsAPointAPieceOnThePlayerEndsIt()
+	public void StackStartsOnTheFirstMoveAStarAddsAPointAPieceOnThePlayerEndsItButNotMidHop()
 	{
 		Open("minigameStack", "StackMiniGameScene");
 		Find<StackBoardGameController>().probabilityStar = 1;
@@ -87,6 +87,11 @@ public class MinigameTests : GameSession
 		RunUntil(() => GameObject.Find("scoreText").GetComponent<Text>().text == "1", 2);
 
 		StackPieceBehaviour falling = UnityEngine.Object.FindObjectsOfType<StackPieceBehaviour>().First(x => !x.landed);
+		// Mid-hop the player's collider is off: no contact.
+		Click("ButtonLeft");
+		Physics2D.HostContact(player.gameObject, falling.gameObject);
+		Assert.True(player.playerAlive);
+		EngineHost.Run(0.5f);
 		Physics2D.HostContact(player.gameObject, falling.gameObject);
 		RunUntil(() => Find<PopupContinueMiniGameController>() != null, 4);
 		Assert.Equal(MiniGameState.GameOver, Manager.GetCurrentMiniGameState());

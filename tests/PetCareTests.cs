@@ -12,11 +12,13 @@ public class PetCareTests : GameSession
 
 	static string Animation { get { return PlayerController.I.characterAnimationController.GetCurrentAnimationName(); } }
 
-	// The app goes to the background; while it is away the device clock moves on by that much.
+	// The app goes to the background; while it is away the device clock moves on by that much, and a host
+	// wait runs no frame (no in-app tick).
 	static void AwayFor(TimeSpan time)
 	{
 		EngineHost.Pause();
 		GC.I().lastDate -= time;
+		EngineHost.Run(600);
 		EngineHost.Resume();
 	}
 

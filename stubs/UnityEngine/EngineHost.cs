@@ -40,7 +40,10 @@ namespace UnityEngine
 		// Loads the scene now, then runs one frame (its Starts run in it).
 		public static void LoadFirstScene(string name) { SceneManager.Load(name); Frame(); }
 
-		public static void Frame() { Engine.Frame(); }
+		// While the app is paused no frame runs (no Update, Invoke, coroutine or tween), as in Unity.
+		public static void Frame() { if (!paused) Engine.Frame(); }
+
+		static bool paused;
 
 		public static void Run(float seconds)
 		{
@@ -48,8 +51,8 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Frame();
 		}
 
-		public static void Pause() { Engine.Broadcast("OnApplicationFocus", false); Engine.Broadcast("OnApplicationPause", true); }
-		public static void Resume() { Engine.Broadcast("OnApplicationPause", false); Engine.Broadcast("OnApplicationFocus", true); }
+		public static void Pause() { Engine.Broadcast("OnApplicationFocus", false); Engine.Broadcast("OnApplicationPause", true); paused = true; }
+		public static void Resume() { paused = false; Engine.Broadcast("OnApplicationPause", false); Engine.Broadcast("OnApplicationFocus", true); }
 
 		// Every live root: the scene's and those kept by DontDestroyOnLoad.
 		public static IEnumerable<GameObject> Roots { get { return Engine.roots.FindAll(r => !r.destroyed); } }
@@ -58,6 +61,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			Engine.Clear();
+			paused = false;
 			Resources.Clear();
 			SceneManager.Reset();
 			Time.Reset();

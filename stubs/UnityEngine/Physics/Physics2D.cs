@@ -56,10 +56,11 @@ namespace UnityEngine
 
 		// Host hook: a and b touch. If either collider is a trigger, each gets OnTriggerEnter2D with the
 		// other's collider; otherwise, as after the solver, each body's motion into the other stops, then each
-		// gets OnCollisionEnter2D about the other.
+		// gets OnCollisionEnter2D about the other. As in Unity, no contact where either collider is disabled.
 		public static void HostContact(GameObject a, GameObject b)
 		{
 			Collider2D ca = a.GetComponentInChildren<Collider2D>(), cb = b.GetComponentInChildren<Collider2D>();
+			if ((ca != null && !ca.enabled) || (cb != null && !cb.enabled)) return;
 			if ((ca != null && ca.isTrigger) || (cb != null && cb.isTrigger))
 			{
 				HostMessages.Send(a, "OnTriggerEnter2D", cb);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW and WWWForm: a real HTTP request through one shared HttpClient (which honours http_proxy), completed during construction (the host runs game time ahead of the clock, so a request must not race the game's own time-outs).
+// Stand-in for UnityEngine.WWW and WWWForm: a real HTTP request through one shared HttpClient (which honours http_proxy), completed during construction, or failed while the host is offline (the host runs game time ahead of the clock, so a request must not race the game's own time-outs).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -45,7 +45,9 @@ namespace UnityEngine
 					}
 					else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
 				}
-			Fetch(request).GetAwaiter().GetResult();
+			// While the host is offline the request fails as on a device with no network.
+			if (Application.internetReachability == NetworkReachability.NotReachable) { failure = "Cannot resolve destination host"; done = true; }
+			else Fetch(request).GetAwaiter().GetResult();
 		}
 
 		async Task Fetch(HttpRequestMessage request)
