@@ -12,7 +12,8 @@ public static partial class SceneTable
 		EngineHost.RegisterPrefab("Prefabs/PopupWithTutorial", t => { PopupWithTutorialController p = t.AddComponent<PopupWithTutorialController>(); Wire(p.okButton, p.PressButton); });
 		EngineHost.RegisterPrefab("Prefabs/PopupInfoAccept", t => { PopupInfoAcceptController p = t.AddComponent<PopupInfoAcceptController>(); Wire(p.button, p.PressButton); Wire(p.closeButton, p.HidePanel); });
 		EngineHost.RegisterPrefab("Prefabs/TutorialSlimes", t => t.AddComponent<TutorialSlimesController>());
-		EngineHost.RegisterPrefab("Prefabs/Farm/MonsterBox", t => { t.AddComponent<SkeletonAnimation>(); t.AddComponent<PolygonCollider2D>(); t.AddComponent<MonsterBoxBehaviour>(); });
+		// A box answers only for its own components: a slime grabbed or dropped beside it finds no MonsterBehaviour on it.
+		EngineHost.RegisterPrefab("Prefabs/Farm/MonsterBox", t => { t.AddComponent<SkeletonAnimation>(); t.AddComponent<PolygonCollider2D>(); t.AddComponent<MonsterBoxBehaviour>(); EngineHost.Strict(t); });
 	}
 
 	// A slime of that kind: its picture (and the picture's inner image) and the collider it is dragged and paired by.

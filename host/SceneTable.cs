@@ -459,6 +459,8 @@ public static partial class SceneTable
 				Child(r, "Cell" + (col + 1)).transform.localPosition = new Vector3(100 * col, 0, 0);
 			}
 		}
+		// A cell holds no component of its own: an empty one answers null for its piece, as in Unity.
+		EngineHost.Strict(board.stackPositionsObject);
 		PlayerStackMiniGameController player = Root<PlayerStackMiniGameController>("PlayerStack");
 		Root<StackDestructor>("StackDestructor");
 		Root("ReadyToDelete");

@@ -249,6 +249,15 @@ public class ExteriorTests : GameSession
 		RunUntil(() => SceneManager.GetActiveScene().name == "ExteriorScene", 5);
 	}
 
+	// The farm building's tooltip, gone with the exterior, still has its 999 s auto-hide pending.
+	[Fact]
+	public void TheExteriorTooltipsAutoHideAfterEnteringTheFarmLogsNoError()
+	{
+		EnterFarm(Visit());
+		EngineHost.Run(1000);
+		NoErrorLogged();
+	}
+
 	[Fact]
 	public void TwoEqualSlimesMergeIntoTheNextKindAndUnequalOnesDoNot()
 	{

@@ -64,6 +64,12 @@ public class GameSession : IDisposable
 		Assert.True(condition());
 	}
 
+	// The game's log (Debug's file in the data folder) holds no error or exception line.
+	public static void NoErrorLogged()
+	{
+		Assert.DoesNotContain(File.ReadLines(Path.Combine(Application.persistentDataPath, "game.log")), l => l.StartsWith("Error:") || l.StartsWith("Exception:"));
+	}
+
 	public static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();

@@ -92,6 +92,46 @@ public class MinigameTests : GameSession
 		Assert.Equal(MiniGameState.GameOver, Manager.GetCurrentMiniGameState());
 	}
 
+	// Stack played until its first row fills, stepping aside from each piece falling onto the player.
+	[Fact]
+	public void AStackRowFilledIsDeletedAndTheNextPieceFalls()
+	{
+		Open("minigameStack", "StackMiniGameScene");
+		StackBoardGameController board = Find<StackBoardGameController>();
+		PlayerStackMiniGameController player = Find<PlayerStackMiniGameController>();
+		Click("ButtonRight");
+		for (float t = 0; t < 120 && board.rowsDeleted == 0; t += EngineHost.FixedStep)
+		{
+			if (player.canMovePlayer && UnityEngine.Object.FindObjectsOfType<StackPieceBehaviour>().Any(x => !x.landed && x.j == (int)player.currentPos.y))
+			{
+				Click(player.currentPos.y < board.numCols - 1 ? "ButtonRight" : "ButtonLeft");
+			}
+			else
+			{
+				EngineHost.Frame();
+			}
+		}
+		Assert.Equal(1, board.rowsDeleted);
+		Assert.True(player.playerAlive);
+		RunUntil(() => UnityEngine.Object.FindObjectsOfType<StackPieceBehaviour>().Any(x => !x.landed), 5);
+	}
+
+	// Leaving by the pause popup while a piece falls and a star flies: their tweens and callbacks end with the scene.
+	[Fact]
+	public void LeavingStackWhileAPieceFallsLogsNoError()
+	{
+		Open("minigameStack", "StackMiniGameScene");
+		Find<StackBoardGameController>().probabilityStar = 1;
+		Click("ButtonRight");
+		EngineHost.Run(0.5f);
+		Physics2D.HostContact(Find<PlayerStackMiniGameController>().gameObject, Find<StackCoinBehaviour>().gameObject);
+		Click("ButtonPause");
+		Click("ButtonExit");
+		InScene("MinigamesScene");
+		EngineHost.Run(3);
+		NoErrorLogged();
+	}
+
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]

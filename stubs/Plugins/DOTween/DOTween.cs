@@ -38,19 +38,15 @@ namespace DG.Tweening
 			{
 				Tween t = running[i];
 				if (!t.active || t.nested) continue;
-				if (t.TargetGone)
-				{
-					t.active = false;
-					continue;
-				}
 				try
 				{
 					t.MoveTo(Math.Max(t.position, 0) + (t.ignoreTimeScale ? udt : dt), true, true);
 				}
 				catch (Exception e)
 				{
+					// Safe mode: a tween whose value can no longer be read or set (a null target) is killed with a warning.
 					t.active = false;
-					Debug.LogException(e);
+					Debug.LogWarning("A tween failed and was killed by safe mode: " + e);
 				}
 				if (t.completed) t.active = false;
 			}

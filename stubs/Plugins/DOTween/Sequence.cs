@@ -115,7 +115,7 @@ namespace DG.Tweening
 				}
 				else if (forward && internalCallbacks && prev < it.start - Eps && t >= it.start - Eps)
 				{
-					it.callback();
+					Call(it.callback);
 				}
 				if (me != moveCount || !active) return;
 			}

@@ -44,9 +44,15 @@ namespace DG.Tweening
 			outerIncrement = increment;
 		}
 
-		// Moves to time t on its own timeline, rendering it there and firing OnComplete at the end.
+		// Moves to time t on its own timeline, rendering it there and firing OnComplete at the end; as in
+		// DOTween's safe mode, a tween whose target is destroyed is killed instead, without its OnComplete.
 		internal void MoveTo(double t, bool internalCallbacks, bool ownCallback)
 		{
+			if (TargetGone)
+			{
+				active = false;
+				return;
+			}
 			int me = ++moveCount;
 			double d = LoopDuration;
 			if (d <= 0 && loops < 0) loops = 1;
@@ -82,7 +88,7 @@ namespace DG.Tweening
 			if (!completed && loops > 0 && t >= full)
 			{
 				completed = true;
-				if (ownCallback && onComplete != null) onComplete();
+				if (ownCallback && onComplete != null) Call(onComplete);
 			}
 		}
 
@@ -92,6 +98,19 @@ namespace DG.Tweening
 			if (!active || loops < 0 || completed) return;
 			MoveTo(FullDuration, internalCallbacks, true);
 			if (!nested) active = false;
+		}
+
+		// DOTween's safe mode: an error thrown inside a tween's callback is logged as a warning, and the tween goes on.
+		internal static void Call(TweenCallback callback)
+		{
+			try
+			{
+				callback();
+			}
+			catch (Exception e)
+			{
+				UnityEngine.Debug.LogWarning("An error inside a tween callback was caught by safe mode: " + e);
+			}
 		}
 
 		internal bool TargetGone

@@ -21,7 +21,7 @@ namespace DG.Tweening
 
 		internal override void Render(int loop, double inLoop, bool internalCallbacks)
 		{
-			if (TargetGone || apply == null) return;
+			if (apply == null) return;
 			if (!started)
 			{
 				started = true;
