@@ -194,13 +194,14 @@ public class AlbumMissionTests : GameSession
 	}
 
 	[Fact]
-	public void OnlyASubscriberGetsTheFreePackButtonWhichClaimsTheServersPrize()
+	public void OnlyASubscriberGetsTheFreePackButtonWhichClaimsTheServersPrizeAfterThePurchase()
 	{
 		MainSceneController main = Find<MainSceneController>();
 		Assert.False(main.stickersPackFreeContainer.activeSelf);
 
-		TestGameServer.SetRecord(PlayerController.I.uid, "subscribed", "true");
-		TestGameServer.SetRecord(PlayerController.I.uid, "forceSyncronizeGame", "1");
+		Singleton<CashTransactionsController>.I.BuyIAP((IAPObject)Singleton<ProductController>.I.GetProductObjectById(typeof(IAPObject), 4), () => { }, () => { });
+		EasyMobile.InAppPurchasing.SimulatePurchaseCompletedForTest(new EasyMobile.IAPProduct("subscription_m2"));
+		RunUntil(() => PlayerController.I.boughtIAP[0].exportedToServer, 5);
 		SceneManager.LoadScene("LoadingScene");
 		RunUntil(() => PlayerController.I.pendingPrizes.Exists(x => x.type == "SUBSCRIBERS_PRIZE"), 30);
 		Click("stickersPackFreeContainer");

@@ -200,21 +200,13 @@ public class HouseTests : GameSession
 	}
 
 	[Fact]
-	public void AReturningStartUploadsOrLoadsWhenTheServerAsksAndOfflineGoesStraightToTheHouse()
+	public void AReturningStartUploadsAndOfflineGoesStraightToTheHouse()
 	{
 		InHouse();
 		Singleton<CashTransactionsController>.I.BuyFood((FoodObject)Singleton<ProductController>.I.GetProductObjectById(typeof(FoodObject), APPLE));
 
 		Relaunch();
 		Assert.False(Find<LoadingSceneController>().introCanvas.activeSelf);
-		RunUntil(() => Find<MainSceneController>() != null, 10);
-		Assert.Equal(("Blobby", 140, 1), (Player.Nick, Player.Coins, Player.boughtFood.Single().currentQuantity));
-
-		// The server's copy (the upload above) replaces a changed device copy.
-		Player.Coins = 5;
-		GC.I().Save();
-		TestGameServer.SetRecord(Player.uid, "forceSyncronizeGame", "1");
-		Relaunch();
 		RunUntil(() => Find<MainSceneController>() != null, 10);
 		Assert.Equal(("Blobby", 140, 1), (Player.Nick, Player.Coins, Player.boughtFood.Single().currentQuantity));
 

@@ -2,7 +2,7 @@ using System.Globalization;
 using SimpleJSON;
 
 // Jobs: cloud save and restore, cross-promotion, news banner, comeback reward, social button and
-// country names, blog entries; rules: each banner once a day, the comeback window.
+// country names, blog entries and likes; rules: each banner once a day, the comeback window.
 public class OnlineTests : GameSession
 {
 	static MainSceneController House { get { return Find<MainSceneController>(); } }
@@ -121,7 +121,7 @@ public class OnlineTests : GameSession
 	{
 		StartInHouse("Zeta");
 		int coins = Player.Coins;
-		TestGameServer.SetRecord(Player.uid, "lastConnection", "\"" + DateTime.Now.AddDays(-9).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
+		TestGameServer.RequestAt(Player.uid, DateTime.Now.AddDays(-9));
 		Restart();
 
 		ClaimReward("3000");
@@ -135,7 +135,7 @@ public class OnlineTests : GameSession
 	public void TheComebackRewardIsForAnAbsenceOf9To998Days(int days, bool paid)
 	{
 		StartInHouse("Eta");
-		TestGameServer.SetRecord(Player.uid, "lastConnection", "\"" + DateTime.Now.AddDays(-days).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
+		TestGameServer.RequestAt(Player.uid, DateTime.Now.AddDays(-days));
 		Restart();
 
 		Assert.Equal(paid, Find<PopupRewardController>() != null);
@@ -177,5 +177,21 @@ public class OnlineTests : GameSession
 		GC.I().lastReadedBlogEntryId = 2;
 		EngineHost.Frame();
 		Assert.False(badge.badgeObject.activeSelf);
+	}
+
+	[Fact]
+	public void ABlogLikeAddsToTheEntrysLikesForEveryPlayerAndIsLikedOnlyForItsOwn()
+	{
+		StartInHouse("Kappa");
+		bool sent = false;
+		Singleton<ServerController>.I.SetBlogNewLike(1, 1, answer => sent = true);
+		RunUntil(() => sent, 2);
+		Relaunch();
+		RunUntil(() => House != null && Singleton<BlogController>.I.entries != null, 30);
+		Assert.Equal((4, true), (Singleton<BlogController>.I.entries[0].likes, Singleton<BlogController>.I.entries[0].liked));
+
+		NewDevice();
+		StartInHouse("Lambda");
+		Assert.Equal((4, false), (Singleton<BlogController>.I.entries[0].likes, Singleton<BlogController>.I.entries[0].liked));
 	}
 }

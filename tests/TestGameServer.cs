@@ -35,19 +35,20 @@ public static class TestGameServer
 		while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith(READY))
 		{
 		}
-		port = new Uri(line.Substring(READY.Length).Split(',')[0]).Port;
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + new Uri(line.Substring(READY.Length).Split(',')[0]).Port);
 	}
 
-	static int port;
-
-	// The server's test-only call: sets a field of a player's record (the value is JSON, e.g. "true").
-	public static void SetRecord(string uid, string key, string value)
+	// A request of the game from the player's device when its clock read that time (the server keeps it as the
+	// player's last connection), as the game's ServerController sends one.
+	public static void RequestAt(string uid, DateTime clock)
 	{
-		using (HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }))
+		using (HttpClient client = new HttpClient())
 		{
-			FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { ["uid"] = uid, ["key"] = key, ["value"] = value });
-			client.PostAsync("http://127.0.0.1:" + port + "/test/record", form).Result.EnsureSuccessStatusCode();
+			FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string>
+			{
+				["action"] = "100200", ["uid"] = uid, ["localLastConnection"] = clock.ToString("yyyy-MM-dd HH:mm:ss")
+			});
+			client.PostAsync("http://ws.game.example/ws.php", form).Result.EnsureSuccessStatusCode();
 		}
 	}
 }

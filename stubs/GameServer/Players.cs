@@ -52,7 +52,7 @@ class Players
 
 	public static string Str(JsonNode n) => n?.GetValueKind() == JsonValueKind.String ? n.GetValue<string>() : n?.ToJsonString();
 
-	static bool Bool(JsonNode n) => n?.GetValueKind() == JsonValueKind.True || Int(n) != 0 || Str(n) == "true";
+	public static bool Bool(JsonNode n) => n?.GetValueKind() == JsonValueKind.True || Int(n) != 0 || Str(n) == "true";
 
 	// The player by uid, or by id when the game has no uid.
 	public JsonObject Find(string uid, int id)
@@ -110,9 +110,10 @@ class Players
 		return r;
 	}
 
-	// SAVE_GAME keeps what the game sent.
+	// SAVE_GAME keeps what the game sent, the subscription (set by the game after its purchase) in the record.
 	public void SaveGame(JsonObject p, JsonObject data)
 	{
+		if (data["player"]?["subscribed"] != null) p["subscribed"] = Bool(data["player"]["subscribed"]);
 		JsonObject g = p["game"].AsObject();
 		foreach (string key in new[] { "device", "player", "playerStatus", "dailyMission" })
 			if (data[key] != null) g[key] = data[key].DeepClone();
@@ -181,6 +182,32 @@ class Players
 	}
 
 	static string Nick(JsonObject p) => Str(p["game"]?["player"]?["nick"]) ?? "";
+
+	// SET_BLOG_NEW_LIKE, _VIEW, _SUBSCRIPTION: the player's like (or unlike), view or subscription of a blog entry.
+	public void SetBlog(JsonObject p, JsonObject data, string key, bool value)
+	{
+		JsonNode blog = p["blog"] ??= new JsonObject();
+		(blog[Int(data["idEntry"]).ToString()] ??= new JsonObject())[key] = value;
+	}
+
+	// GET_BLOG_LAST_ENTRIES: the catalogue's entries, each with its likes and the players' likes, and the asking player's like.
+	public JsonArray BlogEntries(JsonObject p)
+	{
+		JsonArray entries = catalogue["blogEntries"].DeepClone().AsArray();
+		foreach (JsonNode e in entries)
+		{
+			string id = Int(e["id"]).ToString();
+			e["likes"] = Int(e["likes"]) + All.Count(x => Bool(x["blog"]?[id]?["like"]));
+			e["likedPlayer"] = Bool(p["blog"]?[id]?["like"]);
+		}
+		return entries;
+	}
+
+	// DEBUG_LOG: each stream the game sends is kept in the player's record.
+	public void DebugLog(JsonObject p, JsonNode stream)
+	{
+		((JsonArray)(p["debugLog"] ??= new JsonArray())).Add(stream?.DeepClone());
+	}
 
 	// UPDATE_MINIGAME_STATUS: keeps the minigame's status and the best score of the daily event for the rankings.
 	public JsonObject UpdateMinigameStatus(JsonObject p, JsonObject data)
