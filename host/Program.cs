@@ -1,4 +1,4 @@
-// The console host: loads LoadingScene, then runs one typed command a line (DESIGN.md, "The host"), each followed by a frame.
+// The console host: loads LoadingScene, then runs one typed command a line (the commands are listed in README.md), each followed by a frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;

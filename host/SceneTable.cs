@@ -6,7 +6,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 // Every root (and every prefab) is a placeholder, so a component added to it gets a blank child for each
-// object field it leaves empty, named after the field (DESIGN.md). The builders below only place those
+// object field it leaves empty, named after the field. The builders below only place those
 // children, set what starts hidden, wire the buttons to the methods the Inspector would call, and set the
 // few references that must be one particular object.
 public static partial class SceneTable

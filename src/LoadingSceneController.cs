@@ -422,10 +422,6 @@ public class LoadingSceneController : MonoBehaviour
 
         GamePersistController.LoadGameStatusFromServer(resultObj);
 
-        // Advances the game from saveDate, which was set from lastConnection during login
-        // handling.
-        Singleton<LifeCycleController>.I.ForwardFromSaveDate(Singleton<GameController>.I.saveDate, true);
-
         Singleton<GameController>.I.Save();
 
         progressBar.InstantProgressSet(50.0f);

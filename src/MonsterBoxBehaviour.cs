@@ -124,9 +124,8 @@ public class MonsterBoxBehaviour : MonoBehaviour
                     Debug.Log(DateTime.Now);
                     monsterToSave.discoveredDate = DateTime.Now;
                     PlayerController.I.discoveredMonsters.Add(monsterToSave);
-                    // Prize slots are indexed id - 1, while the monster list is indexed by id
-                    // itself.
-                    _farmSceneController.monsterPrizesContainer.transform.GetChild(monsterToSave.id - 1).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Farm/Monsters/icons/color/" + FarmController.I.monsters[monsterToSave.id].imageName);
+                    // Prize slots and the monster list are both indexed id - 1.
+                    _farmSceneController.monsterPrizesContainer.transform.GetChild(monsterToSave.id - 1).GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Farm/Monsters/icons/color/" + FarmController.I.monsters[monsterToSave.id - 1].imageName);
                     _farmSceneController.ShowRewardPopup(monsterToSave.id - 1);
                     _farmSelectorController.HandleFarmsNotEmpty();
                 }

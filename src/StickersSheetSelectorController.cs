@@ -13,6 +13,13 @@ public class StickersSheetSelectorController : MonoBehaviour
 	public void Show()
 	{
 		sheetElement.SetActive(false);
+		foreach (Transform sheet in sheetsContainer.transform)
+		{
+			if (sheet.gameObject != sheetElement)
+			{
+				Destroy(sheet.gameObject);
+			}
+		}
 		PlayerController player = Singleton<PlayerController>.I;
 		foreach (StickersSheet sheet in Singleton<AlbumController>.I.stickersSheets)
 		{

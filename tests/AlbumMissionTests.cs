@@ -1,4 +1,4 @@
-// Jobs: the album and its pack shop, sticker-pack rewards, the daily mission and its rules, yesterday's
+// Jobs: the album, its pack shop and opening a pack from the stack, sticker-pack rewards, the daily mission and its rules, yesterday's
 // ranking results with the global-trophies prize, and the subscriber's free pack; a returning player in the house.
 public class AlbumMissionTests : GameSession
 {
@@ -82,6 +82,31 @@ public class AlbumMissionTests : GameSession
 
 		Click("AlbumSceneController/ButtonBack");
 		RunUntil(() => SceneManager.GetActiveScene().name == "MainScene", 5);
+	}
+
+	[Fact]
+	public void EachPackTappedInTheStackGivesItsStickersByQualityAndItsCoins()
+	{
+		int coins = PlayerController.I.Coins;
+		StickersPackObject pack = ProductController.I.productsStickersPacks.Find(x => x.id == 2);
+		CashTransactionsController.I.BuyStickersPack(pack, false, true);
+		CashTransactionsController.I.BuyStickersPack(pack, false, true);
+		AlbumSceneController album = Open<AlbumSceneController>("ButtonAlbum");
+		Transform stack = album.stickersPacksStackController.packsContainer.transform;
+		Click(stack.Find("StickersPack2"));
+		Assert.Equal("x1", Text(stack, "StickersPack2/LabelAmount"));
+		Click(stack.Find("StickersPack2"));
+		Assert.DoesNotContain(stack.Cast<Transform>(), x => x.name == "StickersPack2");
+
+		// A pack holds 3 common, 2 special and 1 unique stickers and 20 to 100 coins; the sheets count the kinds held.
+		Sticker[] stickers = AlbumController.I.stickersSheets.SelectMany(x => x.stickers).ToArray();
+		Assert.Equal(new[] { 6, 4, 2 }, new[] { STICKER_QUALITY.COMMON, STICKER_QUALITY.SPECIAL, STICKER_QUALITY.UNIQUE }
+			.Select(q => PlayerController.I.stickersStatus.Where(s => stickers.First(x => x.id == s.idSticker).quality == q).Sum(s => s.quantity)));
+		Assert.Equal(12, GC.I().newStickers.Count);
+		Assert.InRange(PlayerController.I.Coins - coins, 40, 200);
+		Transform sheets = album.stickersSheetsSelector.sheetsContainer.transform;
+		string[] labels = { Text(sheets, "StickersSheet1/LabelStickers"), Text(sheets, "StickersSheet2/LabelStickers") };
+		Assert.Equal(PlayerController.I.stickersStatus.Count, labels.Sum(x => int.Parse(x.Split('/')[0])));
 	}
 
 	[Fact]

@@ -250,6 +250,20 @@ public class ExteriorTests : GameSession
 	}
 
 	[Fact]
+	public void ABoxOfTheLastKindHatchesItWithItsOwnIconInTheLastPrizeSlotAndItsPrize()
+	{
+		FarmSceneController farm = EnterFarm(Visit());
+		Click(Opened<PopupWithTutorialController>().okButton);
+		// The spawner's rarest roll: a box of the last kind.
+		Monster last = Singleton<FarmController>.I.monsters.Last();
+		MonsterBoxBehaviour box = Opened<MonsterBoxBehaviour>();
+		box.GetData(last, Resources.Load<GameObject>("Prefabs/Farm/Monsters/Monster" + last.id));
+		Input.HostTap(box.gameObject);
+		RunUntil(() => Find<PopupImageRewardController>() != null, 2);
+		Assert.Same(Resources.Load<Sprite>("Sprites/Farm/Monsters/icons/color/" + last.imageName), farm.monsterPrizesContainer.transform.GetChild(last.id - 1).GetComponent<Image>().sprite);
+	}
+
+	[Fact]
 	public void TwoEqualSlimesMergeIntoTheNextKindAndUnequalOnesDoNot()
 	{
 		Own(1, 2);

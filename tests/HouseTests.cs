@@ -203,6 +203,7 @@ public class HouseTests : GameSession
 	public void AReturningStartUploadsOrLoadsWhenTheServerAsksAndOfflineGoesStraightToTheHouse()
 	{
 		InHouse();
+		Player.status.Hygiene = 10000;
 		Singleton<CashTransactionsController>.I.BuyFood((FoodObject)Singleton<ProductController>.I.GetProductObjectById(typeof(FoodObject), APPLE));
 
 		Relaunch();
@@ -210,13 +211,17 @@ public class HouseTests : GameSession
 		RunUntil(() => Find<MainSceneController>() != null, 10);
 		Assert.Equal(("Blobby", 140, 1), (Player.Nick, Player.Coins, Player.boughtFood.Single().currentQuantity));
 
-		// The server's copy (the upload above) replaces a changed device copy.
+		// The server's copy (the upload above) replaces a changed device copy, and the pet lives the time away
+		// since the last connection once: 100 ticks of -20 hygiene (give or take a tick of play).
+		int hygiene = Player.status.Hygiene;
 		Player.Coins = 5;
 		GC.I().Save();
 		TestGameServer.SetRecord(Player.uid, "forceSyncronizeGame", "1");
+		TestGameServer.SetRecord(Player.uid, "lastConnection", "\"" + DateTime.Now.AddSeconds(-7960).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
 		Relaunch();
 		RunUntil(() => Find<MainSceneController>() != null, 10);
 		Assert.Equal(("Blobby", 140, 1), (Player.Nick, Player.Coins, Player.boughtFood.Single().currentQuantity));
+		Assert.InRange(hygiene - Player.status.Hygiene, 1900, 2100);
 
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Relaunch();

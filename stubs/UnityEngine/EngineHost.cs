@@ -26,7 +26,7 @@ namespace UnityEngine
 		// build(template) fills the prefab template that Resources.Load(path) gives (before any clone is made).
 		public static void RegisterPrefab(string path, Action<GameObject> build) { Resources.prefabs[path] = build; }
 
-		// A placeholder object (DESIGN.md): answers a missing component or child by adding it.
+		// A placeholder object: answers a missing component or child by adding it.
 		public static GameObject NewPlaceholder(string name, Transform parent = null) { return Placeholders.New(name, parent, 0); }
 
 		// For an object whose builder gave it every component the code asks for: it, its children and its

@@ -13,8 +13,6 @@ namespace Assets.SimpleAndroidNotifications
 			public DateTime Time;      // when it shows
 			public string Title;
 			public string Message;
-			public Color SmallIconColor;
-			public NotificationIcon SmallIcon;
 		}
 
 		// The scheduled (and shown, until cancelled) notifications.
@@ -23,7 +21,7 @@ namespace Assets.SimpleAndroidNotifications
 
 		public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon = NotificationIcon.Bell)
 		{
-			Notification n = new Notification { Id = ++nextId, Time = DateTime.Now + delay, Title = title, Message = message, SmallIconColor = smallIconColor, SmallIcon = smallIcon };
+			Notification n = new Notification { Id = ++nextId, Time = DateTime.Now + delay, Title = title, Message = message };
 			Notifications.Add(n);
 			EngineHost.Print("Notification in " + delay + ": " + title + " - " + message);
 			return n.Id;

@@ -11,7 +11,7 @@ namespace UnityEngine
 		internal bool activeSelfFlag = true;
 		internal bool asset;          // a prefab template from Resources: kept out of the scene, never awake
 		internal bool dontDestroy;
-		internal bool placeholder;    // answers a missing component or child by adding it (DESIGN.md)
+		internal bool placeholder;    // answers a missing component or child by adding it
 		internal int placeholderDepth;
 
 		public GameObject() : this("New Game Object") { }

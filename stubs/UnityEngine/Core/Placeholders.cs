@@ -1,4 +1,4 @@
-// Stand-in for scene/prefab data: placeholder objects fill their serialized object fields with blank children and assets (DESIGN.md).
+// Stand-in for scene/prefab data: placeholder objects (scene roots, prefabs, their clones) fill their serialized object fields with blank children and assets.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -58,7 +58,6 @@ namespace UnityEngine.SceneManagement
 			if (index < 0) { Known(name); return; }
 			foreach (GameObject root in Engine.roots.ToArray()) if (!root.dontDestroy) Engine.DestroyNow(root);
 			active = new Scene(name);
-			Time.timeSinceLevelLoad = 0;
 			Engine.building = true;
 			try { table[index].Value(); }
 			catch (Exception e) { Debug.LogException(e); }

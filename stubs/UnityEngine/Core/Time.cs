@@ -8,10 +8,9 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedDeltaTime { get; internal set; } = EngineHost.FixedStep;
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } internal set { levelLoadTime = time - value; } }
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1;
-		internal static float fixedTime, levelLoadTime;
+		internal static float fixedTime;
 
 		internal static void Advance()
 		{
@@ -24,7 +23,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = fixedTime = levelLoadTime = 0;
+			time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = fixedTime = 0;
 			frameCount = 0;
 			timeScale = 1;
 		}

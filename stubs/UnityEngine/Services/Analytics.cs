@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Analytics: a custom event is printed on the host's console and kept.
+// Stand-in for UnityEngine.Analytics: a custom event is printed on the host's console.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,12 +8,8 @@ namespace UnityEngine.Analytics
 
 	public static class AnalyticsEvent
 	{
-		// Every event sent, oldest first: its name and data (null when sent without).
-		public static readonly List<KeyValuePair<string, IDictionary<string, object>>> events = new List<KeyValuePair<string, IDictionary<string, object>>>();
-
 		public static AnalyticsResult Custom(string eventName, IDictionary<string, object> eventData = null)
 		{
-			events.Add(new KeyValuePair<string, IDictionary<string, object>>(eventName, eventData));
 			string fields = eventData == null ? "" : string.Concat(eventData.Select(kv => " " + kv.Key + "=" + kv.Value));
 			EngineHost.Print("Analytics " + eventName + fields);
 			return AnalyticsResult.Ok;

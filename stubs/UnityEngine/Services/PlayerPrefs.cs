@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.PlayerPrefs: ints, floats and strings by key, read lazily from playerprefs.json in the data folder and written on Save.
+// Stand-in for UnityEngine.PlayerPrefs: ints and strings by key, read lazily from playerprefs.json in the data folder and written on Save.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -10,7 +10,6 @@ namespace UnityEngine
 		class Store
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -33,19 +32,17 @@ namespace UnityEngine
 
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs, new JsonSerializerOptions { WriteIndented = true })); }
 
-		public static bool HasKey(string key) { return Prefs.ints.ContainsKey(key) || Prefs.floats.ContainsKey(key) || Prefs.strings.ContainsKey(key); }
+		public static bool HasKey(string key) { return Prefs.ints.ContainsKey(key) || Prefs.strings.ContainsKey(key); }
 
-		public static void DeleteKey(string key) { Prefs.ints.Remove(key); Prefs.floats.Remove(key); Prefs.strings.Remove(key); }
+		public static void DeleteKey(string key) { Prefs.ints.Remove(key); Prefs.strings.Remove(key); }
 
 		public static void DeleteAll() { store = new Store(); }
 
 		// A key holds one value of one kind; a getter of another kind gives its default.
 		public static void SetInt(string key, int value) { DeleteKey(key); Prefs.ints[key] = value; }
-		public static void SetFloat(string key, float value) { DeleteKey(key); Prefs.floats[key] = value; }
 		public static void SetString(string key, string value) { DeleteKey(key); Prefs.strings[key] = value; }
 
 		public static int GetInt(string key, int defaultValue = 0) { int v; return Prefs.ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { float v; return Prefs.floats.TryGetValue(key, out v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { string v; return Prefs.strings.TryGetValue(key, out v) ? v : defaultValue; }
 	}
 }
