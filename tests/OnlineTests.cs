@@ -41,15 +41,20 @@ public class OnlineTests : GameSession
 		StartInHouse("Alpha");
 		string uid = Player.uid;
 		Player.googlePlayId = "cloud-" + uid; // what a signed-in game service would give
+		Player.status.Hygiene = 10000;
 		bool saved = false;
 		Singleton<CloudServicesController>.I.SaveGameOnCloud(() => saved = true, null);
 		RunUntil(() => saved, 2);
 
 		NewDevice();
 		FirstStart("Beta");
+		// The server's copy replaces the device's, and the pet lives the time away since the last connection
+		// once: 100 ticks of -20 hygiene (give or take a tick of play).
+		TestGameServer.RequestAt(uid, DateTime.Now.AddSeconds(-7960));
 		Singleton<CloudServicesController>.I.LoadGameFromCloud(uid, null, null);
 		RunUntil(() => SceneManager.GetActiveScene().name == "MainScene" && House != null && Player.Nick == "Alpha", 30);
 		Assert.Equal(uid, Player.uid);
+		Assert.InRange(10000 - Player.status.Hygiene, 1900, 2100);
 
 		string found = null;
 		Singleton<ServerController>.I.SearchGameFromCloud(answer => found = answer);
