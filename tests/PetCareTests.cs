@@ -239,7 +239,8 @@ public class PetCareTests : GameSession
 		TimeSpan toHalfPastEleven = tomorrow.AddHours(23.5) - DateTime.Now;
 		TimeSpan toNoon = tomorrow.AddHours(12) - DateTime.Now;
 
-		Assert.Equal(toHalfPastEleven + TimeSpan.FromHours(10), GC.I().GetNextLocalOptimTimeFromTimeSpan(toHalfPastEleven));
-		Assert.Equal(toNoon, GC.I().GetNextLocalOptimTimeFromTimeSpan(toNoon));
+		// Both read the clock: a second apart at most.
+		Assert.Equal((toHalfPastEleven + TimeSpan.FromHours(10)).TotalSeconds, GC.I().GetNextLocalOptimTimeFromTimeSpan(toHalfPastEleven).TotalSeconds, 1.0);
+		Assert.Equal(toNoon.TotalSeconds, GC.I().GetNextLocalOptimTimeFromTimeSpan(toNoon).TotalSeconds, 1.0);
 	}
 }
