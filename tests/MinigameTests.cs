@@ -101,6 +101,7 @@ public class MinigameTests : GameSession
 	[Fact]
 	public void AStackRowFilledIsDeletedAndTheNextPieceFalls()
 	{
+		UnityEngine.Random.InitState(1);
 		Open("minigameStack", "StackMiniGameScene");
 		StackBoardGameController board = Find<StackBoardGameController>();
 		PlayerStackMiniGameController player = Find<PlayerStackMiniGameController>();
