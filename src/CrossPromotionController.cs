@@ -99,9 +99,14 @@ public class CrossPromotionController : Singleton<CrossPromotionController> {
 		
 		WWW www = new WWW(url);
 		yield return www;
+
+		if(!string.IsNullOrEmpty(www.error))
+			yield break;
 		
-		currentPromotion.bannerTexture = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+		Texture2D downloaded = www.texture;
+		currentPromotion.bannerTexture = new Texture2D(downloaded.width, downloaded.height, TextureFormat.DXT1, false);
 		www.LoadImageIntoTexture(currentPromotion.bannerTexture);
+		Destroy(downloaded);
 		currentPromotion.bannerTexture.filterMode = FilterMode.Trilinear;
 		currentPromotion.bannerTexture.anisoLevel = 0;
 

@@ -219,6 +219,7 @@ public class GameController : Singleton<GameController>
         PlayerPrefs.SetString("newHouses", string.Join("|", newHouses.ConvertAll(i => i.ToString()).ToArray()));
         PlayerPrefs.SetString("newGrasses", string.Join("|", newGrasses.ConvertAll(i => i.ToString()).ToArray()));
         PlayerPrefs.SetString("newFountains", string.Join("|", newFountains.ConvertAll(i => i.ToString()).ToArray()));
+        PlayerPrefs.SetString("newStickers", string.Join("|", newStickers.ConvertAll(i => i.ToString()).ToArray()));
 
 
         PlayerPrefs.SetInt("lastReadedBlogEntryId", lastReadedBlogEntryId);
@@ -444,6 +445,11 @@ public class GameController : Singleton<GameController>
         if (readedNewFountains != string.Empty)
         {
             GC.I().newFountains = PlayerPrefs.GetString("newFountains").Split(new[] { '|' }).ToList().ConvertAll<int>(int.Parse);
+        }
+        var readedNewStickers = PlayerPrefs.GetString("newStickers");
+        if (readedNewStickers != string.Empty)
+        {
+            GC.I().newStickers = PlayerPrefs.GetString("newStickers").Split(new[] { '|' }).ToList().ConvertAll<int>(int.Parse);
         }
 
         var readedNewClothes = PlayerPrefs.GetString("newClothes");

@@ -156,10 +156,9 @@ public class GamePersistController : MonoBehaviour
 		{
 			foreach(var fountain in pc.productsFountains)
 			{
-				GameConfigData.FountainData fd = new GameConfigData.FountainData ();
-				fd.id = fountain.id;
-				fd.nameKey = fountain.nameKey;
-				fd.imageName = fountain.imageName;
+				GameConfigData.FountainData fd = Util.ToDerived<GameConfigData.ProductData, GameConfigData.FountainData>(GamePersistController.CreateProductData (fountain));
+				fd.byDefault = fountain.byDefault;
+				fd.likesRequired = fountain.likesRequired;
 				gcd.fountainData.Add(fd);
 			}
 		}
@@ -190,6 +189,7 @@ public class GamePersistController : MonoBehaviour
 		{
 			GameConfigData.FoodData fd = Util.ToDerived<GameConfigData.ProductData, GameConfigData.FoodData>(CreateProductData (food));
 			fd.hunger = food.hunger;
+			fd.tasty = food.tasty;
 			fd.isDrinkable = food.isDrinkable;
 			fd.levelRequired = food.levelRequired;
 			fd.payWithVideo = food.payWithVideo;
@@ -584,16 +584,18 @@ public class GamePersistController : MonoBehaviour
 		else
 			fileToSaveGameStatus = File.Open (GetSaveGameStatusFullPath (), FileMode.Create);
 
-		if (File.Exists (GetSaveGameConfigFullPath ()))
-			fileToSaveGameConfig = File.Open (GetSaveGameConfigFullPath (), FileMode.Truncate); //v13.3.2
-		else
-			fileToSaveGameConfig = File.Open (GetSaveGameConfigFullPath (), FileMode.Create);
-
 		bf.Serialize(fileToSaveGameStatus, GetGameStatusDataForSerialize());		
 		fileToSaveGameStatus.Close();
 		fileToSaveGameStatus.Dispose ();
 
 		GameConfigData configData = GetGameConfigDataForSerialize ();
+		if (configData == null)
+			return;
+
+		if (File.Exists (GetSaveGameConfigFullPath ()))
+			fileToSaveGameConfig = File.Open (GetSaveGameConfigFullPath (), FileMode.Truncate); //v13.3.2
+		else
+			fileToSaveGameConfig = File.Open (GetSaveGameConfigFullPath (), FileMode.Create);
 
 		bfCfg.Serialize (fileToSaveGameConfig, configData);
 		fileToSaveGameStatus.Close ();
@@ -926,6 +928,12 @@ public class GamePersistController : MonoBehaviour
 		{
 			foreach(GameStatusData.BoughtGardenData bfd in gsd.boughtGardens)
 				LoadPlayerBoughtGardens(bfd.id, bfd.equipped, DateTime.Parse(bfd.boughtDate),DateTime.Parse(bfd.initialPlantDate), bfd.state);
+		}
+
+		if(gsd.earnedFountains != null)
+		{
+			foreach(GameStatusData.EarnedFountainData bfd in gsd.earnedFountains)
+				LoadPlayerEarnedFountains(bfd.id, bfd.equipped, DateTime.Parse(bfd.earnedDate));
 		}
 
 		if(gsd.discoveredMonsters != null)

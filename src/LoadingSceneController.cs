@@ -120,6 +120,9 @@ public class LoadingSceneController : MonoBehaviour
                 LoadGameStep();
                 blackFront.GetComponent<Image>().DOFade(0, 0.3f);
             });
+
+            // The intro music stops only for an accepted nickname; a rejected one stays on the intro.
+            SoundManager.StopAll();
         }
         else
         {
@@ -129,9 +132,6 @@ public class LoadingSceneController : MonoBehaviour
             s.AppendInterval(3.0f);
             s.Append(errorLabel.DOFade(0, 0.2f));
         }
-
-        // Runs on both paths, so intro music stops even when the nickname is rejected.
-        SoundManager.StopAll();
 
     }
 
@@ -231,31 +231,36 @@ public class LoadingSceneController : MonoBehaviour
             PlayerPrefs.SetInt("REALSaveGameVersion", GamePersistController.REALSaveGameVersion);
             PlayerPrefs.Save();
             progressBar.InstantProgressSet(15.0f);
-            // Any login failure shows the maintenance dialog. Retry reloads this whole scene.
-            Singleton<ServerController>.I.Login(OnLoginOk, (error) =>
-            {
-                Debug.LogError("ERROR: " + error + "\n" + Environment.StackTrace);
-                ModalPanel notificationModal = ModalPanel.CreateI(ModalPanel.ModalPanelCreateOptions.Default);
-                ModalPanelDetails details = new ModalPanelDetails
-                {
-                    title = GameObjectTranslator.i18n("SERVERS ON MAINTENANCE"),
-                    question = GameObjectTranslator.i18n("PLEASE TRY TO CONNECT LATER."),
-                    hideCloseButton = true
-                };
-
-                details.button1Details = new EventButtonDetails
-                {
-                    buttonTitle = GameObjectTranslator.i18n("Word.Retry"),
-                    action = () =>
-                    {
-                        Singleton<SceneLoader>.I.Load("LoadingScene");
-                    }
-                };
-
-                notificationModal.NewChoice(details);
-
-            });
+            Singleton<ServerController>.I.Login(OnLoginOk, OnServerError);
         }
+    }
+
+    /// <summary>
+    /// Any failure of the login, or of the game load or upload after it, shows the maintenance
+    /// dialog. Retry reloads this whole scene.
+    /// </summary>
+    private void OnServerError(string error)
+    {
+        Debug.LogError("ERROR: " + error + "\n" + Environment.StackTrace);
+        ModalPanel notificationModal = ModalPanel.CreateI(ModalPanel.ModalPanelCreateOptions.Default);
+        ModalPanelDetails details = new ModalPanelDetails
+        {
+            title = GameObjectTranslator.i18n("SERVERS ON MAINTENANCE"),
+            question = GameObjectTranslator.i18n("PLEASE TRY TO CONNECT LATER."),
+            hideCloseButton = true
+        };
+
+        details.button1Details = new EventButtonDetails
+        {
+            buttonTitle = GameObjectTranslator.i18n("Word.Retry"),
+            action = () =>
+            {
+                Singleton<SceneLoader>.I.Load("LoadingScene");
+            }
+        };
+
+        notificationModal.NewChoice(details);
+
     }
 
     // Asks for level async
@@ -277,8 +282,8 @@ public class LoadingSceneController : MonoBehaviour
         while (!ao.isDone)
         {
             // Maps load progress onto the bar above the 50 set before this coroutine. Example:
-            // ao.progress 0.25 gives 50 + 0.5 * 100 = 100.
-            progressBar.InstantProgressSet(50.0f + Mathf.Clamp01(ao.progress / 0.5f) * 100.0f);
+            // ao.progress 0.25 gives 50 + 0.5 * 50 = 75.
+            progressBar.InstantProgressSet(50.0f + Mathf.Clamp01(ao.progress / 0.5f) * 50.0f);
 
             if (ao.progress == 0.9f)
             {
@@ -375,20 +380,14 @@ public class LoadingSceneController : MonoBehaviour
         progressBar.InstantProgressSet(35.0f);
         // The server flag or the forceLoadGame scene parameter makes the server copy replace the
         // local game. Otherwise the local game is uploaded. Either path ends in the main scene
-        // load. On error only a log is written and loading stops.
+        // load. On error the maintenance dialog of a failed login is shown.
         if (resultObj["player"]["forceSyncronizeGame"].AsInt == 1 || Singleton<SceneLoader>.I.GetParam("forceLoadGame") == "true")
         {
-            Singleton<ServerController>.I.LoadGame(OnLoadGameOk, (error) =>
-            {
-                Debug.LogError("ERROR: " + error + "\n" + Environment.StackTrace);
-            });
+            Singleton<ServerController>.I.LoadGame(OnLoadGameOk, OnServerError);
         }
         else
         {
-            Singleton<ServerController>.I.SaveGameOnCloud(OnSaveGameOk, (error) =>
-            {
-                Debug.LogError("ERROR: " + error + "\n" + Environment.StackTrace);
-            });
+            Singleton<ServerController>.I.SaveGameOnCloud(OnSaveGameOk, OnServerError);
         }
 
         Singleton<CrossPromotionController>.I.DownloadPromotionsFromServer();

@@ -18,9 +18,8 @@ public class NotificationLayerController : MonoBehaviour
     private bool hidding = false;
 
     /// <summary>
-    /// Builds a toast from the NotificationLayer prefab under the ForcedCanvasModal object;
-    /// autoCloseIn is in seconds and defaults to 4. The callbackOnClick argument is never stored,
-    /// so OnClick never runs a callback.
+    /// Builds a toast from the NotificationLayer prefab under the ForcedModalCanvas object;
+    /// autoCloseIn is in seconds and defaults to 4. OnClick runs callbackOnClick.
     /// </summary>
     public static NotificationLayerController CreateI(string iconName, string title, string text, UnityAction callbackOnClick, int autoCloseIn = 4)
     {
@@ -31,7 +30,8 @@ public class NotificationLayerController : MonoBehaviour
         accessModal.notificationTitle.text = title;
         accessModal.notificationText.text = text;
         accessModal.autoCloseIn = autoCloseIn;
-        accessModal.transform.SetParent(GameObject.Find("ForcedCanvasModal").GetComponent<Transform>(), false);
+        accessModal.callbackOnClick = callbackOnClick;
+        accessModal.transform.SetParent(GameObject.Find("ForcedModalCanvas").GetComponent<Transform>(), false);
         return accessModal;
     }
 

@@ -61,9 +61,8 @@ public class PopupDailyRankingResultsController : GenericPanelController
     public void CleanListElements()
     {
         resultElement.SetActive(false);
-        // This iterates the template's children, not resultContainer, so rows from earlier loads
-        // are not removed.
-        foreach (Transform child in resultElement.transform)
+        // Removes the rows of an earlier load from resultContainer; the inactive template stays.
+        foreach (Transform child in resultContainer.transform)
         {
             if (child.gameObject.activeInHierarchy && child.GetComponent<Text>() == null)
             {

@@ -55,8 +55,8 @@ public class PopupGlobalTrophiesRewardController : GenericPanelController
 
             SoundManager.I.PlaySound(AudioController.I.sfxUIEarnPrize);
 
-            // Removes every pending global-trophies prize, not only the one claimed here.
-            PlayerController.I.pendingPrizes.RemoveAll(x => x.type == "GLOBAL_TROPHIES_PRIZE");
+            // Removes only the prize claimed here; other pending prizes stay to be claimed.
+            PlayerController.I.pendingPrizes.Remove(pendingPrize);
 
             DOVirtual.DelayedCall(0.1f, () =>
             {

@@ -56,16 +56,20 @@ public class PopupNewsUpdateController : GenericPanelController
 
         yield return www;
 
+        // A failed download keeps the popup's own image instead of Unity's error texture.
+        if (!string.IsNullOrEmpty(www.error))
+            yield break;
 
-
-        Texture2D tex = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, true);
+        Texture2D downloaded = www.texture;
+        Texture2D tex = new Texture2D(downloaded.width, downloaded.height, TextureFormat.DXT1, true);
         www.LoadImageIntoTexture(tex);
         tex.filterMode = FilterMode.Trilinear;
         tex.anisoLevel = 8;
+        Destroy(downloaded);
+        www.Dispose();
 
-
-        imageNewProducts.sprite = Sprite.Create(www.texture,
-        new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+        imageNewProducts.sprite = Sprite.Create(tex,
+        new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
 
     }
 

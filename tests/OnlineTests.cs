@@ -2,7 +2,8 @@ using System.Globalization;
 using SimpleJSON;
 
 // Jobs: cloud save and restore, cross-promotion, news banner, comeback reward, social button and
-// country names, blog entries and likes; rules: each banner once a day, the comeback window.
+// country names, blog entries and likes, a tapped notification; rules: each banner once a day, the
+// comeback window.
 public class OnlineTests : GameSession
 {
 	static MainSceneController House { get { return Find<MainSceneController>(); } }
@@ -198,5 +199,19 @@ public class OnlineTests : GameSession
 		NewDevice();
 		StartInHouse("Lambda");
 		Assert.Equal((4, false), (Singleton<BlogController>.I.entries[0].likes, Singleton<BlogController>.I.entries[0].liked));
+	}
+
+	[Fact]
+	public void ATappedNotificationRunsItsCallbackAndCloses()
+	{
+		StartInHouse("Muon");
+		bool tapped = false;
+		NotificationLayerController toast = NotificationLayerController.CreateI("icon", "Title", "Text", () => tapped = true);
+		EngineHost.Frame();
+
+		toast.OnClick();
+
+		Assert.True(tapped);
+		RunUntil(() => toast == null, 2);
 	}
 }

@@ -43,4 +43,47 @@ public class SaveLoadTests : GameSession
 		Assert.True(Singleton<GameController>.I.firstLoad);
 		Assert.Null(Player.Nick);
 	}
+
+	// A save on a new device before the first login has brought the catalogue.
+	[Fact]
+	public void ASaveBeforeAnyCatalogueLeavesNoBrokenConfigForTheNextStart()
+	{
+		Restart();
+
+		Singleton<GameController>.I.Save();
+
+		Assert.False(File.Exists(GamePersistController.GetSaveGameConfigFullPath()));
+		Restart();
+		Assert.True(Singleton<GameController>.I.firstLoad);
+	}
+
+	// The catalogue the server sent, kept on the device, is what a start without the server reads.
+	[Fact]
+	public void TheCatalogueOnTheDeviceKeepsTheFountainsAndTheFoodsTaste()
+	{
+		StartInHouse("Blob");
+		ProductController products = Singleton<ProductController>.I;
+		var fountains = products.productsFountains.Select(x => (x.id, x.likesRequired, x.byDefault, x.available)).ToList();
+		var tastes = products.productsFood.Select(x => (x.id, x.tasty)).ToList();
+
+		Restart();
+
+		products = Singleton<ProductController>.I;
+		Assert.Equal(fountains, products.productsFountains.Select(x => (x.id, x.likesRequired, x.byDefault, x.available)).ToList());
+		Assert.Equal(tastes, products.productsFood.Select(x => (x.id, x.tasty)).ToList());
+	}
+
+	[Fact]
+	public void AnEarnedFountainAndEachRoomsDirtComeBackOnceFromTheDevice()
+	{
+		StartInHouse("Blob");
+		FountainObject fountain = Singleton<ProductController>.I.productsFountains.Find(x => x.byDefault);
+		Singleton<CashTransactionsController>.I.EquipFountain(fountain, true, false);
+		Singleton<GameController>.I.Save();
+
+		Restart();
+
+		Assert.Equal((fountain.id, true), Player.earnedFountains.Select(x => (x.id, x.equipped)).Single());
+		Assert.Equal(Enum.GetValues(typeof(ROOM)).Length, Player.roomsDirtData.Count);
+	}
 }
