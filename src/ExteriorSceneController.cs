@@ -288,6 +288,7 @@ public class ExteriorSceneController : GenericSceneController
 		shopButton.SetActive(true);
 		allButtons.SetActive(false);
 		cashBar.SetActive(false);
+		closebutton.SetActive(false);
 		backHouseButton.gameObject.SetActive(true);
 		gardenButton.enabled = true;
 		houseButton.enabled = true;
@@ -358,6 +359,11 @@ public class ExteriorSceneController : GenericSceneController
 		// The handler unsubscribes itself so repeated upgrade attempts do not stack listeners.
 		Singleton<EventController>.I.StopListening(PURCHASE_EVENTS.CONFIRM_PURCHASE_ITEM, ConfirmFarmBuy);
 		farmImage.gameObject.transform.DOPunchScale(new Vector3(1, 1, 1) * 0.3f, 0.5f, 5, 2);
+	}
+
+	void OnDisable()
+	{
+		Singleton<EventController>.I.StopListening(PURCHASE_EVENTS.CONFIRM_PURCHASE_ITEM, ConfirmFarmBuy);
 	}
 
 	public void TutorialExteriorNextStep()

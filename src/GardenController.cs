@@ -325,18 +325,13 @@ public class GardenController : MonoBehaviour
 
     public void ButtonUpgradePressed()
     {
-        // The state is reset to EMPTY before the popup opens, so a crop that was full is cleared
-        // once the upgrade popup is shown.
-        currentGarden.state = (int)GARDEN_STATE.EMPTY;
         AssignGardenData();
         PopupInfoGardenController.Create(currentGardenObject, nextGardenObject, currentGardenLevel.ToString(), nextGardenLevel.ToString(), (nextGardenPrice.Coins > 0) ? nextGardenPrice.Coins.ToString() : nextGardenPrice.Diamonds.ToString(), (nextGardenPrice.Coins > 0) ? Resources.Load<Sprite>("Sprites/Cash/coinIcon") : Resources.Load<Sprite>("Sprites/Cash/diamondIcon"), "x" + currentRewardQuantity.ToString(), "x" + nextRewardQuantity.ToString(), currentGardenTimeCollect.ToString() + "h", nextGardenTimeCollect.ToString() + "h", currentProductGardenImage, nextProductGardenImage, BuyGardenProduct);
     }
 
     public void PressCollectGardenButton()
     {       
-       // The state is set to EMPTY before the keep or sell choice is made, so closing the popup
-       // still leaves the garden empty.
-       currentGarden.state = (int)GARDEN_STATE.EMPTY;
+       // The garden stays FULL until keep or sell empties it, so closing the popup keeps the crop.
        AssignGardenData();
        PopupCollectGardenController.Create(currentGardenObject,currentGardenLevel.ToString(), currentProductGardenImage, currentRewardQuantity.ToString(), (currentRewardPrice.Coins > 0) ? currentTotalRewardPrice.Coins.ToString() : currentTotalRewardPrice.Diamonds.ToString(), (currentRewardPrice.Coins > 0) ? Resources.Load<Sprite>("Sprites/Cash/coinIcon") : Resources.Load<Sprite>("Sprites/Cash/diamondIcon"), ButtonKeepItPressed, ButtonSellPressed);
     }
@@ -375,7 +370,7 @@ public class GardenController : MonoBehaviour
         {
             Singleton<SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUIButtonClick);
             // On any result other than SUCCESS, the confirm handler is registered and waits for a
-            // later CONFIRM_PURCHASE_ITEM event; ConfirmGardenBuy unregisters it again.
+            // later CONFIRM_PURCHASE_ITEM event; ConfirmGardenBuy or OnDisable unregisters it again.
             Singleton<EventController>.I.StartListening(PURCHASE_EVENTS.CONFIRM_PURCHASE_ITEM, ConfirmGardenBuy);
         }
         CheckState();
@@ -383,7 +378,10 @@ public class GardenController : MonoBehaviour
 
     public void ConfirmGardenBuy()
     {
-
+        Singleton<EventController>.I.StopListening(PURCHASE_EVENTS.CONFIRM_PURCHASE_ITEM, ConfirmGardenBuy);
+        // A confirmation that leaves this garden equipped is another purchase's.
+        if (currentGarden.equipped)
+            return;
 
         // Reassigns the data after the purchase so the newly equipped level becomes current, then
         // shows that level's garden sprite.
@@ -391,8 +389,12 @@ public class GardenController : MonoBehaviour
         AssignGardenData();
         Singleton<SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUIBuyItem);
         gardenImage.sprite = Resources.Load<Sprite>("Sprites/Garden/gardens/" + Singleton<PlayerController>.I.boughtGardens.Find(x => x.equipped == true).GetProductObject().imageName);
-        Singleton<EventController>.I.StopListening(PURCHASE_EVENTS.CONFIRM_PURCHASE_ITEM, ConfirmGardenBuy);
         gardenImage.gameObject.transform.DOPunchScale(new Vector3(1,1,1) * 0.3f, 0.5f,5,2);
+    }
+
+    void OnDisable()
+    {
+        Singleton<EventController>.I.StopListening(PURCHASE_EVENTS.CONFIRM_PURCHASE_ITEM, ConfirmGardenBuy);
     }
 
     public void ButtonKeepItPressed()
@@ -405,7 +407,8 @@ public class GardenController : MonoBehaviour
         };
         AnalyticsEvent.Custom(eventName, eventParameters);
 
-
+        // Emptied before the food purchases below save the game, so the saved garden is not kept full.
+        currentGarden.state = (int)GARDEN_STATE.EMPTY;
         // A food reward adds one BuyFood call per unit; a reward of 0 skips food and pays the
         // quantity as diamonds.
         if (currentRewardObjectId != 0)
@@ -428,7 +431,6 @@ public class GardenController : MonoBehaviour
         container.GetComponentInChildren<Image>().sprite = Resources.Load<Sprite>("Sprites/Garden/Buttons/gardenFullLevel" + currentGarden.id);
         container.GetComponentInChildren<Text>().text = "X" + currentGardenObject.rewardQuantity;
         PopupWithTutorialController.Create(GameObjectTranslator.i18n("Popup.ProductContainer.Title"), GameObjectTranslator.i18n("Popup.ProductContainer.Info"), container);
-        currentGarden.state = (int)GARDEN_STATE.EMPTY;
         CheckState();
     }
 

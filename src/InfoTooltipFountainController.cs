@@ -23,6 +23,7 @@ public class InfoTooltipFountainController : MonoBehaviour
 
     public UnityEngine.Events.UnityAction callback;
     public GameObject targetGameObject;
+    Tween showTimer;
 
     public static InfoTooltipFountainController Show(string text, UnityEngine.Events.UnityAction callbackOnClose = null)
     {
@@ -80,8 +81,7 @@ public class InfoTooltipFountainController : MonoBehaviour
 
     void Close()
     {
-        // Clearing the callback keeps a later Hide, such as the auto-hide call, from invoking it a
-        // second time.
+        // Clearing the callback keeps a later Hide from invoking it a second time.
         callback = null;
         gameObject.SetActive(false);
         Destroy(gameObject);
@@ -120,9 +120,8 @@ public class InfoTooltipFountainController : MonoBehaviour
         else if (targetGameObject.GetComponent<RectTransform>())
             scale = targetGameObject.GetComponent<RectTransform>().lossyScale.x;
 
-        // This reads a RectTransform even on the non-UI path, so a plain Transform target throws
-        // here.
-        Vector2 parentD = targetGameObject.GetComponent<RectTransform>().sizeDelta * scale;
+        // A plain Transform target has no sizeDelta, so its size counts as zero.
+        Vector2 parentD = (targetGameObject.GetComponent<RectTransform>() != null) ? targetGameObject.GetComponent<RectTransform>().sizeDelta * scale : Vector2.zero;
 
 
         Vector3 offset = new Vector3();
@@ -132,9 +131,6 @@ public class InfoTooltipFountainController : MonoBehaviour
         tooltipObject.transform.DOScale(new Vector3(1f, 1f, 1f), 0.3f).SetEase(Ease.OutBack);
         
 
-        // The position is applied before offset is computed, so the side and top offsets below
-        // never move the tooltip.
-        tooltipObject.transform.position = targetGameObject.transform.position + offset;
         if (isLeft)
         {
             offset = new Vector3(-tooltipD.x * 0.3f, 0);
@@ -151,11 +147,17 @@ public class InfoTooltipFountainController : MonoBehaviour
 
         //Set position deppending if tooltip is top or not
         offset += new Vector3(0, isTop ? -4 : 4);
+        tooltipObject.transform.position = targetGameObject.transform.position + offset;
 
         markerObject.transform.position = tooltipObject.transform.position;
 
-        // The default delay of 999 s effectively disables auto-hide. If the tooltip is already
-        // destroyed by then, this call runs on a destroyed object.
-        DOVirtual.DelayedCall(autoHideIn, () => { Hide(); });
+        // The default delay of 999 s effectively disables auto-hide. The call is killed when the
+        // tooltip is destroyed earlier.
+        showTimer = DOVirtual.DelayedCall(autoHideIn, () => { Hide(); });
+    }
+
+    void OnDestroy()
+    {
+        showTimer.Kill();
     }
 }

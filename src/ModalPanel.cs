@@ -410,6 +410,7 @@ public class ModalTooltip : MonoBehaviour
 
 	private bool onShowTooltipCompleteCallback = false;
 	private UnityAction onShowTooltipCompleteCallbackAction = null;
+	private Tween showTimer;
 
 	
     /// <summary>
@@ -542,7 +543,7 @@ public class ModalTooltip : MonoBehaviour
 
 		// Passing true makes the delay ignore timeScale, so the tooltip still hides while the game
 		// is paused.
-		var showTimer = DOVirtual.DelayedCall(autoHideIn, () => {
+		showTimer = DOVirtual.DelayedCall(autoHideIn, () => {
 			Hide();
 		}, true);
 
@@ -718,6 +719,11 @@ public class ModalTooltip : MonoBehaviour
     {
         modalTooltipObject.SetActive(false);
         Destroy(this.gameObject);
+    }
+
+    void OnDestroy()
+    {
+        showTimer.Kill();
     }
 
 	private void onShowTooltipComplete(){

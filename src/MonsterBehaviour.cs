@@ -102,7 +102,7 @@ public class MonsterBehaviour : MonoBehaviour {
     }
     
     /// <summary>
-    /// Ids 6 to 10 walk to farm 01's centre, 11 to 15 to farm 03's and 16 and up to farm 04's; ids
+    /// Ids 6 to 10 walk to farm 02's centre, 11 to 15 to farm 03's and 16 and up to farm 04's; ids
     /// below 6 stay put. The walk always takes 2 seconds.
     /// </summary>
     void CheckIfMustChangeArea()
@@ -122,7 +122,7 @@ public class MonsterBehaviour : MonoBehaviour {
                 _farmSceneController.monsterJustDiscovered = false;
             }
 
-            init.Append(transform.DOLocalMove(_spawnMonsterController.CenterFarm01.localPosition, time, false));
+            init.Append(transform.DOLocalMove(_spawnMonsterController.CenterFarm02.localPosition, time, false));
 
             // Wandering resumes only after arrival, so the random walk cannot fight the transfer
             // tween.
@@ -453,7 +453,7 @@ public class MonsterBehaviour : MonoBehaviour {
                         // freezing a frame.
                         yield return null;
                     } while (!IsInside(targetPosition));
-                }while(distance > _farmSceneController.maxSlimesMovementDistance && (possible && !pairing));
+                }while(distance > _farmSceneController.maxSlimesMovementDistance && (!possible && !pairing));
 
                 slimeMovement = DOTween.Sequence();
                 Vector3 objectiveLocalPosition = new Vector3(targetPosition.x, targetPosition.y, transform.localPosition.z);
@@ -474,8 +474,8 @@ public class MonsterBehaviour : MonoBehaviour {
     /// </summary>
     void OnDestroy()
     {
-        DOTween.Kill(init, false);
-        DOTween.Kill(slimeMovement, false);
+        init.Kill(false);
+        slimeMovement.Kill(false);
     }
 
     private void Update()

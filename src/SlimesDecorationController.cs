@@ -60,15 +60,15 @@ public class SlimesDecorationController : MonoBehaviour
             }
         }
 
-        // This walks currentSlimes from last to first. An Image is enabled only for entries whose
-        // count from the end is maxSlimesScreen or more. With 5 slimes and a max of 3, those are
-        // indices 1 and 0.
+        // This walks currentSlimes from last to first. An Image is hidden for entries whose count
+        // from the end is maxSlimesScreen or more. With 5 slimes and a max of 3, those are indices
+        // 1 and 0.
         int j = 0;
         for (int i = currentSlimes.Count-1; i >= 0; i--)
         {
             if(j >= maxSlimesScreen)
             {
-                currentSlimes[i].GetComponent<Image>().enabled = true;
+                currentSlimes[i].GetComponent<Image>().enabled = false;
             }
 
             j++;

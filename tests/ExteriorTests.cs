@@ -224,6 +224,48 @@ public class ExteriorTests : GameSession
 		Assert.Null(Find<PopupCollectGardenController>());
 	}
 
+	// The upgrade popup opened on a planted garden (as the host's call opens it) and closed unbought, then the
+	// harvest popup left without keep or sell: the game sent to the background and started again.
+	[Fact]
+	public void TheCropStaysThroughAnUpgradePopupClosedUnboughtAndAHarvestPopupLeftOpen()
+	{
+		ExteriorSceneController exterior = Visit();
+		GardenController garden = Plant(exterior);
+		garden.ButtonUpgradePressed();
+		Click(Opened<PopupInfoGardenController>().transform.Find("ButtonClose"));
+		Assert.Equal((int)GardenController.GARDEN_STATE.PLANTED, garden.currentGarden.state);
+
+		Click(ComeBackLater(exterior).gardenButton);
+		Opened<PopupCollectGardenController>();
+		EngineHost.Pause();
+		Relaunch();
+		RunUntil(() => Find<MainSceneController>() != null, 30);
+		Assert.Equal((int)GardenController.GARDEN_STATE.FULL, Player.boughtGardens.Single(x => x.equipped).state);
+	}
+
+	// A garden upgrade left at the popup for missing coins; then the garden planted and the farm's upgrade paid
+	// with diamonds.
+	[Fact]
+	public void AnotherPurchaseConfirmedAfterACancelledGardenUpgradeLeavesThePlantedGarden()
+	{
+		ExteriorSceneController exterior = Visit();
+		Player.Coins = 0;
+		Player.Diamonds = 5;
+		UpgradeGarden(exterior);
+		Click(Opened<PopupInsuficientsCoinsController>().transform.Find("ButtonClose"));
+		EngineHost.Run(1);
+		GardenController garden = Plant(exterior);
+		EngineHost.Run(1);
+
+		Click(exterior.farmButton);
+		Click(Find<ModalTooltip>().button2);
+		Click(Opened<PopupInfoFarmController>().upgradeButton);
+		Click(Opened<PopupInsuficientsCoinsController>().transform.Find("ButtonBuy"));
+		Assert.Equal(2, Player.boughtFarms.Single(x => x.equipped).id);
+		Assert.Equal(1, Player.boughtGardens.Single(x => x.equipped).id);
+		Assert.Equal((int)GardenController.GARDEN_STATE.PLANTED, garden.currentGarden.state);
+	}
+
 	[Fact]
 	public void TheFarmShowsItsTutorialAndTheFirstBoxHatchesANewSlimeWhosePrizeAsksForFeedback()
 	{
@@ -249,13 +291,17 @@ public class ExteriorTests : GameSession
 		RunUntil(() => SceneManager.GetActiveScene().name == "ExteriorScene", 5);
 	}
 
-	// The farm building's tooltip, gone with the exterior, still has its 999 s auto-hide pending.
+	// The farm building's tooltip, closed by its button and gone with the exterior, had its 999 s auto-hide pending:
+	// it must not run on the destroyed tooltip (the tween engine's safe mode would catch its failure).
 	[Fact]
 	public void TheExteriorTooltipsAutoHideAfterEnteringTheFarmLogsNoError()
 	{
 		EnterFarm(Visit());
+		string log = System.IO.Path.Combine(Application.persistentDataPath, "game.log");
+		int caught = System.IO.File.ReadLines(log).Count(l => l.Contains("safe mode"));
 		EngineHost.Run(1000);
 		NoErrorLogged();
+		Assert.Equal(caught, System.IO.File.ReadLines(log).Count(l => l.Contains("safe mode")));
 	}
 
 	[Fact]
@@ -291,6 +337,43 @@ public class ExteriorTests : GameSession
 		Assert.Equal(0, Player.discoveredMonsters.Single(x => x.id == 1).currentAmount);
 		Assert.Equal(1, Player.discoveredMonsters.Single(x => x.id == 2).currentAmount);
 		Assert.Equal(GameObjectTranslator.i18n("Word.NewMonster"), Opened<PopupImageRewardController>().titleLabel.text);
+	}
+
+	// The slime of the first kind of the second pen, made by a merge, walks to that pen's centre (here off its origin).
+	[Fact]
+	public void ASlimeOfTheSecondPensKindWalksToItsCentre()
+	{
+		Own(5, 2);
+		FarmSceneController farm = EnterFarm(Visit());
+		Transform centre = farm.GetComponent<SpawnMonsterController>().CenterFarm02;
+		centre.localPosition = new Vector3(100, 50, 0);
+		MonsterBehaviour[] fives = Slimes(5);
+		Input.HostTap(fives[0].gameObject);
+		Physics2D.HostContact(fives[0].gameObject, fives[1].gameObject);
+		RunUntil(() => Slimes(6).Length == 1, 2);
+		MonsterBehaviour six = Slimes(6)[0];
+		RunUntil(() => !six.changingFarm, 3);
+		Assert.Equal("Farm2", six.transform.parent.parent.name);
+		Assert.Equal(100, six.transform.localPosition.x, 2);
+		Assert.Equal(50, six.transform.localPosition.y, 2);
+	}
+
+	// Each step of a wandering slime ends within the farm's maximum movement distance of where it began.
+	[Fact]
+	public void AWanderingSlimeStepsNoFartherThanTheMaximumDistance()
+	{
+		UnityEngine.Random.InitState(1);
+		Own(1, 1);
+		FarmSceneController farm = EnterFarm(Visit());
+		MonsterBehaviour slime = Slimes(1)[0];
+		for (int i = 0; i < 3; i++)
+		{
+			RunUntil(() => slime.possible, 60);
+			Vector2 from = slime.transform.localPosition;
+			RunUntil(() => !slime.possible, 1);
+			RunUntil(() => slime.possible, 60);
+			Assert.InRange(Vector2.Distance(from, slime.transform.localPosition), 0, farm.maxSlimesMovementDistance + 0.01f);
+		}
 	}
 
 	[Fact]
