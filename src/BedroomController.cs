@@ -25,13 +25,13 @@ public class BedroomController : RoomController
     }
 
     public void PressSleepButton(){
-        // Set before the event is sent, so isFirstAction is always reported as true.
-        MainSceneController.firstActionRegistered = true;
+        // The flag is set after the event is sent, so isFirstAction is true only for the first action.
         AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
         {
             { "actionName", "PressSleepButton" },
-            { "isFirstAction", MainSceneController.firstActionRegistered }
+            { "isFirstAction", !MainSceneController.firstActionRegistered }
         });
+        MainSceneController.firstActionRegistered = true;
         // Toggles sleep: a sleeping pet wakes, an awake one goes to sleep, then the room reloads
         // to refresh the night background and icon.
         if(PlayerController.I.status.isSleeping){

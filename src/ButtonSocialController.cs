@@ -57,9 +57,8 @@ public class ButtonSocialController : MonoBehaviour
             isOpened=true;
             Singleton<EazyTools.SoundManager.SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUISwitchOn);
             buttonsContainer.SetActive(true);
-            // The background stays inactive while opening, so its colour tween runs on a hidden
-            // object.
-            background.gameObject.SetActive(false);
+            // The dimmed background shows behind the menu and fades in with it.
+            background.gameObject.SetActive(true);
             // Scale Y and alpha are reset to 0 before the tweens so each opening grows and fades
             // in from the same start.
             buttonsContainer.transform.localScale = new Vector2(1,0);

@@ -137,24 +137,26 @@ public class ConsumablesTableController : MonoBehaviour
         }
         foreach (ConsumablePlateElement consumablePlate3 in consumablePlates)
         {
-            if (consumablePlate3.consumableObject != null && consumablePlate3.consumableObject.currentQuantity == 0)
+            if (consumablePlate3.consumableObject == null || consumablePlate3.consumableObject.currentQuantity == 0)
             {
                 foreach (BoughtFoodObject item3 in from p in Singleton<PlayerController>.I.boughtFood
                     where !consumablesInPlates.Any((BoughtProductObject p2) => p2.id == p.id) && p.currentQuantity > 0
                     select p)
                 {
                     consumablePlate3.Load(item3);
+                    consumablesInPlates.Add(item3);
                     break;
                 }
             }
             // Potions are tried only if no stocked food filled this plate.
-            if (consumablePlate3.consumableObject != null && consumablePlate3.consumableObject.currentQuantity == 0)
+            if (consumablePlate3.consumableObject == null || consumablePlate3.consumableObject.currentQuantity == 0)
             {
                 foreach (BoughtPotionObject item4 in from p in Singleton<PlayerController>.I.boughtPotions
                     where !consumablesInPlates.Any((BoughtProductObject p2) => p2.id == p.id) && p.currentQuantity > 0
                     select p)
                 {
                     consumablePlate3.Load(item4);
+                    consumablesInPlates.Add(item4);
                     break;
                 }
             }

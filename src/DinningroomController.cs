@@ -14,14 +14,13 @@ public class DinningroomController : RoomController
     private Tween t;
 
     /// <summary>
-    /// Completing the pending sound tween, not killing it, runs its callback at once before the
-    /// decorations are cleared.
+    /// The pending drop sound is killed, not completed, so leaving or reloading the room plays none.
     /// </summary>
     public override void CleanRoom()
     {
         if (t != null && !t.IsComplete())
         {
-            t.Complete();
+            t.Kill();
         }
 
         decorationObjects.Clear();
@@ -48,7 +47,7 @@ public class DinningroomController : RoomController
                 t = DOVirtual.DelayedCall(2.5f, () =>
                 {
                     SoundManager.I.PlaySound(AudioController.I.sfxUIProductDropToCart);
-                    DOVirtual.DelayedCall(0.32f, () =>
+                    t = DOVirtual.DelayedCall(0.32f, () =>
                     {
                         SoundManager.I.PlaySound(AudioController.I.sfxUIProductDropToCart, 0.4f);
                     });
@@ -73,14 +72,13 @@ public class DinningroomController : RoomController
 
     public void ShowRoulettePopup()
     {
-        // The flag is set before the event is sent, so "isFirstAction" is always reported as true
-        // here.
-        MainSceneController.firstActionRegistered = true;
+        // The flag is set after the event is sent, so isFirstAction is true only for the first action.
         AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
                         {
                             { "actionName","Roulette" },
-                            { "isFirstAction",MainSceneController.firstActionRegistered}
+                            { "isFirstAction",!MainSceneController.firstActionRegistered}
                         });
+        MainSceneController.firstActionRegistered = true;
         // The roulette popup is created once and reused on later opens.
         if (roulette == null)
         {

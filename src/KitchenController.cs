@@ -29,13 +29,13 @@ public class KitchenController : RoomController
         {
             Singleton<GameController>.I.currentTutorialStep = GameController.TUTORIAL_STEP.STEP_005_FOOD_SHOP;
         }
-        // The flag is set before the event is sent, so isFirstAction always reports true here.
-        MainSceneController.firstActionRegistered = true;
+        // The flag is set after the event is sent, so isFirstAction is true only for the first action.
         AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
         {
             { "actionName", "FoodShopFromTable" },
-            { "isFirstAction", MainSceneController.firstActionRegistered }
+            { "isFirstAction", !MainSceneController.firstActionRegistered }
         });
+        MainSceneController.firstActionRegistered = true;
         Singleton<SceneLoader>.I.Load("FoodShopScene", null, true, false, null);
     }
 

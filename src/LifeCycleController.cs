@@ -195,13 +195,13 @@ public class LifeCycleController : Singleton<LifeCycleController> {
 			LifeCycleTick ();
 		}
 
-		if (Singleton<PlayerController> .I.status.isSleeping && totalSeconds > 3600 * 24 * 4 && Singleton<PlayerController> .I.status.GetAVGStatus () < 2000 &&  UnityEngine.Random.value < 50 ) {
+		if (Singleton<PlayerController> .I.status.isSleeping && totalSeconds > 3600 * 24 * 4 && Singleton<PlayerController> .I.status.GetAVGStatus () < 2000 &&  UnityEngine.Random.value < 0.5f ) {
 			Singleton<PlayerController>.I.status.isSick = true;
 		}
 
 
 
-		if (Singleton<PlayerController> .I.status.isSleeping == false && totalSeconds > 3600 * 24 *2 && Singleton<PlayerController> .I.status.GetAVGStatus () < 2000 &&  UnityEngine.Random.value < 50) {
+		if (Singleton<PlayerController> .I.status.isSleeping == false && totalSeconds > 3600 * 24 *2 && Singleton<PlayerController> .I.status.GetAVGStatus () < 2000 &&  UnityEngine.Random.value < 0.5f) {
 			Singleton<PlayerController>.I.status.isSick = true;
 		}
 

@@ -764,11 +764,10 @@ public class MainSceneController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// firstActionRegistered is set before logging, so isFirstAction is always reported as true.
+	/// firstActionRegistered is set after logging, so isFirstAction is true only for the first action.
 	/// </summary>
 	public void GotoKitchen()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -777,9 +776,10 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		if (Singleton<PlayerController>.I.status.currentRoom != ROOM.KITCHEN)
 		{
 			Debug.Log("No estamos en la cocina!!");
@@ -800,7 +800,6 @@ public class MainSceneController : MonoBehaviour
 
 	public void GotoDinningRoom()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -809,9 +808,10 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		if (Singleton<PlayerController>.I.status.currentRoom != ROOM.DINNINGROOM)
 		{
 			DOTween.CompleteAll();
@@ -822,7 +822,6 @@ public class MainSceneController : MonoBehaviour
 
 	public void GotoBedroom()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -831,9 +830,10 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		if (Singleton<PlayerController>.I.status.currentRoom != ROOM.BEDROOM)
 		{
 			DOTween.CompleteAll();
@@ -844,7 +844,6 @@ public class MainSceneController : MonoBehaviour
 
 	public void GotoBathroom()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -853,9 +852,10 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		if (Singleton<PlayerController>.I.status.currentRoom != ROOM.BATHROOM)
 		{
 			DOTween.CompleteAll();
@@ -866,7 +866,6 @@ public class MainSceneController : MonoBehaviour
 
 	public void PressMinigamesButton()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -875,15 +874,15 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		Singleton<SceneLoader>.I.Load("MinigamesScene", null, loadAd: true);
 	}
 
 	public void PressDailyMisionButton()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -892,15 +891,15 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		Singleton<SceneLoader>.I.Load("DailyMissionScene", null, loadAd: true);
 	}
 
 	public void PressFoodShopButton()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -909,9 +908,10 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		Singleton<SceneLoader>.I.Load("FoodShopScene", null, loadAd: true);
 	}
 
@@ -923,7 +923,6 @@ public class MainSceneController : MonoBehaviour
 
 	public void PressBlogButton()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -932,9 +931,10 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		// The offline warning appears only if entries were never fetched. Cached entries let the
 		// blog open without a connection.
 		if (Application.internetReachability == NetworkReachability.NotReachable && Singleton<BlogController>.I.entries == null)
@@ -966,7 +966,6 @@ public class MainSceneController : MonoBehaviour
 
 	public void PressPlayerAccountButton()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -975,15 +974,15 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		Singleton<SceneLoader>.I.Load("PlayerAccountScene", null, loadAd: true);
 	}
 
 	public void PressAlbumSceneButton()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -992,15 +991,15 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		Singleton<SceneLoader>.I.Load("AlbumScene", null, loadAd: true);
 	}
 
 	public void PressExteriorButton()
 	{
-		firstActionRegistered = true;
 		AnalyticsEvent.Custom("FromMainMenuAction", new Dictionary<string, object>
 		{
 			{
@@ -1009,9 +1008,10 @@ public class MainSceneController : MonoBehaviour
 			},
 			{
 				"isFirstAction",
-				firstActionRegistered
+				!firstActionRegistered
 			}
 		});
+		firstActionRegistered = true;
 		Singleton<SceneLoader>.I.Load("ExteriorScene", null, loadAd: true);
 	}
 }

@@ -15,5 +15,11 @@ public class NewBadgeAnimation : MonoBehaviour
         s.SetLoops(-1, LoopType.Restart);
     }
 
+    // The pulse ends with the badge (disabled or destroyed); the next enable starts a new one.
+    private void OnDisable()
+    {
+        s.Kill();
+    }
+
 
 }

@@ -10,15 +10,18 @@ public class ProgressBar : MonoBehaviour
 	public float percentage;
 	public Image bar;
 	public int percentageMax = 100;
+	Tween tween;
 
 	public void AnimatedProgressUpdate(float amount)
 	{
+		// A running update is completed first, so this one adds to its end value.
+		tween.Kill(true);
 		// With percentageMax 100, adding 30 at 0.8 is capped to 0.2, so the bar stops at 1.
 		amount = amount / percentageMax;
 		if (amount + percentage > 1)
 			amount = 1 - percentage;
 
-		DOTween.To(() => percentage, x => percentage = x, percentage + amount, .8f).SetEase(Ease.OutSine);
+		tween = DOTween.To(() => percentage, x => percentage = x, percentage + amount, .8f).SetEase(Ease.OutSine);
 
 	}
 
@@ -44,11 +47,11 @@ public class ProgressBar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Compared exactly against 1, which the capping above can reach precisely.
+	/// Compared against 1 within float rounding, as partial amounts summed to the maximum can end just below it.
 	/// </summary>
 	public bool isReady()
 	{
-		return percentage == 1;
+		return PlayerCharacterController.ApproximatelyFunction(percentage, 1);
 	}
 
 	// Update is called once per frame

@@ -6,7 +6,7 @@ public class ResizeSprite : MonoBehaviour
     public Camera runCamera;
 
     /// <summary>
-    /// Stretches the sprite to fill the main orthographic camera's view. With orthographicSize 5 on
+    /// Stretches the sprite to fill the given orthographic camera's view. With orthographicSize 5 on
     /// a 1920x1080 screen, the view is 10 by about 17.78 units.
     /// </summary>
     public void ResizeSpriteToScreen(Camera theCamera, int fitToScreenWidth, int fitToScreenHeight)
@@ -18,7 +18,7 @@ public class ResizeSprite : MonoBehaviour
         var width = sr.sprite.bounds.size.x;
         var height = sr.sprite.bounds.size.y;
 
-        var worldScreenHeight = Camera.main.orthographicSize * 2.0f;
+        var worldScreenHeight = theCamera.orthographicSize * 2.0f;
         var worldScreenWidth = worldScreenHeight / Screen.height * Screen.width;
 
         Vector3 xWidth = transform.localScale;

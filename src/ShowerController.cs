@@ -97,10 +97,10 @@ public class ShowerController : MonoBehaviour
         {
             this.isMovingTouch = false;
         }
-        // With a mouse release and no touch, GetTouch(0) is still read here.
+        // A mouse release without a touch ends at the mouse position.
         if (Input.GetMouseButtonUp(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended))
         {
-            this.endTouchPos = Input.GetTouch(0).position;
+            this.endTouchPos = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
             this.isEndTouch = true;
             this.isInitTouch = false;
         }
@@ -117,6 +117,8 @@ public class ShowerController : MonoBehaviour
                 if (obj.collider.name == "Showerhead")
                 {
                     this.isCatchingShowerhead = true;
+                    // Caught once per touch, so a finger held still starts one showerhead loop.
+                    this.isInitTouch = false;
 
                     this.PlayEmitter();
                     SoundManager.I.PlaySound(AudioController.I.sfxPetShowerhead, 1f, 1f, true, 0d);
@@ -176,7 +178,7 @@ public class ShowerController : MonoBehaviour
                 Foam topFoam = null;
                 foreach (var foam in foams)
                 {
-                    if (foam.transform.position.y > topY && foam.name != "marked")
+                    if (foam.transform.position.y > topY && !foam.markForDestroy)
                     {
                         topY = foam.transform.position.y;
                         topFoam = foam;
@@ -184,9 +186,9 @@ public class ShowerController : MonoBehaviour
                 }
                 if (topFoam != null)
                 {
-                    // Renaming to "marked" stops the same foam being picked again while its fade
-                    // runs; it stays in the list until the fade completes.
-                    topFoam.name = "marked";
+                    // Marking stops the same foam being picked again, here or by the cap below, while
+                    // its fade runs; it stays in the list until the fade completes.
+                    topFoam.markForDestroy = true;
                     topFoam.transform.DOMoveY(topFoam.transform.position.y - 10, .3f);
                     topFoam.GetComponent<Image>().DOFade(0, UnityEngine.Random.Range(0.2f, 0.4f)).OnComplete(() =>
                     {

@@ -85,6 +85,21 @@ public class HouseTests : GameSession
 	}
 
 	[Fact]
+	public void APlateLeftEmptyAtLoadTakesFoodGainedAfterwards()
+	{
+		MainSceneController main = InHouse();
+		Own(APPLE);
+		main.GotoKitchen();
+		EngineHost.Run(0.1f);
+		ConsumablesTableController table = Find<ConsumablesTableController>();
+
+		Own(MILK);
+		Feed(table.consumablePlates[2], main);
+		Assert.Equal(MILK, table.consumablePlates[0].consumableObject.id);
+		Assert.True(table.consumablePlates[0].consumableIcon.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void TheFoodShopShowsItsSectionsSellsFoodAndNamesWhatIsMissing()
 	{
 		MainSceneController main = InHouse();
@@ -237,6 +252,58 @@ public class HouseTests : GameSession
 		Application.quitRequested = false;
 		Relaunch();
 		Assert.Equal(99, Player.Coins);
+	}
+
+	[Fact]
+	public void TheExteriorsSocialMenuOpensOverItsDimmedBackground()
+	{
+		InHouse().PressExteriorButton();
+		RunUntil(() => Find<ButtonSocialController>() != null, 10);
+		ButtonSocialController social = Find<ButtonSocialController>();
+		EngineHost.Run(1);
+
+		Click(social.transform.Find("ButtonSocial"));
+		EngineHost.Run(0.5f);
+		Assert.True(social.background.gameObject.activeInHierarchy);
+		Assert.Equal(0.5f, social.background.color.a, 3);
+		Click(social.transform.Find("ButtonSocial"));
+		Assert.False(social.background.gameObject.activeInHierarchy);
+	}
+
+	// A bar like the loading scene's: two animated updates close together both count, and partial
+	// updates that sum to its maximum make it ready.
+	[Fact]
+	public void TheProgressBarAddsOverlappingUpdatesAndIsReadyAtItsMaximum()
+	{
+		ProgressBar bar = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/ProgressBar"))).GetComponent<ProgressBar>();
+		bar.AnimatedProgressUpdate(30);
+		EngineHost.Run(0.4f);
+		bar.AnimatedProgressUpdate(30);
+		EngineHost.Run(1);
+		Assert.Equal(0.6f, bar.percentage, 4);
+
+		bar.ResetProgressBar();
+		foreach (float amount in new[] { 2f, 53f, 45f })
+		{
+			bar.InstantProgressUpdate(amount);
+		}
+		Assert.True(bar.isReady());
+	}
+
+	// A new-item badge pulses while shown; hidden, it keeps its scale.
+	[Fact]
+	public void ANewBadgeStopsPulsingWhileHidden()
+	{
+		GameObject badge = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/NewBadge"));
+		badge.AddComponent<NewBadgeAnimation>();
+		RectTransform rect = badge.GetComponent<RectTransform>();
+		EngineHost.Run(0.3f);
+		Assert.NotEqual(Vector3.one, rect.localScale);
+
+		badge.SetActive(false);
+		Vector3 scale = rect.localScale;
+		EngineHost.Run(1);
+		Assert.Equal(scale, rect.localScale);
 	}
 
 	[Fact]

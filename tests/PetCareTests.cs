@@ -1,4 +1,5 @@
 using Assets.SimpleAndroidNotifications;
+using EazyTools.SoundManager;
 
 // Jobs of pet care: life over time, bathing, sleep, energy, dirt and reminders, in the house of a returning
 // player, through the game as the host runs it; and the rules they rest on.
@@ -46,8 +47,16 @@ public class PetCareTests : GameSession
 		return GameObject.Find(canvas).transform.childCount;
 	}
 
+	// The sounds playing with that clip: ids run up to the one a probe sound gets.
+	static int Playing(AudioClip clip)
+	{
+		int last = SoundManager.I.PlaySound(null);
+		SoundManager.StopSound(last);
+		return Enumerable.Range(1, last).Count(id => SoundManager.GetSoundAudio(id) != null && SoundManager.GetSoundAudio(id).clip == clip);
+	}
+
 	[Fact]
-	public void NeedsFallOnEachTickTheBarsFollowAndThreeDaysAwayMakeThePetSick()
+	public void NeedsFallOnEachTickTheBarsFollowAndThreeDaysAwayMakeThePetSickOnAnEvenChance()
 	{
 		StartInHouse("Blobby");
 		int hunger = Status.Hunger;
@@ -57,6 +66,11 @@ public class PetCareTests : GameSession
 		Assert.True(Status.Hunger < hunger);
 		Assert.Equal(Status.Hunger / 10000f, Bars.hungerBar.fillAmount);
 
+		// The chance is rolled on the return: seed 0 rolls 0.73 and the pet stays well, seed 1 rolls 0.25.
+		UnityEngine.Random.InitState(0);
+		AwayFor(TimeSpan.FromDays(3));
+		Assert.False(Status.isSick);
+		UnityEngine.Random.InitState(1);
 		AwayFor(TimeSpan.FromDays(3));
 		EngineHost.Run(1);
 		Assert.True(Status.isSick);
@@ -94,6 +108,16 @@ public class PetCareTests : GameSession
 		Assert.True(Status.Hygiene > hygiene);
 		Assert.True(Count("BubblesCanvas") > 0);
 		Assert.NotEmpty(shower.foams);
+
+		// A finger held still on the showerhead runs one showerhead loop.
+		EngineHost.Run(1);
+		for (int i = 0; i < 10; i++)
+		{
+			Input.HostTouch(OnScreen(shower.showerhead));
+			EngineHost.Frame();
+		}
+		Assert.Equal(1, Playing(AudioController.I.sfxPetShowerhead));
+		EngineHost.Frame();
 
 		Drag(shower.showerhead, shower.showerhead, 30);
 		EngineHost.Run(0.5f);
