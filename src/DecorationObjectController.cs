@@ -187,7 +187,10 @@ public class DecorationObjectController : MonoBehaviour
     private void SelectButton()
     {
         selector.gameObject.FindObject("Background").GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Buttons/buttonDecorationSelectorActive");
-        // Loops forever as a yoyo; only DOTween.Kill on this transform stops it.
+        // Loops forever as a yoyo; only DOTween.Kill on this transform stops it, so a pulse left
+        // from an earlier tap is killed first and the pulse starts again from the rest scale.
+        DOTween.Kill(selector.gameObject.FindObject("Icon").transform);
+        selector.gameObject.FindObject("Icon").transform.localScale = Vector3.one;
         selector.gameObject.FindObject("Icon").transform.DOScale(new Vector2(1.1f, 1.1f), 0.3f).SetLoops(-1, LoopType.Yoyo);
     }
 

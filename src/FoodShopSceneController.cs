@@ -120,6 +120,7 @@ public class FoodShopSceneController : GenericSceneController {
                 else
                 {
                     food[x].foodShelf.band.SetActive(false);
+                    food[x].GetComponent<UnityEngine.UI.Button>().interactable = true;
                     var material2 = Instantiate<Material>(food[x].imageIcon.material);
                     material2.SetFloat("_GrayscaleAmount", 0f);
                     food[x].imageIcon.material = material2;

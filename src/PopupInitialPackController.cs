@@ -78,7 +78,7 @@ public class PopupInitialPackController :  MonoBehaviour
 		IAPObject p = (IAPObject)Singleton<ProductController>.I.GetProductObjectById (typeof(IAPObject), 3);
 
 		// Locked before the store call so the purchase cannot be started twice; the failure path
-		// never unlocks it again.
+		// unlocks it again so the player can retry.
 		buyButton.interactable = false;
 		Singleton<SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUIButtonClick);
 
@@ -87,6 +87,7 @@ public class PopupInitialPackController :  MonoBehaviour
 			Singleton<SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUIBuyItem);
 			EarnCoins();
 		}, delegate {
+			buyButton.interactable = true;
 			ModalPanel choice = ModalPanel.CreateI(ModalPanel.ModalPanelCreateOptions.Default);
 
 			ModalPanelDetails detailsFail = new ModalPanelDetails()

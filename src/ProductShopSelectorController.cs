@@ -102,7 +102,10 @@ public class ProductShopSelectorController : MonoBehaviour
         }
         // Viewing a new item uses up its "new" mark: the id leaves the new list, and for
         // decorations and clothes it is recorded as checked, so the badge shows only on the first
-        // view.
+        // view. The badge's pulse of an earlier view is killed and its scale reset first, so
+        // pulses do not pile up.
+        DOTween.Kill(badgeNew.GetComponent<RectTransform>());
+        badgeNew.GetComponent<RectTransform>().localScale = Vector3.one;
         if (currentProducts[currIdx].GetType() == typeof(DecorationObject) && GC.I().newDecorations.Contains(currentProducts[currIdx].id))
         {
             badgeNew.gameObject.SetActive(value: true);

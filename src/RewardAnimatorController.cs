@@ -45,7 +45,8 @@ public class RewardAnimatorController : MonoBehaviour
         // For example 400 coins gives 10+20=30 icons, and 25 gives 15.
         numItems = Mathf.Clamp(10 + (int)Mathf.Sqrt(amount), 10, 30); // ALWAYS min 10, depends amount, max 30
 
-        // Integer division drops the remainder: 400/30 adds 13 per icon, 390 in all.
+        // The remainder goes one apiece to the first icons: 400/30 adds 13 per icon and one more
+        // for the first 10, 400 in all.
         int stepCash = amount / numItems;
 
         // The stack prefab must contain CoinIconN or DiamondIconN children for every index up to
@@ -65,6 +66,8 @@ public class RewardAnimatorController : MonoBehaviour
             iconItem.SetActive(true);
             iconItem.GetComponent<RectTransform>().sizeDelta = this.sourceCashIcon.GetComponent<RectTransform>().sizeDelta;
             iconItem.transform.position = sourcePosition;
+
+            int iconCash = i < amount % numItems ? stepCash + 1 : stepCash;
 
             Vector3 randomVector = Random.insideUnitCircle;
             randomVector *= 50;
@@ -93,7 +96,7 @@ public class RewardAnimatorController : MonoBehaviour
             mySequence.Insert(0.4f, iconItem.GetComponent<RectTransform>().DOSizeDelta(cashBarController.coinIco.GetComponent<RectTransform>().sizeDelta, 0.4f));
             mySequence.AppendCallback(() =>
             {
-                AddCash(stepCash);
+                AddCash(iconCash);
             });
 
             var image = iconItem.GetComponent<Image>();
@@ -106,9 +109,9 @@ public class RewardAnimatorController : MonoBehaviour
 
             if (i == numItems - 1)
             {
-                // Called 1.2 s into the sequence of the last icon, to give control of the bar
-                // back.
-                mySequence.InsertCallback(1.2f, () =>
+                // Called 1.6 s after the start, once every icon has landed (at most 0.5 s delay,
+                // 0.2 s fade and 0.8 s flight), to give control of the bar back.
+                DOVirtual.DelayedCall(1.6f, () =>
                 {
                     this.cashBarController.disableUpdate = false;
                 });

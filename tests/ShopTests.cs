@@ -168,6 +168,7 @@ public class ShopTests : GameSession
 		Assert.False(pack.buyButton.interactable);
 		Click(Find<ModalPanel>().button1);
 		RunUntil(() => Find<ModalPanel>() != null && Find<ModalPanel>().title.text == "Purchase failed", 1);
+		Assert.True(pack.buyButton.interactable);
 		Assert.Equal(150, Player.Coins);
 		Assert.Empty(Player.boughtIAP);
 	}
