@@ -69,7 +69,9 @@ public class DailyMissionController : Singleton<DailyMissionController>
 		System.Random random = new System.Random();
 		DAILY_MISSION_TYPE missionType = (DAILY_MISSION_TYPE)values.GetValue(random.Next(values.Length));
 		Debug.Log (Environment.StackTrace);
-		Singleton<PlayerController>.I.status.dailyMissionsCompleted++;
+		// Day 0 is a first mission or one after a missed target: no mission was completed.
+		if (day != 0)
+			Singleton<PlayerController>.I.status.dailyMissionsCompleted++;
 
 		if (day == 5) {
 			Singleton<PlayerController>.I.status.dailyMissionsCyclesCompleted++;

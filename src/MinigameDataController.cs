@@ -112,13 +112,13 @@ public class MinigameDataController : Singleton<MinigameDataController>
 	}
 	/// <summary>
 	/// Finds the entry whose range [startExpForLevel, totalExpForLevel) holds customExp and returns
-	/// the level before it, at least 1. Exp at or above level 101's total finds nothing and throws.
+	/// the level before it, at least 1. Exp that no entry holds, past the table's end, is the last level.
 	/// </summary>
 	public int GetLevelForCustomExp(int customExp)
 	{
 		
 		var data = levelData.Find (x => ((x.totalExpForLevel > customExp) && !(x.startExpForLevel > customExp)));
-		var lvl = data.level-1;
+		var lvl = data == null ? levelData[levelData.Count - 1].level : data.level-1;
 		if (lvl < 1) {
 			lvl = 1;
 		}

@@ -306,8 +306,9 @@ public class PlayerCharacterController : MonoBehaviour
                         startFlying = false;
                     }
 
-                    // This runs on every physics step of the approach, not once.
-                    jetpackSound = SoundManager.GetSoundAudio(Singleton<SoundManager>.I.PlaySound(AudioController.I.sfxMinigameCarEngine, 0.6f, 0.2f, false, 0));
+                    // Started on the approach's first step, and again only once it has ended.
+                    if (jetpackSound == null || jetpackSound.audioSource == null)
+                        jetpackSound = SoundManager.GetSoundAudio(Singleton<SoundManager>.I.PlaySound(AudioController.I.sfxMinigameCarEngine, 0.6f, 0.2f, false, 0));
                 }
                 else
                 {
@@ -336,7 +337,8 @@ public class PlayerCharacterController : MonoBehaviour
                 // The flag is consumed before any early return, so one tap yields at most one
                 // jump.
                 touchScreen = false;
-                uiIsTouched = EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
+                // Without a touch (a mouse click or the tutorial pad) the mouse pointer, id -1, is asked.
+                uiIsTouched = EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1);
                 //Player Character Jump. Execute Algorithm When Touch Screen
                 if (uiIsTouched) // mobile UI buttons
                 {

@@ -31,9 +31,8 @@ public class PopupMinigamesPauseController : GenericPanelController
 
     void Update()
 	{
-		// GetKey is true every frame while Escape is held, so Continue can run several times, once
-		// each frame.
-		if (Input.GetKey(KeyCode.Escape))
+		// Only the frame Escape goes down continues; holding it does not continue again each frame.
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			Continue();
 		}

@@ -65,9 +65,8 @@ public class RunMiniGameManager :  MiniGameManager
 
     public override void UnpauseMiniGame()
     {
-        // All sounds resume only when a jetpack sound with a live audio source exists.
-        if (playerCharacterController.jetpackSound != null && playerCharacterController.jetpackSound.audioSource != null)
-            EazyTools.SoundManager.SoundManager.ResumeAllSounds();
+        // The sounds PauseMinigame paused play on.
+        EazyTools.SoundManager.SoundManager.ResumeAllSounds();
 
         base.UnpauseMiniGame();
     }

@@ -467,10 +467,6 @@ public class StackBoardGameController : MonoBehaviour
             return;
         }
         
-        // playerIn is cleared before the checks below, so a rejected move still leaves the
-        // player's cell unmarked.
-        stackPositions[(int) lastPlayerPosition.x, (int) lastPlayerPosition.y].playerIn = false;
-
         Column actualColumn = columns.Find(x => x.col == (int) lastPlayerPosition.y);
         Column newColumn = columns.Find(x => x.col == col);
 
@@ -502,6 +498,8 @@ public class StackBoardGameController : MonoBehaviour
 
         }
 
+        // The old cell is cleared only once the move is taken, so a rejected move keeps it marked.
+        stackPositions[(int) lastPlayerPosition.x, (int) lastPlayerPosition.y].playerIn = false;
         stackPositions[row, col].playerIn = true;
         
         lastPlayerPosition = new Vector2(row, col);
@@ -553,8 +551,11 @@ public class StackBoardGameController : MonoBehaviour
                     _playerStack.GetComponent<BoxCollider2D>().enabled = true;
                 });
             }
-            // This tween runs alongside the sequence above and targets the same local position.
-            _playerStack.transform.DOLocalMove(Vector3.zero, _playerStack.minTimeToChange).SetEase(Ease.Linear);
+            else
+            {
+                // No column change (the player's first placement): a straight move into the cell.
+                _playerStack.transform.DOLocalMove(Vector3.zero, _playerStack.minTimeToChange).SetEase(Ease.Linear);
+            }
         }
         else
         {

@@ -72,6 +72,19 @@ public class MinigameTests : GameSession
 		Assert.DoesNotContain(10, GC.I().newMinigames);
 	}
 
+	// A player past the level table's last total (the most exp an int holds) has every minigame open.
+	[Fact]
+	public void AMaxedOutPlayerFindsEveryMinigameOpen()
+	{
+		StartInHouse("Blobby");
+		Player.Exp = int.MaxValue;
+		Click("ButtonMinigames");
+		InScene("MinigamesScene");
+
+		Assert.False(GameObject.Find("minigamePiano").GetComponent<MinigameIconObjectController>().levelBadge.activeSelf);
+		NoErrorLogged();
+	}
+
 	[Fact]
 	public void StackStartsOnTheFirstMoveAStarAddsAPointAPieceOnThePlayerEndsItButNotMidHop()
 	{
@@ -159,6 +172,32 @@ public class MinigameTests : GameSession
 		Physics2D.HostContact(runner, fall ? Camera.main.gameObject : ahead);
 		Assert.Equal(MiniGameState.GameOver, Manager.GetCurrentMiniGameState());
 		Assert.Equal("Ouch! You crashed.", Find<PopupContinueMiniGameController>().gameOverReasonText.text);
+	}
+
+	// The pad tapped with no finger on the screen, as a mouse click is, starts the game with its first jump.
+	[Fact]
+	public void RunsTutorialPadClickedWithoutATouchMakesTheFirstJump()
+	{
+		Open("minigameRun", "RunMiniGameScene");
+		Click("TutorialPad");
+		Assert.Equal(PlayerCharacterController.PlayerCharacterState.isJumping, Find<PlayerCharacterController>().playerCharacterState);
+		NoErrorLogged();
+	}
+
+	// A sound on when Run is paused, the runner never having flown (no jetpack sound), plays on at continue.
+	[Fact]
+	public void RunsContinueAfterAPauseResumesItsSounds()
+	{
+		Open("minigameRun", "RunMiniGameScene");
+		Input.HostTouch(new Vector2(10, 10));
+		EngineHost.Frame();
+		Click("TutorialPad");
+		int sound = Singleton<EazyTools.SoundManager.SoundManager>.I.PlaySound(AudioController.I.sfxMinigameStarCollect, 1, 1, true);
+		Click("ButtonPause");
+		Assert.True(EazyTools.SoundManager.SoundManager.GetSoundAudio(sound).paused);
+
+		Click("ButtonContinue");
+		Assert.False(EazyTools.SoundManager.SoundManager.GetSoundAudio(sound).paused);
 	}
 
 	[Fact]
