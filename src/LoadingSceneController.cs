@@ -237,7 +237,7 @@ public class LoadingSceneController : MonoBehaviour
 
     /// <summary>
     /// Any failure of the login, or of the game load or upload after it, shows the maintenance
-    /// dialog. Retry reloads this whole scene.
+    /// dialog. Retry reloads this whole scene with the same forceLoadGame.
     /// </summary>
     private void OnServerError(string error)
     {
@@ -255,7 +255,9 @@ public class LoadingSceneController : MonoBehaviour
             buttonTitle = GameObjectTranslator.i18n("Word.Retry"),
             action = () =>
             {
-                Singleton<SceneLoader>.I.Load("LoadingScene");
+                // A restore that failed keeps its forceLoadGame, so the retry loads the server
+                // copy again instead of uploading this device's game over it.
+                Singleton<SceneLoader>.I.Load("LoadingScene", "forceLoadGame", Singleton<SceneLoader>.I.GetParam("forceLoadGame"));
             }
         };
 

@@ -109,9 +109,9 @@ public class RewardAnimatorController : MonoBehaviour
 
             if (i == numItems - 1)
             {
-                // Called 1.6 s after the start, once every icon has landed (at most 0.5 s delay,
-                // 0.2 s fade and 0.8 s flight), to give control of the bar back.
-                DOVirtual.DelayedCall(1.6f, () =>
+                // Called 1.6 s into the sequence of the last icon, once every icon has landed (at
+                // most 0.5 s delay, 0.2 s fade and 0.8 s flight), to give control of the bar back.
+                mySequence.InsertCallback(1.6f, () =>
                 {
                     this.cashBarController.disableUpdate = false;
                 });

@@ -29,8 +29,9 @@ namespace DG.Tweening
 			get
 			{
 				double d = intervalsEnd;
+				// A callback inserted past the end lengthens the sequence to reach it.
 				foreach (Item it in items)
-					if (it.tween != null) d = Math.Max(d, it.start + it.tween.FullDuration);
+					d = Math.Max(d, it.start + (it.tween != null ? it.tween.FullDuration : 0));
 				return d;
 			}
 		}
