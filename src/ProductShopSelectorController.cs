@@ -74,22 +74,21 @@ public class ProductShopSelectorController : MonoBehaviour
 
     public virtual void LoadCurrentElement(bool onlyRefresh = false)
     {
-        ProductObject productObject = null;
-        productObject = (onlyRefresh ? currentProducts[currIdx] : LoadProduct());
+        ProductObject productObject = onlyRefresh ? currentProducts[currIdx] : LoadProduct();
         labelName.text = GameObjectTranslator.i18n(productObject.nameKey);
         // Reads levelRequired by reflection. Every product subtype must declare a public int field
         // with that name, or this throws.
-        int num = (int)productObject.GetType().GetField("levelRequired").GetValue(productObject);
-        labelLevelToUnlock.text = num.ToString();
+        int levelRequired = (int)productObject.GetType().GetField("levelRequired").GetValue(productObject);
+        labelLevelToUnlock.text = levelRequired.ToString();
         // expMultiplier is optional. When the field is absent, or its value is 0 or less, the
         // indicator is hidden.
         if (productObject.GetType().GetField("expMultiplier") != null)
         {
-            double num2 = (double)productObject.GetType().GetField("expMultiplier").GetValue(productObject);
-            if (num2 > 0.0)
+            double expMultiplier = (double)productObject.GetType().GetField("expMultiplier").GetValue(productObject);
+            if (expMultiplier > 0.0)
             {
                 expMultiplierIndicator.gameObject.SetActive(value: true);
-                expMultiplierLabel.text = "+" + num2.ToString("#0.0") + "x";
+                expMultiplierLabel.text = "+" + expMultiplier.ToString("#0.0") + "x";
             }
             else
             {
@@ -144,7 +143,7 @@ public class ProductShopSelectorController : MonoBehaviour
             boughtProductObject = Singleton<PlayerController>.I.boughtFarms.Find((BoughtFarmObject x) => x.id == productObject.id);
         }
         // An item the player already bought is never locked, even when it needs a higher level.
-        if (num > Singleton<PlayerController>.I.Level && boughtProductObject == null)
+        if (levelRequired > Singleton<PlayerController>.I.Level && boughtProductObject == null)
         {
             buttonLock.SetActive(value: true);
         }
