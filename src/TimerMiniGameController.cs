@@ -52,7 +52,7 @@ public class TimerMiniGameController : MonoBehaviour {
                 secondsforEnd -= Time.deltaTime;
 
                 // Fraction of the limit left, e.g. 6 s remaining of 30 gives 0.2 fill.
-                timerFillerImage.fillAmount = (float)(secondsforEnd / secondsLimit);
+                timerFillerImage.fillAmount = secondsforEnd / secondsLimit;
 
                 //Se cambia el color de la barra al llegar al 40% y 20%...
                 if (secondsforEnd < secondsLimit * 0.2f) {
