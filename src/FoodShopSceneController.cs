@@ -35,7 +35,7 @@ public class FoodShopSceneController : GenericSceneController {
     // Use this for initialization
     private void Start () {
 
-        Singleton<AdsController>.I.ShowIntersitial(obj =>
+        Singleton<AdsController>.I.ShowIntersitial(result =>
         {
         });
 
