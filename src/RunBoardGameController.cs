@@ -177,9 +177,9 @@ public class RunBoardGameController : MonoBehaviour
 
     public void GenerateRocketOverLastPlatform()
     {
-        GameObject obj = SimplePool.Spawn(rocket, rocket.transform.position, rocket.transform.rotation);
-        obj.transform.SetParent(parentMisc.transform);
-        obj.transform.localPosition = new Vector3(lastInstantiatedPlatform.transform.position.x, lastInstantiatedPlatform.transform.position.y + Random.Range(10, 12), 0);
+        GameObject newRocket = SimplePool.Spawn(rocket, rocket.transform.position, rocket.transform.rotation);
+        newRocket.transform.SetParent(parentMisc.transform);
+        newRocket.transform.localPosition = new Vector3(lastInstantiatedPlatform.transform.position.x, lastInstantiatedPlatform.transform.position.y + Random.Range(10, 12), 0);
     }
 
     //Generate Firk Platform From Number of Blocks
