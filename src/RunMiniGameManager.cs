@@ -25,7 +25,7 @@ public class RunMiniGameManager :  MiniGameManager
         }
 
         // Run game status is the entry with id 2. Its score is reset for each new scene load.
-        minigameStatus = PlayerController.I.minigamesStatus.Find(x => x.id == 2);
+        minigameStatus = PlayerController.I.minigamesStatus.Find(x => x.id == (int)MINIGAME.RUN);
         minigameStatus.ResetCurrentScore();
 
         playerCharacterController = FindObjectOfType<PlayerCharacterController>();

@@ -22,7 +22,7 @@ public class StackMiniGameManager : MiniGameManager
     {
         // Status entry with id 10 holds this mini-game's score; if no entry has that id, Find
         // returns null.
-        minigameStatus = Singleton<PlayerController>.I.minigamesStatus.Find (x => x.id == 10);
+        minigameStatus = Singleton<PlayerController>.I.minigamesStatus.Find (x => x.id == (int)MINIGAME.STACK);
     }
 
     public override void InitMiniGame ()

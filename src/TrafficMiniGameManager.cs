@@ -11,7 +11,7 @@ public class TrafficMiniGameManager : MiniGameManager
         trafficBoardGameController = FindObjectOfType<TrafficBoardGameController> ();
         trafficPlayerController = FindObjectOfType<TrafficPlayerController> ();
         // Status entry with id 6 holds this mini-game's score, reset when the scene starts.
-        minigameStatus = Singleton<PlayerController>.I.minigamesStatus.Find ((x) => x.id == 6);
+        minigameStatus = Singleton<PlayerController>.I.minigamesStatus.Find ((x) => x.id == (int)MINIGAME.TRAFFIC);
         minigameStatus.ResetCurrentScore ();
     }
 
