@@ -140,17 +140,16 @@ public class PlayerStackMiniGameController : MonoBehaviour
         killedSequence.OnComplete(() => {
             Destroy(pieceKilledUs);
             _stackMiniGameManager.EndMiniGame(MiniGameManager.GAMEOVER_REASON.FAIL);
-            int col_ = col;
             // The player is placed on top of the stack in the column of the hit, using that
             // column's height as the row.
-            int row_ = _stackBoardGameController.columns.Find(x => x.col == col).height;
-            transform.SetParent(_stackBoardGameController.stackPositionsObject.transform.GetChild(row_).GetChild(col_));
+            int row = _stackBoardGameController.columns.Find(x => x.col == col).height;
+            transform.SetParent(_stackBoardGameController.stackPositionsObject.transform.GetChild(row).GetChild(col));
             // The old cell is cleared before the new one is marked, so only one cell holds
             // playerIn.
             _stackBoardGameController.stackPositions[(int)_stackBoardGameController.lastPlayerPosition.x, (int)_stackBoardGameController.lastPlayerPosition.y].playerIn = false;
-            currentPos.Set(row_, col_);
-            _stackBoardGameController.lastPlayerPosition.Set(row_, col_);
-            _stackBoardGameController.stackPositions[row_, col_].playerIn = true;
+            currentPos.Set(row, col);
+            _stackBoardGameController.lastPlayerPosition.Set(row, col);
+            _stackBoardGameController.stackPositions[row, col].playerIn = true;
             GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
             GetComponent<BoxCollider2D>().enabled = true;
         });
