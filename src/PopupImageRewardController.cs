@@ -63,8 +63,8 @@ public class PopupImageRewardController : GenericPanelController
 		// The credit is paid 0.1 s after the tap, together with the coin animation that flies from
 		// the icon to the cash bar.
 		DOVirtual.DelayedCall (0.1f, () => {
-			var rewardAnimators = GameObject.FindObjectOfType<RewardAnimatorController> ();
-			rewardAnimators.AnimateReward (reward, cashIcon.GetComponent<RectTransform> ().position, cashBar, cashIcon);
+			var rewardAnimator = GameObject.FindObjectOfType<RewardAnimatorController> ();
+			rewardAnimator.AnimateReward (reward, cashIcon.GetComponent<RectTransform> ().position, cashBar, cashIcon);
 			Singleton<CashTransactionsController> .I.MakePossitiveTransaction (transactionType, reward);
 		});
 		// At 1.8 s the callback runs before the panel hides, leaving time for the coin animation

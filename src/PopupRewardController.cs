@@ -59,8 +59,8 @@ public class PopupRewardController : GenericPanelController
 		// Credited 0.1 s in, in step with the coins flying to the bar; FindObjectOfType needs a
 		// RewardAnimatorController in the scene.
 		DOVirtual.DelayedCall (0.1f, () => {
-			var rewardAnimators = GameObject.FindObjectOfType<RewardAnimatorController> ();
-			rewardAnimators.AnimateReward (reward, cashIcon.GetComponent<RectTransform> ().position, cashBar, cashIcon);
+			var rewardAnimator = GameObject.FindObjectOfType<RewardAnimatorController> ();
+			rewardAnimator.AnimateReward (reward, cashIcon.GetComponent<RectTransform> ().position, cashBar, cashIcon);
 			Singleton<CashTransactionsController> .I.MakePossitiveTransaction (transactionType, reward);
 		});
 		// Waits 1.8 s so the animation can finish before the callback, which may open the next
