@@ -31,12 +31,12 @@ public class StackPieceBehaviour : MonoBehaviour
         Vector3 finalPositionL = _stackBoardGameController.stackPositions[i, j].position;
         onGoingPosition = _stackBoardGameController.stackPositionsObject.transform.GetChild (i).GetChild (j).gameObject.transform.position;
         Debug.Log (this.gameObject.name + " going to " + onGoingPosition + " from " + transform.position);
-        float f = finalPositionL.y;
+        float finalY = finalPositionL.y;
 
         s = DOTween.Sequence ();
         // Target y is the cell position minus half the sprite height, so the piece's bottom edge
         // rests on the cell.
-        s.Append (transform.DOMoveY (f - GetComponent<SpriteRenderer> ().size.y / 2, timeToGo - 0.3f).SetEase (Ease.Linear)); //el landing en realidad.. cuando el espacio del enemido llega hasta el final
+        s.Append (transform.DOMoveY (finalY - GetComponent<SpriteRenderer> ().size.y / 2, timeToGo - 0.3f).SetEase (Ease.Linear)); //el landing en realidad.. cuando el espacio del enemido llega hasta el final
         s.AppendCallback (() =>
         {
             // A piece that already killed the player skips every landing effect.
