@@ -10,7 +10,7 @@ public class DecorationShopSelectorController : ProductShopSelectorController {
     {
         // Variants are ordered by required level, which sets the order NextElement steps through
         // them.
-        this.currentProducts = ProductController.I.productsDecoration.FindAll(x => x.type == ((DecorationObject)productObject).type && x.locationRoom == PlayerController.I.status.currentRoom.ToString()).OrderBy(x => x.levelRequired).Cast<ProductObject>().ToList();
+        currentProducts = ProductController.I.productsDecoration.FindAll(x => x.type == ((DecorationObject)productObject).type && x.locationRoom == PlayerController.I.status.currentRoom.ToString()).OrderBy(x => x.levelRequired).Cast<ProductObject>().ToList();
     }
 
     /* 
