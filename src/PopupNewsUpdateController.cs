@@ -22,7 +22,7 @@ public class PopupNewsUpdateController : GenericPanelController
 	public IEnumerator LoadPopup()
 	{
 		// Language index 0 loads the "es" banner URL; every other language loads the "en" one.
-		if (Singleton<LocalizationController>.I.GetCurrentLang() == 0)
+		if (Singleton<LocalizationController>.I.GetCurrentLang() == LocalizationController.LANGUAGE.ES)
 		{
 			yield return StartCoroutine(LoadImageAsync(GC.I().imageBannerNewsURLes));
 		}else{
