@@ -19,12 +19,12 @@ public class ExteriorShopSelectorController : ProductShopSelectorController
 	{
 		// Only exterior decorations of the current type are listed, sorted by levelRequired so
 		// browsing follows unlock order.
-		currentProducts = Singleton<ProductController>.I.productsDecoration.FindAll(x => ((DecorationObject)x).locationRoom == "EXTERIOR" && ((DecorationObject)x).type == currentType).OrderBy(x => ((DecorationObject)x).levelRequired).Cast<ProductObject>().ToList();
+		currentProducts = Singleton<ProductController>.I.productsDecoration.FindAll(x => x.locationRoom == "EXTERIOR" && x.type == currentType).OrderBy(x => x.levelRequired).Cast<ProductObject>().ToList();
 	}
 
 	protected override ProductObject LoadProduct()
 	{
-		ProductObject productObject = currentProducts[currIdx] as ProductObject;
+		ProductObject productObject = currentProducts[currIdx];
 
 		// Resetting first means only the previewed category differs from the equipped look.
 		_exteriorSceneController.RestoreExterior();
