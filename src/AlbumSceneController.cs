@@ -28,7 +28,7 @@ public class AlbumSceneController : GenericSceneController {
     {
         // An interstitial ad is requested whenever the album scene starts; the album shows without
         // waiting for it.
-        Singleton<AdsController>.I.ShowIntersitial((obj) => {
+        Singleton<AdsController>.I.ShowIntersitial((result) => {
             Debug.Log("Ad from Album showed");
         });
         stickersSheetsSelector.Show();

@@ -23,7 +23,7 @@ public class DailyMissionSceneController : GenericSceneController
     {
         // An interstitial ad is requested on entry; the result callback is ignored, so the screen
         // loads whether or not the ad plays.
-        Singleton<AdsController>.I.ShowIntersitial((UnityEngine.Advertisements.ShowResult obj) =>
+        Singleton<AdsController>.I.ShowIntersitial((UnityEngine.Advertisements.ShowResult result) =>
         {            
         });
 
