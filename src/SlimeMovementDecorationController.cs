@@ -49,12 +49,12 @@ public class SlimeMovementDecorationController : MonoBehaviour
                 currentIndex = index;
 
                 going = true;
-                var x = DOTween.Sequence();
-                x.AppendInterval(UnityEngine.Random.Range(.5f, 3));
-                x.Append(transform.DOMove(_slimeDecorationController.points[currentIndex],
+                var trip = DOTween.Sequence();
+                trip.AppendInterval(UnityEngine.Random.Range(.5f, 3));
+                trip.Append(transform.DOMove(_slimeDecorationController.points[currentIndex],
                                         UnityEngine.Random.Range(3f, 7f)));
-                x.AppendInterval(UnityEngine.Random.Range(2f, 5f));
-                x.OnComplete(() =>
+                trip.AppendInterval(UnityEngine.Random.Range(2f, 5f));
+                trip.OnComplete(() =>
                 {
                     going = false;
                 });
