@@ -23,7 +23,7 @@ public class PopupCrossPromotionController : GenericPanelController
 	{
 		Texture2D bannerTexture = CrossPromotionController.I.currentPromotion.bannerTexture;
 
-		CrossPromotionObject c = CrossPromotionController.I.currentPromotion;
+		CrossPromotionObject promotion = CrossPromotionController.I.currentPromotion;
         
 		// Builds the sprite from the downloaded texture at runtime; bannerTexture must already be
 		// loaded before Start runs.
@@ -31,25 +31,25 @@ public class PopupCrossPromotionController : GenericPanelController
 
 		// Random.Range(0, 100) returns 0 to 99, so premiumPrizeChance works as a percentage: 30
 		// gives diamonds 30% of the time and coins otherwise.
-		if(c.premiumPrizeChance > UnityEngine.Random.Range(0, 100))
+		if(promotion.premiumPrizeChance > UnityEngine.Random.Range(0, 100))
 		{
 			AnalyticsEvent.Custom("CrossPromotionReward", new Dictionary<string, object>
 			{
 				{ "gameOrigin",		Application.productName },
-				{ "gameDestination",	c.idGameDestination },
-				{ "reward",		c.premiumPrize },
+				{ "gameDestination",	promotion.idGameDestination },
+				{ "reward",		promotion.premiumPrize },
 				{ "rewardType", "Premium" },
 			});
-			prize.Diamonds = c.premiumPrize;
+			prize.Diamonds = promotion.premiumPrize;
 		}else{
 			AnalyticsEvent.Custom("CrossPromotionReward", new Dictionary<string, object>
 			{
 				{ "gameOrigin",		Application.productName },
-				{ "gameDestination",	c.idGameDestination },
-				{ "reward",		c.standarPrize },
+				{ "gameDestination",	promotion.idGameDestination },
+				{ "reward",		promotion.standarPrize },
 				{ "rewardType", "Standar" },
 			});
-			prize.Coins = c.standarPrize;
+			prize.Coins = promotion.standarPrize;
 		}
 
 		rewardValue.text = prize.GetValue().ToString() + "x";
