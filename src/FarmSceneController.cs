@@ -367,16 +367,16 @@ public class FarmSceneController : GenericSceneController
     public void CheckIfDiscovered()
     {
         bool discovered = false;
-        int minIndexButton = 0;
+        int indexButton = 0;
         for (int i = 0; i < monsterPrizesContainer.transform.childCount; i++)
         {
             if (monsterPrizesContainer.transform.GetChild(i).gameObject == currentButton)
             {
-                minIndexButton = i;
+                indexButton = i;
             }
         }
 
-        if (Singleton<PlayerController>.I.discoveredMonsters.Find(x => x.id == minIndexButton + 1) != null)
+        if (Singleton<PlayerController>.I.discoveredMonsters.Find(x => x.id == indexButton + 1) != null)
         {
             discovered = true;
         }
