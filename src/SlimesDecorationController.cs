@@ -20,10 +20,10 @@ public class SlimesDecorationController : MonoBehaviour
     {
         // Points are captured as world positions in Awake, before any
         // SlimeMovementDecorationController's Start reads them.
-        Transform _point = transform.Find("Points");
-        for (int i = 0; i < _point.transform.childCount; i++)
+        Transform pointsParent = transform.Find("Points");
+        for (int i = 0; i < pointsParent.transform.childCount; i++)
         {
-            points.Add(_point.transform.GetChild(i).transform.position);
+            points.Add(pointsParent.transform.GetChild(i).transform.position);
         }
 
         Transform slimesParent = transform.Find("Slimes");
