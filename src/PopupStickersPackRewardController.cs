@@ -22,20 +22,20 @@ public class PopupStickersPackRewardController : GenericPanelController
         int amount, string title, UnityEngine.Events.UnityAction callback = null)
     {
         GameObject popup = Instantiate(Resources.Load("Prefabs/PopupStickersPackReward")) as GameObject;
-        PopupStickersPackRewardController popupGemTutorial = popup.GetComponent<PopupStickersPackRewardController>();
+        PopupStickersPackRewardController rewardPopup = popup.GetComponent<PopupStickersPackRewardController>();
         popup.name = "PopupStickersPackRewardController";
-        popupGemTutorial.stickerPack = stickerPack;
-        popupGemTutorial.titleLabel.text = title;
-        popupGemTutorial.stickersPacksAmount.text = amount.ToString();
+        rewardPopup.stickerPack = stickerPack;
+        rewardPopup.titleLabel.text = title;
+        rewardPopup.stickersPacksAmount.text = amount.ToString();
         // The pack icon is loaded by imageName from Resources/Sprites/Album.
-        popupGemTutorial.stickersPackIcon.sprite = Resources.Load<Sprite>("Sprites/Album/" + stickerPack.imageName);
-        popupGemTutorial.amount = amount;
-        popupGemTutorial.transform.SetParent(GameObject.Find("ForcedModalCanvas").GetComponent<Transform>(), false);
-        popupGemTutorial.callback = callback;
+        rewardPopup.stickersPackIcon.sprite = Resources.Load<Sprite>("Sprites/Album/" + stickerPack.imageName);
+        rewardPopup.amount = amount;
+        rewardPopup.transform.SetParent(GameObject.Find("ForcedModalCanvas").GetComponent<Transform>(), false);
+        rewardPopup.callback = callback;
 
         Singleton<SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUIPopupPrizeShow);
 
-        return popupGemTutorial;
+        return rewardPopup;
     }
 
     public void ClaimReward()
