@@ -16,18 +16,18 @@ public class PopupSimpleInput : GenericPanelController
     public static PopupSimpleInput Create(string titleText, string infoText, string placeHolderText, UnityEngine.Events.UnityAction callback)
     {
         GameObject popup = Instantiate(Resources.Load("Prefabs/PopupSimpleInput")) as GameObject;
-        PopupSimpleInput popupTutorial = popup.GetComponent<PopupSimpleInput>();
-        popupTutorial.titleText.text = titleText;
-        popupTutorial.infoText.text = infoText;
-        popupTutorial.placeholderText.text = placeHolderText;
-        popupTutorial.callback = callback;
+        PopupSimpleInput inputPopup = popup.GetComponent<PopupSimpleInput>();
+        inputPopup.titleText.text = titleText;
+        inputPopup.infoText.text = infoText;
+        inputPopup.placeholderText.text = placeHolderText;
+        inputPopup.callback = callback;
         // Needs a scene object named ForcedModalCanvas; the false argument keeps the prefab's
         // local layout.
-        popupTutorial.transform.SetParent(GameObject.Find("ForcedModalCanvas").transform, false);
+        inputPopup.transform.SetParent(GameObject.Find("ForcedModalCanvas").transform, false);
 
-        popupTutorial.OpenPanel();
+        inputPopup.OpenPanel();
 
-        return popupTutorial;
+        return inputPopup;
     }
 
     public UnityEngine.Events.UnityAction callback;
