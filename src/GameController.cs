@@ -665,7 +665,7 @@ public class GameController : Singleton<GameController>
         {
             BoughtGardenObject currentGarden = Singleton < PlayerController >.I.boughtGardens.Find(x => (x.equipped == true));
             // A reminder is sent only for the equipped garden, and only while its state is 1.
-            if (currentGarden != null  && currentGarden.state == 1)
+            if (currentGarden != null  && currentGarden.state == (int)GardenController.GARDEN_STATE.PLANTED)
             {
                 // Both sides are in seconds on the DateTime tick scale. timeCollect is in hours,
                 // so 4 hours adds 14400 seconds to the planting time.
@@ -733,7 +733,7 @@ public class GameController : Singleton<GameController>
 
                 // 10000 is the energy value treated as fully rested. It counts only while the pet
                 // is still sleeping.
-                if (Singleton<PlayerController>.I.status.simulatedEnergy >= 10000 && Singleton<PlayerController>.I.status.isSleeping)//Sleep 100%
+                if (Singleton<PlayerController>.I.status.simulatedEnergy >= PlayerController.Status.MAX_VALUE && Singleton<PlayerController>.I.status.isSleeping)//Sleep 100%
                 { 
                     if (!bSleepAdvertised)
                     {
