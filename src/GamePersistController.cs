@@ -1504,8 +1504,8 @@ public class GamePersistController : MonoBehaviour
 			foreach(JSONNode boughtGardens in playerBoughtGardens.AsArray)
 			{
 				DateTime dateTime = DateTime.ParseExact(boughtGardens["boughtDate"], "yyyy-MM-dd HH:mm:ss", null);
-				DateTime dateTime2 = DateTime.ParseExact(boughtGardens["initialPlantDate"], "yyyy-MM-dd HH:mm:ss", null);
-				LoadPlayerBoughtGardens(boughtGardens["idProductGarden"].AsInt, boughtGardens["equipped"].AsBool, dateTime, dateTime2, boughtGardens["state"].AsInt);
+				DateTime initialPlantDate = DateTime.ParseExact(boughtGardens["initialPlantDate"], "yyyy-MM-dd HH:mm:ss", null);
+				LoadPlayerBoughtGardens(boughtGardens["idProductGarden"].AsInt, boughtGardens["equipped"].AsBool, dateTime, initialPlantDate, boughtGardens["state"].AsInt);
 			}
 		}
 
