@@ -658,7 +658,6 @@ public class GameController : Singleton<GameController>
     {
         bool bHungerAdvertised = false;
         bool bSleepAdvertised = false;
-        bool bMoodAdvertised = false;
 
         // An id of 0 means there is no player yet, so nothing is scheduled.
         if (Singleton<PlayerController>.I.id != 0)

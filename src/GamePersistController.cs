@@ -1153,7 +1153,6 @@ public class GamePersistController : MonoBehaviour
 
 
 		Singleton<AlbumController>.I.ResetSingleton();
-		int stickersSheetsCount = Singleton<AlbumController>.I.stickersSheets.Count;
 		JSONNode nodesStickersSheets = gameConfigData["stickersSheets"];
 		foreach(JSONNode stickerSheets in nodesStickersSheets.AsArray)
 		{
@@ -1595,7 +1594,6 @@ public class GamePersistController : MonoBehaviour
 
 	public static void LoadDirtRoom(DateTime lastCleaned, int room, int percentageOfBgDirt, List<GameStatusData.DirtElementData> dirtElements, List<int> spiderwebElements)
 	{
-		PlayerController playerController = Singleton<PlayerController>.I;
 		DirtRoomData dirtRoomData = Singleton<PlayerController>.I.roomsDirtData.Find(x => (int)x.room == room);
 
 		dirtRoomData.lastCleaned = lastCleaned;

@@ -480,7 +480,6 @@ public class ServerController : Singleton<ServerController>
     public void UpdateMinigameStatus(MinigameStatus minigameStatus, UnityAction<string> onOkCallback = null, UnityAction<string> onErrorCallback = null)
     {
         SimpleJSON.JSONObject data = new SimpleJSON.JSONObject();
-        PlayerController playerCtrl = Singleton<PlayerController>.I;
 
         data["minigameStatus"]["idMinigame"] = minigameStatus.id;
         data["minigameStatus"]["gamesPlayed"] = minigameStatus.gamesPlayed;
