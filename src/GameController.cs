@@ -658,14 +658,13 @@ public class GameController : Singleton<GameController>
     {
         bool bHungerAdvertised = false;
         bool bSleepAdvertised = false;
-        bool bMoodAdvertised = false;
 
         // An id of 0 means there is no player yet, so nothing is scheduled.
         if (Singleton<PlayerController>.I.id != 0)
         {
             BoughtGardenObject currentGarden = Singleton < PlayerController >.I.boughtGardens.Find(x => (x.equipped == true));
             // A reminder is sent only for the equipped garden, and only while its state is 1.
-            if (currentGarden != null  && currentGarden.state == 1)
+            if (currentGarden != null  && currentGarden.state == (int)GardenController.GARDEN_STATE.PLANTED)
             {
                 // Both sides are in seconds on the DateTime tick scale. timeCollect is in hours,
                 // so 4 hours adds 14400 seconds to the planting time.
@@ -733,7 +732,7 @@ public class GameController : Singleton<GameController>
 
                 // 10000 is the energy value treated as fully rested. It counts only while the pet
                 // is still sleeping.
-                if (Singleton<PlayerController>.I.status.simulatedEnergy >= 10000 && Singleton<PlayerController>.I.status.isSleeping)//Sleep 100%
+                if (Singleton<PlayerController>.I.status.simulatedEnergy >= PlayerController.Status.MAX_VALUE && Singleton<PlayerController>.I.status.isSleeping)//Sleep 100%
                 { 
                     if (!bSleepAdvertised)
                     {

@@ -1153,7 +1153,6 @@ public class GamePersistController : MonoBehaviour
 
 
 		Singleton<AlbumController>.I.ResetSingleton();
-		int stickersSheetsCount = Singleton<AlbumController>.I.stickersSheets.Count;
 		JSONNode nodesStickersSheets = gameConfigData["stickersSheets"];
 		foreach(JSONNode stickerSheets in nodesStickersSheets.AsArray)
 		{
@@ -1504,8 +1503,8 @@ public class GamePersistController : MonoBehaviour
 			foreach(JSONNode boughtGardens in playerBoughtGardens.AsArray)
 			{
 				DateTime dateTime = DateTime.ParseExact(boughtGardens["boughtDate"], "yyyy-MM-dd HH:mm:ss", null);
-				DateTime dateTime2 = DateTime.ParseExact(boughtGardens["initialPlantDate"], "yyyy-MM-dd HH:mm:ss", null);
-				LoadPlayerBoughtGardens(boughtGardens["idProductGarden"].AsInt, boughtGardens["equipped"].AsBool, dateTime, dateTime2, boughtGardens["state"].AsInt);
+				DateTime initialPlantDate = DateTime.ParseExact(boughtGardens["initialPlantDate"], "yyyy-MM-dd HH:mm:ss", null);
+				LoadPlayerBoughtGardens(boughtGardens["idProductGarden"].AsInt, boughtGardens["equipped"].AsBool, dateTime, initialPlantDate, boughtGardens["state"].AsInt);
 			}
 		}
 
@@ -1595,7 +1594,6 @@ public class GamePersistController : MonoBehaviour
 
 	public static void LoadDirtRoom(DateTime lastCleaned, int room, int percentageOfBgDirt, List<GameStatusData.DirtElementData> dirtElements, List<int> spiderwebElements)
 	{
-		PlayerController playerController = Singleton<PlayerController>.I;
 		DirtRoomData dirtRoomData = Singleton<PlayerController>.I.roomsDirtData.Find(x => (int)x.room == room);
 
 		dirtRoomData.lastCleaned = lastCleaned;
