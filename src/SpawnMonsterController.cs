@@ -33,8 +33,7 @@ public class SpawnMonsterController : MonoBehaviour
     private FarmSceneController _farmSceneController;
 
     /// <summary>
-    /// The comment on this field is in Spanish and says it holds the lists that say which area each
-    /// monster belongs to.
+    /// Holds the lists that say which area each monster belongs to.
     /// </summary>
     private FarmSelectorController
         _farmSelectorController; // contiene las listas que dicen a qué área pertenece cada monstruo
@@ -286,10 +285,9 @@ public class SpawnMonsterController : MonoBehaviour
         if (loadingFarm)
             switch (monster.GetComponent<MonsterBehaviour>().area)
             {
-                // This comment is in Spanish and says the block was written by hand so area
-                // borders are computed correctly while the farm loads. Each case reads the area
-                // limits and board measures before retrying positions until IsInside passes. None
-                // of the retry loops has a cap.
+                // The block was written by hand so area borders are computed correctly while the
+                // farm loads. Each case reads the area limits and board measures before retrying
+                // positions until IsInside passes. None of the retry loops has a cap.
                 case 1: // MEGA BLOQUE PUESTO A MANIVELA PARA QUE EN EL LOADING FARM CALCYULE BIEN LAS FRONTERAS
                     GetScreenLimits(1);
                     monster.GetComponent<MonsterBehaviour>().AssignBoardMeasures();
