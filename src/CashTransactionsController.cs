@@ -138,7 +138,7 @@ public class CashTransactionsController : Singleton<CashTransactionsController> 
             boughtGarden.id = garden.id;
             boughtGarden.boughtDate = DateTime.Now;
             boughtGarden.initialPlantDate = initialPlantTime;
-            boughtGarden.state = 0;
+            boughtGarden.state = (int)GardenController.GARDEN_STATE.EMPTY;
             boughtGarden.Equip();
 
             Singleton<PlayerController>.I.boughtGardens.Add(boughtGarden);
