@@ -36,23 +36,23 @@ public class ConsumablesTableController : MonoBehaviour
         int i = 0;
         // Only the first three stocked items are put on plates. Every stocked item, food first and
         // then potions, goes into products in that order, and the carousel indexes into that list.
-        foreach (BoughtFoodObject item in Singleton<PlayerController>.I.boughtFood.FindAll((BoughtFoodObject x) => x.currentQuantity > 0))
+        foreach (BoughtFoodObject food in Singleton<PlayerController>.I.boughtFood.FindAll((BoughtFoodObject x) => x.currentQuantity > 0))
         {
             if (i < 3)
             {
-                consumablePlates[GetTrueIndex(i)].Load(item);
+                consumablePlates[GetTrueIndex(i)].Load(food);
                 i++;
             }
-            products.Add(item);
+            products.Add(food);
         }
-        foreach (BoughtPotionObject item2 in Singleton<PlayerController>.I.boughtPotions.FindAll((BoughtPotionObject x) => x.currentQuantity > 0))
+        foreach (BoughtPotionObject potion in Singleton<PlayerController>.I.boughtPotions.FindAll((BoughtPotionObject x) => x.currentQuantity > 0))
         {
             if (i < 3)
             {
-                consumablePlates[GetTrueIndex(i)].Load(item2);
+                consumablePlates[GetTrueIndex(i)].Load(potion);
                 i++;
             }
-            products.Add(item2);
+            products.Add(potion);
         }
         // Starts the carousel counter at a large multiple of the count, so the counter stays
         // positive after many MoveNext steps. With 5 products it starts at 5000.
@@ -107,13 +107,13 @@ public class ConsumablesTableController : MonoBehaviour
         // Rebuilds products in the same food-then-potions order as Load, so the carousel indices
         // stay consistent with what Load set up.
         products.Clear();
-        foreach (BoughtFoodObject item in Singleton<PlayerController>.I.boughtFood.FindAll((BoughtFoodObject x) => x.currentQuantity > 0))
+        foreach (BoughtFoodObject food in Singleton<PlayerController>.I.boughtFood.FindAll((BoughtFoodObject x) => x.currentQuantity > 0))
         {
-            products.Add(item);
+            products.Add(food);
         }
-        foreach (BoughtPotionObject item2 in Singleton<PlayerController>.I.boughtPotions.FindAll((BoughtPotionObject x) => x.currentQuantity > 0))
+        foreach (BoughtPotionObject potion in Singleton<PlayerController>.I.boughtPotions.FindAll((BoughtPotionObject x) => x.currentQuantity > 0))
         {
-            products.Add(item2);
+            products.Add(potion);
         }
         // Empties plates whose item is gone or used up. The icon and ghost are hidden, and the
         // amount badge fades out at once because the duration is 0.
@@ -128,35 +128,35 @@ public class ConsumablesTableController : MonoBehaviour
         }
         // Records what is still shown, so refilling never puts a duplicate id on a second plate.
         List<BoughtProductObject> consumablesInPlates = new List<BoughtProductObject>();
-        foreach (ConsumablePlateElement consumablePlate2 in consumablePlates)
+        foreach (ConsumablePlateElement consumablePlate in consumablePlates)
         {
-            if (consumablePlate2.consumableObject != null && consumablePlate2.consumableObject.currentQuantity > 0)
+            if (consumablePlate.consumableObject != null && consumablePlate.consumableObject.currentQuantity > 0)
             {
-                consumablesInPlates.Add(consumablePlate2.consumableObject);
+                consumablesInPlates.Add(consumablePlate.consumableObject);
             }
         }
-        foreach (ConsumablePlateElement consumablePlate3 in consumablePlates)
+        foreach (ConsumablePlateElement consumablePlate in consumablePlates)
         {
-            if (consumablePlate3.consumableObject == null || consumablePlate3.consumableObject.currentQuantity == 0)
+            if (consumablePlate.consumableObject == null || consumablePlate.consumableObject.currentQuantity == 0)
             {
-                foreach (BoughtFoodObject item3 in from p in Singleton<PlayerController>.I.boughtFood
-                    where !consumablesInPlates.Any((BoughtProductObject p2) => p2.id == p.id) && p.currentQuantity > 0
+                foreach (BoughtFoodObject food in from p in Singleton<PlayerController>.I.boughtFood
+                    where !consumablesInPlates.Any((BoughtProductObject onPlate) => onPlate.id == p.id) && p.currentQuantity > 0
                     select p)
                 {
-                    consumablePlate3.Load(item3);
-                    consumablesInPlates.Add(item3);
+                    consumablePlate.Load(food);
+                    consumablesInPlates.Add(food);
                     break;
                 }
             }
             // Potions are tried only if no stocked food filled this plate.
-            if (consumablePlate3.consumableObject == null || consumablePlate3.consumableObject.currentQuantity == 0)
+            if (consumablePlate.consumableObject == null || consumablePlate.consumableObject.currentQuantity == 0)
             {
-                foreach (BoughtPotionObject item4 in from p in Singleton<PlayerController>.I.boughtPotions
-                    where !consumablesInPlates.Any((BoughtProductObject p2) => p2.id == p.id) && p.currentQuantity > 0
+                foreach (BoughtPotionObject potion in from p in Singleton<PlayerController>.I.boughtPotions
+                    where !consumablesInPlates.Any((BoughtProductObject onPlate) => onPlate.id == p.id) && p.currentQuantity > 0
                     select p)
                 {
-                    consumablePlate3.Load(item4);
-                    consumablesInPlates.Add(item4);
+                    consumablePlate.Load(potion);
+                    consumablesInPlates.Add(potion);
                     break;
                 }
             }
