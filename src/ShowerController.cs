@@ -112,9 +112,9 @@ public class ShowerController : MonoBehaviour
         if (this.isInitTouch)
         {
             var hitTouch = Physics2D.RaycastAll(Camera.main.ScreenToWorldPoint(this.initTouchPos), Vector2.zero);
-            foreach (var obj in hitTouch)
+            foreach (var rayHit in hitTouch)
             {
-                if (obj.collider.name == "Showerhead")
+                if (rayHit.collider.name == "Showerhead")
                 {
                     this.isCatchingShowerhead = true;
                     // Caught once per touch, so a finger held still starts one showerhead loop.
@@ -123,11 +123,11 @@ public class ShowerController : MonoBehaviour
                     this.PlayEmitter();
                     SoundManager.I.PlaySound(AudioController.I.sfxPetShowerhead, 1f, 1f, true, 0d);
                 }
-                if (obj.collider.name == "Sponge")
+                if (rayHit.collider.name == "Sponge")
                 {
                     this.isCatchingSponge = true;
 
-                    this.selectedSponge = obj.collider.gameObject.GetComponent<Image>();
+                    this.selectedSponge = rayHit.collider.gameObject.GetComponent<Image>();
                     this.ShowShowerhead();
                     // Returning stops the frame's processing once the sponge is grabbed; the
                     // sponge is handled again from the next frame.
@@ -211,9 +211,9 @@ public class ShowerController : MonoBehaviour
             // which throttles bubble spawning.
             if (Vector2.Distance(convertedPos, lastBubblePosition) > 20 && Time.frameCount % (5 + (int)(UnityEngine.Random.value * 2)) == 0)
             {
-                foreach (var obj in hit)
+                foreach (var rayHit in hit)
                 {
-                    if (obj.collider != null && obj.collider.name == "FullBodyZone"){
+                    if (rayHit.collider != null && rayHit.collider.name == "FullBodyZone"){
                         timeElapsedOutOfBody = 0f;
                         // cleaningAudioId of -1 means no cleaning loop is playing, so the sound is
                         // started only once per stroke.
@@ -237,9 +237,9 @@ public class ShowerController : MonoBehaviour
                 }
             }
 
-            foreach (var obj in hit)
+            foreach (var rayHit in hit)
             {
-                if (obj.collider != null && obj.collider.name == "FullBodyZone")
+                if (rayHit.collider != null && rayHit.collider.name == "FullBodyZone")
                 {
                     // Cleanliness rises once every tenth frame while the sponge is over the body.
                     if (Time.frameCount % 10 == 0)
@@ -249,9 +249,9 @@ public class ShowerController : MonoBehaviour
 
             if (Vector2.Distance(convertedPos, lastFoamPosition) > 12 && Time.frameCount % 3 == 0)
             {
-                foreach (var obj in hit)
+                foreach (var rayHit in hit)
                 {
-                    if (obj.collider != null && obj.collider.name == "FullBodyZone")
+                    if (rayHit.collider != null && rayHit.collider.name == "FullBodyZone")
                     {
                         lastFoamPosition = convertedPos;
                         foams.Add(Foam.Load(convertedPos + UnityEngine.Random.insideUnitCircle * 60));
@@ -263,13 +263,13 @@ public class ShowerController : MonoBehaviour
             // and is then removed.
             if (foams.FindAll(x => !x.markForDestroy).Count > 50)
             {
-                Foam fl = foams.FindAll(x => !x.markForDestroy).FirstOrDefault();
-                if (fl != null)
+                Foam oldestFoam = foams.FindAll(x => !x.markForDestroy).FirstOrDefault();
+                if (oldestFoam != null)
                 {
-                    fl.GetComponent<Image>().DOFade(0, 2).OnComplete(() => DestroyFoam(fl));
+                    oldestFoam.GetComponent<Image>().DOFade(0, 2).OnComplete(() => DestroyFoam(oldestFoam));
                     // Marking stops the same foam being chosen again by the cap check on the
                     // following frames while it fades.
-                    fl.markForDestroy = true;
+                    oldestFoam.markForDestroy = true;
                 }
             }
         }
