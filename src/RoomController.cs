@@ -20,9 +20,9 @@ public abstract class RoomController : MonoBehaviour
             // is found by its type name among this room's child objects.
             if (Singleton<PlayerController>.I.boughtDecoration.Find((BoughtDecorationObject x) => x.id == item.id && x.Equipped() == true) != null)
             {
-                GameObject gameObject = base.gameObject.FindObject(item.type);
-                gameObject.GetComponent<DecorationObjectController>().Load(item);
-                decorationObjects.Add(gameObject);
+                GameObject decorationObject = gameObject.FindObject(item.type);
+                decorationObject.GetComponent<DecorationObjectController>().Load(item);
+                decorationObjects.Add(decorationObject);
             }
         }
     }
