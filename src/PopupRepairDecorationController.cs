@@ -24,8 +24,7 @@ public class PopupRepairDecorationController : GenericPanelController
 		// room; if there is none, Find returns null and .nameKey throws.
 		descriptionlabel.text = GameObjectTranslator.i18n(Singleton<ProductController>.I.productsDecoration.Find(x=>
 		{
-		var flag = true;
-			return x.locationRoom == Singleton<PlayerController>.I.status.currentRoom.ToString() && x.type == this.decorationObject.type && x.byDefault == flag;
+			return x.locationRoom == Singleton<PlayerController>.I.status.currentRoom.ToString() && x.type == this.decorationObject.type && x.byDefault;
 		}
 		).nameKey);
 		OpenPanel();
