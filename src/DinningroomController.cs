@@ -11,16 +11,16 @@ public class DinningroomController : RoomController
     private PopupRouletteController roulette;
 	public SkeletonGraphic giftAnimation;
     public Tween giftTween;
-    private Tween t;
+    private Tween dropSoundTween;
 
     /// <summary>
     /// The pending drop sound is killed, not completed, so leaving or reloading the room plays none.
     /// </summary>
     public override void CleanRoom()
     {
-        if (t != null && !t.IsComplete())
+        if (dropSoundTween != null && !dropSoundTween.IsComplete())
         {
-            t.Kill();
+            dropSoundTween.Kill();
         }
 
         decorationObjects.Clear();
@@ -44,10 +44,10 @@ public class DinningroomController : RoomController
             // s, to match the landing in the "drop" animation.
             DOVirtual.DelayedCall(0.1f, () =>
             {
-                t = DOVirtual.DelayedCall(2.5f, () =>
+                dropSoundTween = DOVirtual.DelayedCall(2.5f, () =>
                 {
                     SoundManager.I.PlaySound(AudioController.I.sfxUIProductDropToCart);
-                    t = DOVirtual.DelayedCall(0.32f, () =>
+                    dropSoundTween = DOVirtual.DelayedCall(0.32f, () =>
                     {
                         SoundManager.I.PlaySound(AudioController.I.sfxUIProductDropToCart, 0.4f);
                     });
