@@ -126,13 +126,11 @@ public class MainSceneController : MonoBehaviour
 		}
 		if (TUT.IsActive())
 		{
-			GameObject[] hiddenElements = elementsToHideInDinningRoomTutorial;
-			foreach (GameObject element in hiddenElements)
+			foreach (GameObject element in elementsToHideInDinningRoomTutorial)
 			{
 				element.SetActive(false);
 			}
-			Button[] disabledButtons = elementsToDisableInDinningRoomTutorial;
-			foreach (Button button in disabledButtons)
+			foreach (Button button in elementsToDisableInDinningRoomTutorial)
 			{
 				button.GetComponent<CanvasGroup>().alpha = 0.3f;
 				button.interactable = false;
@@ -726,15 +724,13 @@ public class MainSceneController : MonoBehaviour
 		DOTween.CompleteAll();
 		SoundManager.StopAllSounds(0.1f);
 		taggedObjectInEditMode = GameObject.FindGameObjectsWithTag("MainMenuHiddeableElements");
-		GameObject[] hiddenObjects = taggedObjectInEditMode;
-		foreach (GameObject hiddenObject in hiddenObjects)
+		foreach (GameObject hiddenObject in taggedObjectInEditMode)
 		{
 			hiddenObject.SetActive(false);
 		}
 		UIContainerEditMode.SetActive(true);
 		UIContainerEditMode.FindObject("DecorationShopSelector").SetActive(false);
-		List<GameObject> decorationObjects = GetCurrentRoom().decorationObjects;
-		foreach (GameObject decorationObject in decorationObjects)
+		foreach (GameObject decorationObject in GetCurrentRoom().decorationObjects)
 		{
 			decorationObject.GetComponent<DecorationObjectController>().ShowToggleSelector();
 		}
@@ -747,14 +743,12 @@ public class MainSceneController : MonoBehaviour
 	public void QuitEditMode()
 	{
 		Singleton<SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUIButtonBackClick);
-		GameObject[] hiddenObjects = taggedObjectInEditMode;
-		foreach (GameObject hiddenObject in hiddenObjects)
+		foreach (GameObject hiddenObject in taggedObjectInEditMode)
 		{
 			hiddenObject.SetActive(true);
 		}
 		UIContainerEditMode.SetActive(false);
-		List<GameObject> decorationObjects = GetCurrentRoom().decorationObjects;
-		foreach (GameObject decorationObject in decorationObjects)
+		foreach (GameObject decorationObject in GetCurrentRoom().decorationObjects)
 		{
 			decorationObject.GetComponent<DecorationObjectController>().HideToggleSelector();
 		}
