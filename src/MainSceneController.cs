@@ -572,7 +572,7 @@ public class MainSceneController : MonoBehaviour
 		{
 			if (boughtGardenObject.state == 1)
 			{
-				DateTime dateTime = boughtGardenObject.initialPlantDate.AddHours((double)boughtGardenObject.GetProductObject().timeCollect);
+				DateTime dateTime = boughtGardenObject.initialPlantDate.AddHours(boughtGardenObject.GetProductObject().timeCollect);
 				if (DateTime.Now > dateTime)
 				{
 					badgeExterior.SetActive(true);
@@ -624,7 +624,7 @@ public class MainSceneController : MonoBehaviour
 			CharacterContainer.transform.localScale = new Vector2(0.9f, 0.9f);
 			if (dinningroom == null)
 			{
-				dinningroom = ((UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/DinningroomContainer")) as GameObject).GetComponent<DinningroomController>() as DinningroomController);
+				dinningroom = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/DinningroomContainer")) as GameObject).GetComponent<DinningroomController>();
 				dinningroom.name = "DinningroomContainer";
 				dinningroom.transform.SetParent(GameObject.Find("Rooms").GetComponent<Transform>(), false);
 			}
@@ -637,7 +637,7 @@ public class MainSceneController : MonoBehaviour
 			CharacterContainer.transform.localScale = new Vector2(1f, 1f);
 			if (bathroom == null)
 			{
-				bathroom = ((UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/BathroomContainer")) as GameObject).GetComponent<BathroomController>() as BathroomController);
+				bathroom = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/BathroomContainer")) as GameObject).GetComponent<BathroomController>();
 				bathroom.name = "BathroomContainer";
 				bathroom.transform.SetParent(GameObject.Find("Rooms").GetComponent<Transform>(), false);
 			}
@@ -650,7 +650,7 @@ public class MainSceneController : MonoBehaviour
 			CharacterContainer.transform.localScale = new Vector2(1f, 1f);
 			if (kitchen == null)
 			{
-				kitchen = ((UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/KitchenContainer")) as GameObject).GetComponent<KitchenController>() as KitchenController);
+				kitchen = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/KitchenContainer")) as GameObject).GetComponent<KitchenController>();
 				kitchen.name = "KitchenContainer";
 				kitchen.transform.SetParent(GameObject.Find("Rooms").GetComponent<Transform>(), false);
 			}
@@ -663,7 +663,7 @@ public class MainSceneController : MonoBehaviour
 			CharacterContainer.transform.localScale = new Vector2(1f, 1f);
 			if (bedroom == null)
 			{
-				bedroom = ((UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/BedroomContainer")) as GameObject).GetComponent<BedroomController>() as BedroomController);
+				bedroom = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/BedroomContainer")) as GameObject).GetComponent<BedroomController>();
 				bedroom.name = "BedroomContainer";
 				bedroom.transform.SetParent(GameObject.Find("Rooms").GetComponent<Transform>(), false);
 			}
