@@ -76,7 +76,7 @@ public class PopupEnergyOptionsController : GenericPanelController
 
 		// Energy is set to 10000 rather than added, so it becomes that value whatever it was
 		// before.
-		PlayerController.I.status.Energy = 10000;
+		PlayerController.I.status.Energy = PlayerController.Status.MAX_VALUE;
 		onCloseCallback(true);
 
 		// Assumes a bought potion with id 1 now exists in boughtPotions; Find returns null
@@ -92,7 +92,7 @@ public class PopupEnergyOptionsController : GenericPanelController
 
 	public void OnUseEnergyPotion()
 	{
-		PlayerController.I.status.Energy = 10000;
+		PlayerController.I.status.Energy = PlayerController.Status.MAX_VALUE;
 		onCloseCallback(true);
 		PlayerController.I.boughtPotions.Find(x => x.id == 1).currentQuantity--;
 		GC.I().Save();
