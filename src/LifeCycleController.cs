@@ -91,8 +91,8 @@ public class LifeCycleController : Singleton<LifeCycleController> {
 			delta += 70; // SI ESTA SLEPING LAS OTRAS VARIABLES NO AFECTAN EN NADA
 		} else {
 			//SOLO SE APLICAN LOS EFECTOS SI NO ESTA DURMIENDO
-			deltaHunger = (int)Util.RemapBy0_100 (-50, 5, 0, 10000, Singleton<PlayerController> .I.status.Hunger);
-			deltaHygiene = (int)Util.RemapBy0_100 (-15, 0, 0, 10000, Singleton<PlayerController> .I.status.Hygiene);
+			deltaHunger = (int)Util.RemapBy0_100 (-50, 5, 0, PlayerController.Status.MAX_VALUE, Singleton<PlayerController> .I.status.Hunger);
+			deltaHygiene = (int)Util.RemapBy0_100 (-15, 0, 0, PlayerController.Status.MAX_VALUE, Singleton<PlayerController> .I.status.Hygiene);
 		}
 		deltaSick = Singleton<PlayerController> .I.status.isSick ? -150 : 0;
 
@@ -119,7 +119,7 @@ public class LifeCycleController : Singleton<LifeCycleController> {
 			deltaSleeping = -20;
 		} else {
 			//SOLO SE APLICAN LOS EFECTOS SI NO ESTA DURMIENDO
-			deltaHappiness = (int)Util.RemapBy0_100 (-1, -10, 0, 10000, Singleton<PlayerController> .I.status.Happiness);
+			deltaHappiness = (int)Util.RemapBy0_100 (-1, -10, 0, PlayerController.Status.MAX_VALUE, Singleton<PlayerController> .I.status.Happiness);
 		}
 
 		delta = delta + deltaSleeping + deltaHappiness;
@@ -142,12 +142,12 @@ public class LifeCycleController : Singleton<LifeCycleController> {
 		//Negativo
 		if (Singleton<PlayerController> .I.status.isPlaying) { 
 			delta += 400;
-			deltaHygiene = (int)Util.RemapBy0_100 (-150, 10, 0, 10000, Singleton<PlayerController> .I.status.Hygiene);
-			deltaHunger = (int)Util.RemapBy0_100 (-150, 10, 0, 10000, Singleton<PlayerController> .I.status.Hunger);
+			deltaHygiene = (int)Util.RemapBy0_100 (-150, 10, 0, PlayerController.Status.MAX_VALUE, Singleton<PlayerController> .I.status.Hygiene);
+			deltaHunger = (int)Util.RemapBy0_100 (-150, 10, 0, PlayerController.Status.MAX_VALUE, Singleton<PlayerController> .I.status.Hunger);
 
 		} else {
-			deltaHygiene = (int)Util.RemapBy0_100 (-30, 7, 0, 10000, Singleton<PlayerController> .I.status.Hygiene);
-			deltaHunger = (int)Util.RemapBy0_100 (-30, 7, 0, 10000, Singleton<PlayerController> .I.status.Hunger);
+			deltaHygiene = (int)Util.RemapBy0_100 (-30, 7, 0, PlayerController.Status.MAX_VALUE, Singleton<PlayerController> .I.status.Hygiene);
+			deltaHunger = (int)Util.RemapBy0_100 (-30, 7, 0, PlayerController.Status.MAX_VALUE, Singleton<PlayerController> .I.status.Hunger);
 		}
 		//Positivo
 		delta += Singleton<PlayerController> .I.status.isSleeping ? 15 : 0;
