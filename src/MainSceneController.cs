@@ -126,13 +126,11 @@ public class MainSceneController : MonoBehaviour
 		}
 		if (TUT.IsActive())
 		{
-			GameObject[] hiddenElements = elementsToHideInDinningRoomTutorial;
-			foreach (GameObject element in hiddenElements)
+			foreach (GameObject element in elementsToHideInDinningRoomTutorial)
 			{
 				element.SetActive(false);
 			}
-			Button[] disabledButtons = elementsToDisableInDinningRoomTutorial;
-			foreach (Button button in disabledButtons)
+			foreach (Button button in elementsToDisableInDinningRoomTutorial)
 			{
 				button.GetComponent<CanvasGroup>().alpha = 0.3f;
 				button.interactable = false;
@@ -574,7 +572,7 @@ public class MainSceneController : MonoBehaviour
 		{
 			if (boughtGardenObject.state == 1)
 			{
-				DateTime dateTime = boughtGardenObject.initialPlantDate.AddHours((double)boughtGardenObject.GetProductObject().timeCollect);
+				DateTime dateTime = boughtGardenObject.initialPlantDate.AddHours(boughtGardenObject.GetProductObject().timeCollect);
 				if (DateTime.Now > dateTime)
 				{
 					badgeExterior.SetActive(true);
@@ -626,7 +624,7 @@ public class MainSceneController : MonoBehaviour
 			CharacterContainer.transform.localScale = new Vector2(0.9f, 0.9f);
 			if (dinningroom == null)
 			{
-				dinningroom = ((UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/DinningroomContainer")) as GameObject).GetComponent<DinningroomController>() as DinningroomController);
+				dinningroom = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/DinningroomContainer")) as GameObject).GetComponent<DinningroomController>();
 				dinningroom.name = "DinningroomContainer";
 				dinningroom.transform.SetParent(GameObject.Find("Rooms").GetComponent<Transform>(), false);
 			}
@@ -639,7 +637,7 @@ public class MainSceneController : MonoBehaviour
 			CharacterContainer.transform.localScale = new Vector2(1f, 1f);
 			if (bathroom == null)
 			{
-				bathroom = ((UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/BathroomContainer")) as GameObject).GetComponent<BathroomController>() as BathroomController);
+				bathroom = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/BathroomContainer")) as GameObject).GetComponent<BathroomController>();
 				bathroom.name = "BathroomContainer";
 				bathroom.transform.SetParent(GameObject.Find("Rooms").GetComponent<Transform>(), false);
 			}
@@ -652,7 +650,7 @@ public class MainSceneController : MonoBehaviour
 			CharacterContainer.transform.localScale = new Vector2(1f, 1f);
 			if (kitchen == null)
 			{
-				kitchen = ((UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/KitchenContainer")) as GameObject).GetComponent<KitchenController>() as KitchenController);
+				kitchen = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/KitchenContainer")) as GameObject).GetComponent<KitchenController>();
 				kitchen.name = "KitchenContainer";
 				kitchen.transform.SetParent(GameObject.Find("Rooms").GetComponent<Transform>(), false);
 			}
@@ -665,7 +663,7 @@ public class MainSceneController : MonoBehaviour
 			CharacterContainer.transform.localScale = new Vector2(1f, 1f);
 			if (bedroom == null)
 			{
-				bedroom = ((UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/BedroomContainer")) as GameObject).GetComponent<BedroomController>() as BedroomController);
+				bedroom = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Rooms/BedroomContainer")) as GameObject).GetComponent<BedroomController>();
 				bedroom.name = "BedroomContainer";
 				bedroom.transform.SetParent(GameObject.Find("Rooms").GetComponent<Transform>(), false);
 			}
@@ -726,15 +724,13 @@ public class MainSceneController : MonoBehaviour
 		DOTween.CompleteAll();
 		SoundManager.StopAllSounds(0.1f);
 		taggedObjectInEditMode = GameObject.FindGameObjectsWithTag("MainMenuHiddeableElements");
-		GameObject[] hiddenObjects = taggedObjectInEditMode;
-		foreach (GameObject hiddenObject in hiddenObjects)
+		foreach (GameObject hiddenObject in taggedObjectInEditMode)
 		{
 			hiddenObject.SetActive(false);
 		}
 		UIContainerEditMode.SetActive(true);
 		UIContainerEditMode.FindObject("DecorationShopSelector").SetActive(false);
-		List<GameObject> decorationObjects = GetCurrentRoom().decorationObjects;
-		foreach (GameObject decorationObject in decorationObjects)
+		foreach (GameObject decorationObject in GetCurrentRoom().decorationObjects)
 		{
 			decorationObject.GetComponent<DecorationObjectController>().ShowToggleSelector();
 		}
@@ -747,14 +743,12 @@ public class MainSceneController : MonoBehaviour
 	public void QuitEditMode()
 	{
 		Singleton<SoundManager>.I.PlaySound(Singleton<AudioController>.I.sfxUIButtonBackClick);
-		GameObject[] hiddenObjects = taggedObjectInEditMode;
-		foreach (GameObject hiddenObject in hiddenObjects)
+		foreach (GameObject hiddenObject in taggedObjectInEditMode)
 		{
 			hiddenObject.SetActive(true);
 		}
 		UIContainerEditMode.SetActive(false);
-		List<GameObject> decorationObjects = GetCurrentRoom().decorationObjects;
-		foreach (GameObject decorationObject in decorationObjects)
+		foreach (GameObject decorationObject in GetCurrentRoom().decorationObjects)
 		{
 			decorationObject.GetComponent<DecorationObjectController>().HideToggleSelector();
 		}
