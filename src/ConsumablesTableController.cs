@@ -87,22 +87,22 @@ public class ConsumablesTableController : MonoBehaviour
         {
             if (Singleton<PlayerController>.I.boughtFood.FindAll((BoughtFoodObject x) => x.currentQuantity > 0).Count == 0 && Singleton<PlayerController>.I.boughtPotions.FindAll((BoughtPotionObject x) => x.currentQuantity > 0).Count == 0)
             {
-                buttonBuyFood.SetActive(value: true);
+                buttonBuyFood.SetActive(true);
             }
             else
             {
-                buttonBuyFood.SetActive(value: false);
+                buttonBuyFood.SetActive(false);
             }
         }
         if (Singleton<PlayerController>.I.boughtFood.FindAll((BoughtFoodObject x) => x.currentQuantity > 0).Count + Singleton<PlayerController>.I.boughtPotions.FindAll((BoughtPotionObject x) => x.currentQuantity > 0).Count > 3)
         {
-            leftArrow.gameObject.SetActive(value: true);
-            rightArrow.gameObject.SetActive(value: true);
+            leftArrow.gameObject.SetActive(true);
+            rightArrow.gameObject.SetActive(true);
         }
         else
         {
-            leftArrow.gameObject.SetActive(value: false);
-            rightArrow.gameObject.SetActive(value: false);
+            leftArrow.gameObject.SetActive(false);
+            rightArrow.gameObject.SetActive(false);
         }
         // Rebuilds products in the same food-then-potions order as Load, so the carousel indices
         // stay consistent with what Load set up.
@@ -121,8 +121,8 @@ public class ConsumablesTableController : MonoBehaviour
         {
             if (consumablePlate.consumableObject == null || consumablePlate.consumableObject.currentQuantity == 0)
             {
-                consumablePlate.consumableIcon.gameObject.SetActive(value: false);
-                consumablePlate.ghostConsumable.gameObject.SetActive(value: false);
+                consumablePlate.consumableIcon.gameObject.SetActive(false);
+                consumablePlate.ghostConsumable.gameObject.SetActive(false);
                 consumablePlate.amountLabel.transform.parent.GetComponent<CanvasGroup>().DOFade(0f, 0f);
             }
         }

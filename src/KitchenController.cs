@@ -19,8 +19,8 @@ public class KitchenController : RoomController
     public override void CleanRoom()
     {
         base.decorationObjects.Clear();
-        platesContainer.SetActive(value: false);
-        platesContainer.SetActive(value: true);
+        platesContainer.SetActive(false);
+        platesContainer.SetActive(true);
     }
 
     public void PressFoodShopButton()
@@ -46,8 +46,8 @@ public class KitchenController : RoomController
         {
             if (TUT.Current() == GameController.TUTORIAL_STEP.STEP_004_FORCE_GO_TO_SHOP)
             {
-                foodShopButton.gameObject.SetActive(value: true);
-                shopIndicator.gameObject.SetActive(value: true);
+                foodShopButton.gameObject.SetActive(true);
+                shopIndicator.gameObject.SetActive(true);
                 // Bobs the shop indicator 30 units up and down forever (yoyo) while the tutorial
                 // forces the player to the shop.
                 shopIndicator.GetComponent<RectTransform>().DOBlendableMoveBy(new Vector3(0f, 30f, 0f), 1f, false).SetEase(Ease.InSine)
@@ -55,7 +55,7 @@ public class KitchenController : RoomController
             }
             else
             {
-                foodShopButton.gameObject.SetActive(value: false);
+                foodShopButton.gameObject.SetActive(false);
             }
         }
     }

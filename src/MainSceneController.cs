@@ -561,8 +561,8 @@ public class MainSceneController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// State 1 shows the badge once the planting time plus the product's timeCollect hours has
-	/// passed. State 2 always shows it. If no garden is equipped, the badge keeps its current
+	/// A PLANTED garden shows the badge once the planting time plus the product's timeCollect hours
+	/// has passed. A FULL one always shows it. If no garden is equipped, the badge keeps its current
 	/// state.
 	/// </summary>
 	private void HandleBadgeExterior()
@@ -570,7 +570,7 @@ public class MainSceneController : MonoBehaviour
 		BoughtGardenObject boughtGardenObject = Singleton<PlayerController>.I.boughtGardens.Find((BoughtGardenObject x) => x.equipped == true);
 		if (boughtGardenObject != null)
 		{
-			if (boughtGardenObject.state == 1)
+			if (boughtGardenObject.state == (int)GardenController.GARDEN_STATE.PLANTED)
 			{
 				DateTime dateTime = boughtGardenObject.initialPlantDate.AddHours(boughtGardenObject.GetProductObject().timeCollect);
 				if (DateTime.Now > dateTime)
@@ -582,7 +582,7 @@ public class MainSceneController : MonoBehaviour
 					badgeExterior.SetActive(false);
 				}
 			}
-			else if (boughtGardenObject.state == 2)
+			else if (boughtGardenObject.state == (int)GardenController.GARDEN_STATE.FULL)
 			{
 				badgeExterior.SetActive(true);
 			}

@@ -87,17 +87,17 @@ public class ProductShopSelectorController : MonoBehaviour
             double expMultiplier = (double)productObject.GetType().GetField("expMultiplier").GetValue(productObject);
             if (expMultiplier > 0.0)
             {
-                expMultiplierIndicator.gameObject.SetActive(value: true);
+                expMultiplierIndicator.gameObject.SetActive(true);
                 expMultiplierLabel.text = "+" + expMultiplier.ToString("#0.0") + "x";
             }
             else
             {
-                expMultiplierIndicator.gameObject.SetActive(value: false);
+                expMultiplierIndicator.gameObject.SetActive(false);
             }
         }
         else
         {
-            expMultiplierIndicator.gameObject.SetActive(value: false);
+            expMultiplierIndicator.gameObject.SetActive(false);
         }
         // Viewing a new item uses up its "new" mark: the id leaves the new list, and for
         // decorations and clothes it is recorded as checked, so the badge shows only on the first
@@ -107,27 +107,27 @@ public class ProductShopSelectorController : MonoBehaviour
         badgeNew.GetComponent<RectTransform>().localScale = Vector3.one;
         if (currentProducts[currIdx].GetType() == typeof(DecorationObject) && GC.I().newDecorations.Contains(currentProducts[currIdx].id))
         {
-            badgeNew.gameObject.SetActive(value: true);
+            badgeNew.gameObject.SetActive(true);
             GC.I().newDecorations.Remove(currentProducts[currIdx].id);
             Singleton<PlayerController>.I.newProductsDecorationChecked.Add(currentProducts[currIdx].id);
             badgeNew.GetComponent<RectTransform>().DOScale(new Vector3(1.25f, 1.25f, 1.25f), 0.9f).SetLoops(-1, LoopType.Yoyo);
         }
         else if (currentProducts[currIdx].GetType() == typeof(ClothesObject) && GC.I().newClothes.Contains(currentProducts[currIdx].id))
         {
-            badgeNew.gameObject.SetActive(value: true);
+            badgeNew.gameObject.SetActive(true);
             GC.I().newClothes.Remove(currentProducts[currIdx].id);
             Singleton<PlayerController>.I.newProductsClothesChecked.Add(currentProducts[currIdx].id);
             badgeNew.GetComponent<RectTransform>().DOScale(new Vector3(1.25f, 1.25f, 1.25f), 0.9f).SetLoops(-1, LoopType.Yoyo);
         }
         else if (currentProducts[currIdx].GetType() == typeof(FarmObject) && GC.I().newFarms.Contains(currentProducts[currIdx].id))
         {
-            badgeNew.gameObject.SetActive(value: true);
+            badgeNew.gameObject.SetActive(true);
             GC.I().newFarms.Remove(currentProducts[currIdx].id);
             badgeNew.GetComponent<RectTransform>().DOScale(new Vector3(1.25f, 1.25f, 1.25f), 0.9f).SetLoops(-1, LoopType.Yoyo);
         }
         else
         {
-            badgeNew.gameObject.SetActive(value: false);
+            badgeNew.gameObject.SetActive(false);
         }
         BoughtProductObject boughtProductObject = null;
         if (currentProducts[currIdx].GetType() == typeof(DecorationObject))
@@ -145,24 +145,24 @@ public class ProductShopSelectorController : MonoBehaviour
         // An item the player already bought is never locked, even when it needs a higher level.
         if (levelRequired > Singleton<PlayerController>.I.Level && boughtProductObject == null)
         {
-            buttonLock.SetActive(value: true);
+            buttonLock.SetActive(true);
         }
         else
         {
-            buttonLock.SetActive(value: false);
+            buttonLock.SetActive(false);
         }
         if (boughtProductObject == null)
         {
-            buttonBuy.gameObject.SetActive(value: true);
+            buttonBuy.gameObject.SetActive(true);
             labelPrice.text = productObject.price.GetValue().ToString();
             iconCash.sprite = productObject.price.GetSpriteIcon();
-            buttonUnequip.gameObject.SetActive(value: false);
-            buttonEquip.gameObject.SetActive(value: false);
+            buttonUnequip.gameObject.SetActive(false);
+            buttonEquip.gameObject.SetActive(false);
             return;
         }
-        buttonUnequip.gameObject.SetActive(value: true);
-        buttonEquip.gameObject.SetActive(value: true);
-        buttonBuy.gameObject.SetActive(value: false);
+        buttonUnequip.gameObject.SetActive(true);
+        buttonEquip.gameObject.SetActive(true);
+        buttonBuy.gameObject.SetActive(false);
         // The bought object must expose a public bool field named equipped. Only one of the two
         // buttons is made interactable.
         if ((bool)boughtProductObject.GetType().GetField("equipped").GetValue(boughtProductObject))
