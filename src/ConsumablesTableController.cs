@@ -36,7 +36,7 @@ public class ConsumablesTableController : MonoBehaviour
         int i = 0;
         // Only the first three stocked items are put on plates. Every stocked item, food first and
         // then potions, goes into products in that order, and the carousel indexes into that list.
-        foreach (BoughtFoodObject food in Singleton<PlayerController>.I.boughtFood.FindAll((BoughtFoodObject x) => x.currentQuantity > 0))
+        foreach (BoughtFoodObject food in Singleton<PlayerController>.I.boughtFood.FindAll(x => x.currentQuantity > 0))
         {
             if (i < 3)
             {
@@ -45,7 +45,7 @@ public class ConsumablesTableController : MonoBehaviour
             }
             products.Add(food);
         }
-        foreach (BoughtPotionObject potion in Singleton<PlayerController>.I.boughtPotions.FindAll((BoughtPotionObject x) => x.currentQuantity > 0))
+        foreach (BoughtPotionObject potion in Singleton<PlayerController>.I.boughtPotions.FindAll(x => x.currentQuantity > 0))
         {
             if (i < 3)
             {
@@ -85,7 +85,7 @@ public class ConsumablesTableController : MonoBehaviour
         // During the tutorial the buy-food button is left in whatever state it already has.
         if (!TUT.IsActive())
         {
-            if (Singleton<PlayerController>.I.boughtFood.FindAll((BoughtFoodObject x) => x.currentQuantity > 0).Count == 0 && Singleton<PlayerController>.I.boughtPotions.FindAll((BoughtPotionObject x) => x.currentQuantity > 0).Count == 0)
+            if (Singleton<PlayerController>.I.boughtFood.FindAll(x => x.currentQuantity > 0).Count == 0 && Singleton<PlayerController>.I.boughtPotions.FindAll(x => x.currentQuantity > 0).Count == 0)
             {
                 buttonBuyFood.SetActive(true);
             }
@@ -94,7 +94,7 @@ public class ConsumablesTableController : MonoBehaviour
                 buttonBuyFood.SetActive(false);
             }
         }
-        if (Singleton<PlayerController>.I.boughtFood.FindAll((BoughtFoodObject x) => x.currentQuantity > 0).Count + Singleton<PlayerController>.I.boughtPotions.FindAll((BoughtPotionObject x) => x.currentQuantity > 0).Count > 3)
+        if (Singleton<PlayerController>.I.boughtFood.FindAll(x => x.currentQuantity > 0).Count + Singleton<PlayerController>.I.boughtPotions.FindAll(x => x.currentQuantity > 0).Count > 3)
         {
             leftArrow.gameObject.SetActive(true);
             rightArrow.gameObject.SetActive(true);
@@ -107,11 +107,11 @@ public class ConsumablesTableController : MonoBehaviour
         // Rebuilds products in the same food-then-potions order as Load, so the carousel indices
         // stay consistent with what Load set up.
         products.Clear();
-        foreach (BoughtFoodObject food in Singleton<PlayerController>.I.boughtFood.FindAll((BoughtFoodObject x) => x.currentQuantity > 0))
+        foreach (BoughtFoodObject food in Singleton<PlayerController>.I.boughtFood.FindAll(x => x.currentQuantity > 0))
         {
             products.Add(food);
         }
-        foreach (BoughtPotionObject potion in Singleton<PlayerController>.I.boughtPotions.FindAll((BoughtPotionObject x) => x.currentQuantity > 0))
+        foreach (BoughtPotionObject potion in Singleton<PlayerController>.I.boughtPotions.FindAll(x => x.currentQuantity > 0))
         {
             products.Add(potion);
         }
@@ -140,7 +140,7 @@ public class ConsumablesTableController : MonoBehaviour
             if (consumablePlate.consumableObject == null || consumablePlate.consumableObject.currentQuantity == 0)
             {
                 foreach (BoughtFoodObject food in from p in Singleton<PlayerController>.I.boughtFood
-                    where !consumablesInPlates.Any((BoughtProductObject onPlate) => onPlate.id == p.id) && p.currentQuantity > 0
+                    where !consumablesInPlates.Any(onPlate => onPlate.id == p.id) && p.currentQuantity > 0
                     select p)
                 {
                     consumablePlate.Load(food);
@@ -152,7 +152,7 @@ public class ConsumablesTableController : MonoBehaviour
             if (consumablePlate.consumableObject == null || consumablePlate.consumableObject.currentQuantity == 0)
             {
                 foreach (BoughtPotionObject potion in from p in Singleton<PlayerController>.I.boughtPotions
-                    where !consumablesInPlates.Any((BoughtProductObject onPlate) => onPlate.id == p.id) && p.currentQuantity > 0
+                    where !consumablesInPlates.Any(onPlate => onPlate.id == p.id) && p.currentQuantity > 0
                     select p)
                 {
                     consumablePlate.Load(potion);

@@ -18,7 +18,7 @@ public class KitchenController : RoomController
     /// </summary>
     public override void CleanRoom()
     {
-        base.decorationObjects.Clear();
+        decorationObjects.Clear();
         platesContainer.SetActive(false);
         platesContainer.SetActive(true);
     }

@@ -211,7 +211,7 @@ public class MainSceneController : MonoBehaviour
 			{
 				Singleton<ServerController>.I.EarnSubscriptionPrize(pendingPrize.id, delegate
 				{
-					PopupStickersPackRewardController.CreateWithReward(Singleton<ProductController>.I.productsStickersPacks.Find((StickersPackObject x) => x.id == pendingPrize.stickersPackId), 1, GameObjectTranslator.i18n("Popup.StickersPackReward.Title"), delegate
+					PopupStickersPackRewardController.CreateWithReward(Singleton<ProductController>.I.productsStickersPacks.Find(x => x.id == pendingPrize.stickersPackId), 1, GameObjectTranslator.i18n("Popup.StickersPackReward.Title"), delegate
 					{
 						// Pending subscriber prizes are removed only after the reward popup's
 						// callback runs. The data is then reloaded to pick up the next prize time.
@@ -567,7 +567,7 @@ public class MainSceneController : MonoBehaviour
 	/// </summary>
 	private void HandleBadgeExterior()
 	{
-		BoughtGardenObject boughtGardenObject = Singleton<PlayerController>.I.boughtGardens.Find((BoughtGardenObject x) => x.equipped == true);
+		BoughtGardenObject boughtGardenObject = Singleton<PlayerController>.I.boughtGardens.Find(x => x.equipped == true);
 		if (boughtGardenObject != null)
 		{
 			if (boughtGardenObject.state == (int)GardenController.GARDEN_STATE.PLANTED)

@@ -568,7 +568,7 @@ public class ModalTooltip : MonoBehaviour
 	/// </summary>
 	public void Hide(){
 		onHidding = true;
-		base.gameObject.GetComponent<CanvasGroup>().DOFade(0.0f, 0.3f);
+		gameObject.GetComponent<CanvasGroup>().DOFade(0.0f, 0.3f);
         var hideTimer = DOVirtual.DelayedCall(0.3f, () => {
             CloseTooltip();
         }, true);
@@ -699,9 +699,9 @@ public class ModalTooltip : MonoBehaviour
     void OnEnable()
     {
     	//Set as last sibling
-		base.gameObject.transform.SetAsLastSibling();
-		base.gameObject.GetComponent<CanvasGroup>().alpha = 0.1f;
-		base.gameObject.GetComponent<CanvasGroup>().DOFade(1.0f, 0.3f);
+		gameObject.transform.SetAsLastSibling();
+		gameObject.GetComponent<CanvasGroup>().alpha = 0.1f;
+		gameObject.GetComponent<CanvasGroup>().DOFade(1.0f, 0.3f);
     }
  
     /// <summary>

@@ -42,7 +42,7 @@ public class ProductShopSelectorController : MonoBehaviour
     {
         Debug.Log("Load");
         LoadProducts(productObject);
-        currIdx = currentProducts.FindIndex((ProductObject x) => x.id == productObject.id);
+        currIdx = currentProducts.FindIndex(x => x.id == productObject.id);
         Debug.Log("current Index = " + currIdx);
         // Avoids stacking a second endless pulse tween when the same selector is loaded again.
         if (!DOTween.IsTweening(expMultiplierIndicator.transform))
@@ -132,15 +132,15 @@ public class ProductShopSelectorController : MonoBehaviour
         BoughtProductObject boughtProductObject = null;
         if (currentProducts[currIdx].GetType() == typeof(DecorationObject))
         {
-            boughtProductObject = Singleton<PlayerController>.I.boughtDecoration.Find((BoughtDecorationObject x) => x.id == productObject.id);
+            boughtProductObject = Singleton<PlayerController>.I.boughtDecoration.Find(x => x.id == productObject.id);
         }
         else if (currentProducts[currIdx].GetType() == typeof(ClothesObject))
         {
-            boughtProductObject = Singleton<PlayerController>.I.boughtClothes.Find((BoughtClothesObject x) => x.id == productObject.id);
+            boughtProductObject = Singleton<PlayerController>.I.boughtClothes.Find(x => x.id == productObject.id);
         }
         else if (currentProducts[currIdx].GetType() == typeof(FarmObject))
         {
-            boughtProductObject = Singleton<PlayerController>.I.boughtFarms.Find((BoughtFarmObject x) => x.id == productObject.id);
+            boughtProductObject = Singleton<PlayerController>.I.boughtFarms.Find(x => x.id == productObject.id);
         }
         // An item the player already bought is never locked, even when it needs a higher level.
         if (levelRequired > Singleton<PlayerController>.I.Level && boughtProductObject == null)

@@ -14,11 +14,11 @@ public abstract class RoomController : MonoBehaviour
     {
         // The room is cleared first so decorationObjects holds only the items loaded in this pass.
         CleanRoom();
-        foreach (DecorationObject item in Singleton<ProductController>.I.productsDecoration.FindAll((DecorationObject x) => x.locationRoom == locationRoom.ToString()))
+        foreach (DecorationObject item in Singleton<ProductController>.I.productsDecoration.FindAll(x => x.locationRoom == locationRoom.ToString()))
         {
             // Only decorations the player owns and has equipped for this room are shown. Each one
             // is found by its type name among this room's child objects.
-            if (Singleton<PlayerController>.I.boughtDecoration.Find((BoughtDecorationObject x) => x.id == item.id && x.Equipped() == true) != null)
+            if (Singleton<PlayerController>.I.boughtDecoration.Find(x => x.id == item.id && x.Equipped() == true) != null)
             {
                 GameObject decorationObject = gameObject.FindObject(item.type);
                 decorationObject.GetComponent<DecorationObjectController>().Load(item);
