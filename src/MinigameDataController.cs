@@ -107,8 +107,7 @@ public class MinigameDataController : Singleton<MinigameDataController>
 		
 	public LevelData GetLevelData(int level)
 	{
-		var data = levelData.Find (x => x.level == level);
-		return data;
+		return levelData.Find (x => x.level == level);
 	}
 	/// <summary>
 	/// Finds the entry whose range [startExpForLevel, totalExpForLevel) holds customExp and returns

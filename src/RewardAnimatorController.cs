@@ -100,7 +100,6 @@ public class RewardAnimatorController : MonoBehaviour
             });
 
             var image = iconItem.GetComponent<Image>();
-            var originalImageColor = image.color;
             mySequence.Append(image.DOFade(0, 0.1f));
             mySequence.AppendCallback(() =>
             {
